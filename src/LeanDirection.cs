@@ -1,0 +1,9 @@
+/// <summary>
+/// Default is zero, so unset lean fields read as Default.
+/// </summary>
+public enum LeanDirection
+{
+	Default,
+	Left,
+	Right
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Fixed is zero, so ownership defaults to Fixed unless set.
+/// </summary>
+public enum OwnershipOption
+{
+    Fixed,
+    Takeover,
+    Request
+}

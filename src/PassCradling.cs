@@ -1,0 +1,8 @@
+/// <summary>
+/// PassCradling is the zero member and the default value.
+/// </summary>
+public enum PassCradling
+{
+        PassCradling,
+        NotPassCradling
+}
