@@ -412,7 +412,7 @@ public class MainMenuController : MonoBehaviour
 
         // While either creation panel is showing there is no team to save, so the sync menu opens
         // in load mode.
-        if (FreshLaunchController.instance._Team_Info_Obj.GetActive() || FreshLaunchController.instance._Draft_Obj.GetActive())
+        if (FreshLaunchController.instance._Team_Info_Obj.activeSelf || FreshLaunchController.instance._Draft_Obj.activeSelf)
         {
             _Sync_Info.OpenLoadMenu();
         }

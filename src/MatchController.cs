@@ -234,8 +234,8 @@ public class MatchController : MonoBehaviour {
 		// When the local team holds the ball, B is a shot press, and only the holder can charge it
 		// from IDLE. It returns even when no shot starts, so it never becomes a check.
 		if (!isShotDown && mBall.instance.owner != null && mBall.instance.owner.GetPlayer ()._Team.GetID () == GameController.instance.GetPlayerID ()) {
-			if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.Possessed && instance.GetInputPlayer ().gameObject == mBall.instance.owner.gameObject) {
-				if (mBall.instance.owner.stateManager.getState () == mPlayerStateManager.mPlayerState.IDLE) {
+			if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.Owned && instance.GetInputPlayer ().gameObject == mBall.instance.owner.gameObject) {
+				if (mBall.instance.owner.stateManager.getState () == mPlayerStateManager.mPlayerState.CONTROLLING) {
 					mBall.instance.owner.stateManager.isAwaitingShotReponse = true;
 					mVisualMeter.instance.SetShotBarStart ();
 				}
@@ -328,7 +328,7 @@ public class MatchController : MonoBehaviour {
 	/// along the holder's facing. Example: W+D gives (-1,0,1), normalized to about (-0.71,0,0.71).
 	/// </summary>
 	public void UpdatePassLine () {
-		if (MatchStateManager.instance.GetState () == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState () == MatchStateManager.Match_State.Ready) {
+		if (MatchStateManager.instance.GetState () == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState () == MatchStateManager.Match_State.Start) {
 			if (mBall.instance && mBall.instance.owner != null && mBall.instance.owner.GetPlayer ()._Team.GetID () == GameController.instance.GetPlayerID ()) {
 				if (!_Pass_Line.gameObject.activeSelf) {
 					mPassLineManager.instance.EnableLine ();

@@ -697,7 +697,7 @@ public class MovementStateManager
         if(this._Player != MatchController.instance.GetInputPlayer() && mBall.instance.owner != this._Player)
         {
 
-            if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing_Soft)
+            if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame)
             {
                 if (this._Default_State == MOVE_STATE.SPLIT_ENDFILED)
                 {
@@ -1016,7 +1016,7 @@ public class MovementStateManager
 
         if (this._Default_State == MOVE_STATE.SPLIT_ENDFILED)
         {
-            if(MatchStateManager.instance.GetState() != MatchStateManager.Match_State.Playing && MatchStateManager.instance.GetState() != MatchStateManager.Match_State.Playing_Soft)
+            if(MatchStateManager.instance.GetState() != MatchStateManager.Match_State.Playing && MatchStateManager.instance.GetState() != MatchStateManager.Match_State.PreGame)
             {
                 SetToGeneral();
                 return;
@@ -1167,7 +1167,7 @@ public class MovementStateManager
         // movement outside live play or at or beyond the swap distance from its destination.
         if(!_Player.isBlocking && (MatchController.instance.GetInputPlayer() != this._Player && this._Default_State != MOVE_STATE.STANDARD))
         {
-            if (MatchStateManager.instance.GetState() != MatchStateManager.Match_State.Playing && MatchStateManager.instance.GetState() != MatchStateManager.Match_State.Playing_Soft)
+            if (MatchStateManager.instance.GetState() != MatchStateManager.Match_State.Playing && MatchStateManager.instance.GetState() != MatchStateManager.Match_State.PreGame)
             {
                 SetToGeneral();
                 return;

@@ -35,7 +35,7 @@ public class mAIBrain  {
         _Player = n_Player;
 
         // Set up the reaction times
-        if( _Player._Team.GetData()._diffuculty == mTeamData.DIFFICULTY.EXTREMELY_HARD){
+        if( _Player._Team.GetData()._diffuculty == mTeamData.DIFFICULTY.HARD){
             _Reaction_Time_For_Pass = 0.5f;
             _REACTION_LOW = 0.7f;
             _REACTION_HIGH = 1.25f;
@@ -394,7 +394,7 @@ public class mAIBrain  {
         if( mBall.instance.owner != null &&
             mBall.instance.owner == _Player.GetObject() &&
             MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing ||
-            MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Starting ){
+            MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Start ){
                 
 
             Vector3 _Movement_Normal = (_Goal - _Player.GetObject().transform.position).normalized;
@@ -447,7 +447,7 @@ public class mAIBrain  {
 
         // In any player state other than NONE, Passing_Target, POKING or DODGING, the goal just
         // set is replaced by the current position, so the player holds still.
-        if( _Player.GetObject().stateManager.getState() != mPlayerStateManager.mPlayerState.NONE &&
+        if( _Player.GetObject().stateManager.getState() != mPlayerStateManager.mPlayerState.CONTROLLING &&
             _Player.GetObject().stateManager.getState() != mPlayerStateManager.mPlayerState.Passing_Target &&
             _Player.GetObject().stateManager.getState() != mPlayerStateManager.mPlayerState.POKING && 
             _Player.GetObject().stateManager.getState() != mPlayerStateManager.mPlayerState.DODGING ){

@@ -225,7 +225,7 @@ public class mAIManager {
 		_Defensive_Formation = n_Formation;
 	}
 	
-	public void SetCurrentFormation (mFormation n_Formation, bool updateFormation) {
+	public void SetCurrentFormation (mFormation n_Formation, bool updateFormation = false) {
 		_Current_Formation = n_Formation;
 		if (updateFormation) {
 			_Current_Formation.ResetFormationData ();
@@ -717,7 +717,7 @@ public class mAIManager {
 		_Time_Last_Def_Update = Time.time;
 		
 		for (int i = 0; i < _Team.player_List.Count; i++) {
-			if (_Team.player_List[i].GetObject().stateManager.getState () != FSMSystem.StateID.Default) {			// in a bad state, so not concerned
+			if (_Team.player_List[i].GetObject().stateManager.getState () != mPlayerStateManager.mPlayerState.CONTROLLING) {			// in a bad state, so not concerned
 				continue;
 			}
 			if (_Team.player_List[i].GetFormationPosition () == mFormationManager.Position_Names.Goalie) {

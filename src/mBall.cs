@@ -44,11 +44,11 @@ public class mBall : MonoBehaviour
                 if(mBallStateManager.instance.GetState() == mBallStateManager.Ball_State.Passing){
                     offset = 3.0f;
                 }
-                if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Face_Off_Free|| MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Pregame){
+                if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Face_Off_Free|| MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame){
                     //Out of Bounds Detection
                     if(transform.position.x > mConstants.STADIUM_HIGH_X + offset || transform.position.x < mConstants.STADIUM_LOW_X - offset
                         || transform.position.z > mConstants.STADIUM_HIGH_Z + offset || transform.position.z < mConstants.STADIUM_LOW_Z - offset){
-                        if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Pregame){
+                        if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame){
                             MatchStateManager.instance.SetPreGameOutOfBounds();
                         }
                         else{
@@ -221,7 +221,7 @@ public class mBall : MonoBehaviour
     }
 
     void OnTriggerStay(Collider other){
-        if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Face_Off_Free || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Pregame){
+        if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Face_Off_Free || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame){
             if(owner == null){
                 if(other.tag == "mPlayer" ){
                     mPlayerControl _Player = other.gameObject.GetComponent<mPlayerControl>();
@@ -239,13 +239,13 @@ public class mBall : MonoBehaviour
                                 }
                                 network_View.RPC("ConfirmBallPickUp", PhotonTargets.Others, (int)_Player.GetPlayer().GetFormationPosition(), 1); //Always send it from the host perspective since host is team 0 always
 
-                                if(_Player.stateManager.getState() == mPlayerStateManager.STATE.IDLE){ //Prevents being pulled back into players
+                                if(_Player.stateManager.getState() == mPlayerStateManager.mPlayerState.CONTROLLING){ //Prevents being pulled back into players
                                     TryPickUpBall(_Player);
                                 }
                             }
                         }
                         else{
-                            if(_Player.stateManager.getState() == mPlayerStateManager.STATE.IDLE){ //Prevents being pulled back into players
+                            if(_Player.stateManager.getState() == mPlayerStateManager.mPlayerState.CONTROLLING){ //Prevents being pulled back into players
                                 TryPickUpBall(_Player);
                             }
                         }

@@ -91,7 +91,7 @@ public class mBallCarrierAI
     {
         // AI only acts when this carrier is not the input player, or when auto run is on and the
         // owner has stopped.
-        if (MatchController.instance.GetInputPlayer() != _Player.GetObject() || (MatchInputManager.instance.isPlayerAutoRun &&  mBall.instance.owner.stateManager.getState() == Constants.STATE_STOPPED))
+        if (MatchController.instance.GetInputPlayer() != _Player.GetObject() || (MatchInputManager.instance.isPlayerAutoRun &&  mBall.instance.owner.stateManager.getState() == mPlayerStateManager.mPlayerState.CONTROLLING))
         {
             // Goalie Ai 
             if (mBall.instance.owner.GetPlayer().GetFormationPosition() == mFormationManager.Position_Names.Goalie)
@@ -138,7 +138,7 @@ public class mBallCarrierAI
             else
             {
                 // Reset the timer if the player is not stopped
-                if (_Player.GetObject().stateManager.getState() != Constants.STATE_STOPPED)
+                if (_Player.GetObject().stateManager.getState() != mPlayerStateManager.mPlayerState.CONTROLLING)
                 {
                     // While moving in the end zone the hold timer keeps restarting, so time held
                     // only counts once the player stops.
@@ -237,7 +237,7 @@ public class mBallCarrierAI
         }
 
         // Adding a check to not allow super speedy passes
-        if (Time.time - _Time_Got_Ball >= _Pass_Timer && _Player.GetObject().stateManager.getState() == Constants.STATE_STOPPED && (Time.time - _Time_Got_Ball) >= _MINIMUM_PASS_TIME)
+        if (Time.time - _Time_Got_Ball >= _Pass_Timer && _Player.GetObject().stateManager.getState() == mPlayerStateManager.mPlayerState.CONTROLLING && (Time.time - _Time_Got_Ball) >= _MINIMUM_PASS_TIME)
         {
             List<mPlayer> _Team_List;
             if (_Player._Team.GetID() == 0)

@@ -51,7 +51,7 @@ public class mConstants
         if (_Player._Team.isPlayerTeam == false)
         {
             float multiplyer = 1f;
-            if (_Player._Team.GetData()._diffuculty == mTeamData.DIFFICULTY.NPC)
+            if (_Player._Team.GetData()._diffuculty == mTeamData.DIFFICULTY.REALLY_EASY)
             {
                 multiplyer = 0.7f;
             }
@@ -470,7 +470,7 @@ public class mConstants
         if (_Tackler.GetPlayer()._Team.isPlayerTeam == false)
         {
             float multiplyer = 1f;
-            if (_Tackler.GetPlayer()._Team.GetData()._diffuculty == mTeamData.DIFFICULTY.NPC)
+            if (_Tackler.GetPlayer()._Team.GetData()._diffuculty == mTeamData.DIFFICULTY.REALLY_EASY)
             {
                 multiplyer = 0.7f;
             }

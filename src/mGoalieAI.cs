@@ -181,7 +181,7 @@ public class mGoalieAI
 					}
 				}
 			}
-			else if(mBallStateManager.instance._Last_Shooting_Data.b_Event != mConstants.SCORE_EVENT.NONE)
+			else if(mBallStateManager.instance._Last_Shooting_Data.b_Event != mConstants.SCORE_EVENT.NO_DATA)
 			{
                 float _Z_Dif = Mathf.Abs(mBall.instance.transform.position.z - _AI._Team.Goalie.GetObject().transform.position.z);
 

@@ -64,7 +64,7 @@ public class mMatchCamera : mCameraInterface {
 			UpdateOutOfBoundsCamera ();
 			return;
 		}
-		if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.PlayerHasPossession) {
+		if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.Owned) {
 			// Assumes an owner exists whenever the ball state reports possession.
 			_Current_Camera_Target = mBall.instance.owner.transform.position;
 		} else if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.Passing) {

@@ -113,7 +113,7 @@ public class MatchInputManager : MonoBehaviour {
     /// </summary>
     public void ActivatePassButtonUI() {
 
-        if (MatchController.instance.GetInputPlayer().stateManager.getState() == mPlayerState.PlayerState.Move && mBall.instance.owner != null && mBall.instance.owner == MatchController.instance.GetInputPlayer()) {
+        if (MatchController.instance.GetInputPlayer().stateManager.getState() == mPlayerStateManager.mPlayerState.CONTROLLING && mBall.instance.owner != null && mBall.instance.owner == MatchController.instance.GetInputPlayer()) {
 
             MatchController.instance.GetInputPlayer().event_Manager.PassBall(MatchController.instance._Current_Pass_Target);
         }

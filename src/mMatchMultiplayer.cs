@@ -255,7 +255,7 @@ public class mMatchMultiplayer : mMatchInterface
     {
         // Goals in the pre-game only start the delayed ball reset and are not counted. Repeats
         // during the wait are ignored until the reset runs.
-        if (MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Pre_Game)
+        if (MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame)
         {
             if (hasScored)
             {

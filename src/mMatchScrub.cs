@@ -244,7 +244,7 @@ public class mMatchScrub : mMatchInterface
 	/// </summary>
 	public void ScoreGoal( int team_ID )
 	{
-        if (MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Pre_Game)
+        if (MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame)
         {
             if (hasScored)
             {

@@ -644,7 +644,7 @@ public class mMatchUI : MonoBehaviour {
 					// that moment; otherwise the clock sits at 00.00 until the state changes.
 					if (SHOT_TIMER <= 0) {
 						SHOT_TIMER = 0;
-						if (mBallStateManager.instance.GetState () == mBall.Ball_State.OWNED) {
+						if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.Owned) {
 							DisableShotClock ();
 							IncurPenalty ();
 						}

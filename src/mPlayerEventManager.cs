@@ -52,7 +52,7 @@ public class mPlayerEventManager  {
     /// back to the last owner.
     /// </summary>
     public void CastPoke() {
-        if (_Player.stateManager.getState() != mPlayerBallStateController.PlayerBallState.Neutral) return;
+        if (_Player.stateManager.getState() != mPlayerStateManager.mPlayerState.CONTROLLING) return;
 
         mPlayerControl _Target;
         if (mBall.instance.owner != null) _Target = mBall.instance.owner;
@@ -68,7 +68,7 @@ public class mPlayerEventManager  {
     }
 
     public void CastTackle(mPlayerControl _Tackle_Target) {
-        if (_Player.stateManager.getState() != mPlayerBallStateController.PlayerBallState.Neutral) return;
+        if (_Player.stateManager.getState() != mPlayerStateManager.mPlayerState.CONTROLLING) return;
 
         _Player.stateManager.Tackle(_Tackle_Target);
 

@@ -680,7 +680,7 @@ public class mPlayerStateManager{
         // warm-up; it is cleared either way.
         if(isQuickShotQueued && mBall.instance.owner == _Player)
         {
-            if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Warm_Up)
+            if(MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame)
             {
                 ExecuteQuickShot();
             }

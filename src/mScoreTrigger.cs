@@ -22,7 +22,7 @@ public class mScoreTrigger : MonoBehaviour
         {
             if (MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing
                 || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Face_Off_Free
-                || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Intermission)
+                || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame)
             {
                 if (other.tag == "Ball")
                 {
@@ -49,7 +49,7 @@ public class mScoreTrigger : MonoBehaviour
         {
             if (MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Playing
                 || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Face_Off_Free
-                || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.Intermission)
+                || MatchStateManager.instance.GetState() == MatchStateManager.Match_State.PreGame)
             {
                 if (other.tag == "Ball")
                 {

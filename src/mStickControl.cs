@@ -79,7 +79,7 @@ public class mStickControl
     {
         if (target_State != Stick_Position.Forward)
         {
-            if (MatchController.instance.GetInputPlayer().stateManager.getState() == StateManagerV2.playerState.actionMotion)
+            if (MatchController.instance.GetInputPlayer().stateManager.getState() == mPlayerStateManager.mPlayerState.CONTROLLING)
             {
                 if (mBall.instance.owner != null)
                 {

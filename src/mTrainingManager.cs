@@ -169,7 +169,7 @@ public class mTrainingManager : MonoBehaviour
 
         // Only refreshes the UI if it is open; completion can happen while the player is on
         // another screen.
-        if (mPlayerManagementUI.instance != null && mPlayerManagementUI.instance._UI_Obj.GetActive())
+        if (mPlayerManagementUI.instance != null && mPlayerManagementUI.instance._UI_Obj.activeSelf)
         {
             mPlayerManagementUI.instance.RefreshTrainingCost();
             mPlayerManagementUI.instance.DisableTrainingPopup();

@@ -38,7 +38,7 @@ public class mUIShotRecticle : MonoBehaviour
         if (mBall.instance != null && mBall.instance.owner != null && mBall.instance.owner.GetPlayer()._Team.GetID() == GameController.instance.GetPlayerID())
         {
             // If it is not on, turn it on. 
-            if (!_Recticle.GetActive())
+            if (!_Recticle.activeSelf)
             {
                 _Recticle.SetActive(true);
 
@@ -57,7 +57,7 @@ public class mUIShotRecticle : MonoBehaviour
         }
         else
         {
-            if (_Recticle.GetActive())
+            if (_Recticle.activeSelf)
             {
                 if (mBallStateManager.instance != null)
                 {

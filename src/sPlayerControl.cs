@@ -136,7 +136,7 @@ public class sPlayerControl : MonoBehaviour {
 				this.transform.LookAt (_Look_At_Position);	
 			} else {
 
-				if (PlayerBehaviourComponent.falling == Falling.InActive) {
+				if (PlayerBehaviourComponent.falling == Falling.Inactive) {
 					if (codeControlledRootMotion) {
 						// Scaled by _TurnFactor, so speed drops as input swings away from the
 						// facing and stops at 90 degrees or more.

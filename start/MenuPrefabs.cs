@@ -1,0 +1,36 @@
+// Prefab content (stands in for the UI prefabs that Unity's menus scene references): list rows,
+// ranking rows, swap cards, colour buttons, lobby rows, team rows, icon buttons and stat rows.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class MenuPrefabs
+{
+    public static GameObject ListElement, TeamRanking, Swap, ColorButton, Lobby, EditTeam, IconButton, StatBlub, PlayerRow;
+
+    /// <summary>Builds the prefabs once (they are assets and survive scene loads).</summary>
+    public static void BuildAll()
+    {
+        if (ListElement != null) return;
+        EngineLoop.Build(() =>
+        {
+            ListElement = Prefab("List_Element_Prefab", typeof(mTeamsButton));
+            TeamRanking = Prefab("_Team_Ranking_Prefab", typeof(mTeamRankingBulb));
+            Swap = Prefab("Swap_Prefab", typeof(mUIPlayerManagementBulb), typeof(mPlayerSwapBurb));
+            ColorButton = Prefab("_Color_Prefab", typeof(mUIColorButton));
+            Lobby = Prefab("_Lobby_Prefab", typeof(mUILobbyObject));
+            EditTeam = Prefab("_Team_Prefab", typeof(mUITeamsEditInfoButton));
+            IconButton = Prefab("_Prefab", typeof(mTeamsButton));
+            StatBlub = Prefab("_Blub_Prefab", typeof(mPlayerStatBlub));
+            PlayerRow = Prefab("continue_Player_Prefab", typeof(mUIPlayerManagementBulb));
+        });
+    }
+
+    static GameObject Prefab(string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        foreach (Type t in components) MenusScene.Fill((Component)go.AddComponent(t), go.transform, 2);
+        Resources.Register("UI/" + name, go);
+        return go;
+    }
+}

@@ -1,0 +1,287 @@
+// Host part: the prefabs that Unity's Resources folder and Photon would hold ("Player", "Ball", sticks, "Target",
+// "NetworkPlayer", "NetworkBall", the arena's shadow), built once with no lifecycle, plus small scene-building helpers.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+
+/// <summary>Small helpers the scene builders share: plain objects, UI leaves, blank art.</summary>
+public static class Kit
+{
+    public static GameObject Obj(string name, Transform parent = null) { return Obj(name, parent, Vector3.zero); }
+
+    public static GameObject Obj(string name, Transform parent, Vector3 localPosition)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    public static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        return Obj(name, parent).AddComponent<T>();
+    }
+
+    public static Transform Point(string name, Transform parent, Vector3 localPosition)
+    {
+        return Obj(name, parent, localPosition).transform;
+    }
+
+    public static Text Text(string name, Transform parent, string text = "")
+    {
+        Text t = Add<Text>(name, parent);
+        t.text = text;
+        return t;
+    }
+
+    public static Sprite Sprite(string name)
+    {
+        Texture2D tex = new Texture2D(64, 64) { name = name };
+        Sprite s = UnityEngine.Sprite.Create(tex, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));
+        s.name = name;
+        return s;
+    }
+
+    public static Material Mat(string name) { return new Material() { name = name }; }
+
+    /// <summary>
+    /// Gives every still-null engine-typed serialized field (GameObject, Transform, UI and other UnityEngine
+    /// components, Sprite, Material, textures) of c its own blank child or asset, named after the field, as the
+    /// scene file would; fields of project types are left to the scene builder.
+    /// </summary>
+    public static void Fill(Component c)
+    {
+        for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                if (f.GetValue(c) as UnityEngine.Object != null) continue;
+                Type ft = f.FieldType;
+                if (ft.Namespace == null || !ft.Namespace.StartsWith("UnityEngine")) continue;
+                object v = null;
+                if (ft == typeof(GameObject)) v = Obj(f.Name, c.transform);
+                else if (typeof(Transform).IsAssignableFrom(ft)) { GameObject g = Obj(f.Name, c.transform); v = ft == typeof(Transform) ? g.transform : g.AddComponent(ft); }
+                else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract) v = Obj(f.Name, c.transform).AddComponent(ft);
+                else if (ft == typeof(UnityEngine.Sprite)) v = Sprite(f.Name);
+                else if (ft == typeof(Material)) v = Mat(f.Name);
+                else if (ft == typeof(Texture2D) || ft == typeof(Texture)) v = new Texture2D(64, 64) { name = f.Name };
+                if (v != null) f.SetValue(c, v);
+            }
+    }
+
+    /// <summary>TransformControl: the hand sockets a stick copies its offset from when linked to a player.</summary>
+    public static TransformControl StickSockets()
+    {
+        TransformControl tc = Add<TransformControl>("TransformControl");
+        tc.StickTransformLeftHand = Obj("StickTransformLeftHand", tc.transform, new Vector3(0f, 0.05f, 0f));
+        tc.StickTransformRightHand = Obj("StickTransformRightHand", tc.transform, new Vector3(0f, 0.05f, 0f));
+        tc.StickTransformNoCradleLeft = Obj("StickTransformNoCradleLeft", tc.transform, new Vector3(0f, 0.1f, 0f));
+        tc.StickTransformNoCradleRight = Obj("StickTransformNoCradleRight", tc.transform, new Vector3(0f, 0.1f, 0f));
+        return tc;
+    }
+
+    public static List<Text> Texts(string name, Transform parent, int count)
+    {
+        List<Text> list = new List<Text>();
+        for (int i = 0; i < count; i++) list.Add(Text(name + "_" + i, parent, "-"));
+        return list;
+    }
+}
+
+public static class Prefabs
+{
+    public static void RegisterAll()
+    {
+        EngineLoop.Build(() =>
+        {
+            Resources.Register("Player", Player("Player", false));
+            Resources.Register("NetworkPlayer", Player("NetworkPlayer", true));
+            Resources.Register("Ball", Ball("Ball", false));
+            Resources.Register("NetworkBall", Ball("NetworkBall", true));
+            Resources.Register("Stick", Stick("Stick", 1.1f));
+            Resources.Register("Long_Stick", Stick("Long_Stick", 1.8f));
+            Resources.Register("Goalie_Stick", Stick("Goalie_Stick", 1.3f));
+            Resources.Register("Target", Target());
+            Resources.Register("Shadow", Shadow());
+            Resources.Register("Demo_Instanced", DemoInstanced());
+            Resources.Register("Shield_Bullet", ShieldBullet());
+        });
+    }
+
+    /// <summary>
+    /// A field athlete: mPlayerControl with its body (Rigidbody, NavMeshAgent, capsule, ball trigger box), the
+    /// locomotion components it reads (PlayerControl, PlayerBehaviour, StickControl, Animator), the stick
+    /// reference points, a four-slot uniform mesh (upper, lower, unused, head) and the jersey number meshes.
+    /// </summary>
+    static GameObject Player(string name, bool network)
+    {
+        GameObject go = new GameObject(name);
+        go.tag = "mPlayer";
+        Transform t = go.transform;
+
+        Rigidbody rb = go.AddComponent<Rigidbody>();
+        rb.isKinematic = true;
+        rb.useGravity = false;
+        CapsuleCollider cap = go.AddComponent<CapsuleCollider>();
+        cap.height = 1.8f;
+        cap.radius = 0.4f;
+        cap.center = new Vector3(0f, 0.9f, 0f);
+        BoxCollider ballBox = go.AddComponent<BoxCollider>();
+        ballBox.isTrigger = true;
+        ballBox.center = new Vector3(0f, 1f, 0.3f);
+        ballBox.size = new Vector3(1.2f, 2f, 1.4f);
+        NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
+        agent.speed = 6f;
+        Animator anim = go.AddComponent<Animator>();
+        PlayerBehaviour behaviour = go.AddComponent<PlayerBehaviour>();
+        go.AddComponent<PlayerConfig>();
+
+        // Hands the stick is parented to (by handedness) and the model.
+        GameObject model = Kit.Obj("Model", t);
+        GameObject leftHand = Kit.Obj("LeftHand", model.transform, new Vector3(-0.3f, 1.1f, 0.2f));
+        GameObject rightHand = Kit.Obj("RightHand", model.transform, new Vector3(0.3f, 1.1f, 0.2f));
+        StickControl stickControl = go.AddComponent<StickControl>();
+        stickControl.LeftHand = leftHand;
+        stickControl.RightHand = rightHand;
+        PlayerControl control = go.AddComponent<PlayerControl>();
+        control.playerBehaviour = go.GetComponent<PlayerBehaviour>();
+
+        mPlayerControl mpc = go.AddComponent<mPlayerControl>();
+        mpc.rBody = rb;
+        mpc.NM_Agent = agent;
+        mpc._Animator = anim;
+        mpc._Collider = cap;
+        mpc._Ball_Collider = ballBox;
+        mpc.Model_Obj = model;
+        mpc.stick_Point = Kit.Point("Stick_Point", t, new Vector3(0.3f, 1.1f, 0.4f));
+        mpc._Tackle_Center = Kit.Point("Tackle_Center", t, new Vector3(0f, 1f, 0.6f));
+        mpc.Left_Hand_IK_Target = leftHand.transform;
+
+        mStickPointManager points = Kit.Add<mStickPointManager>("Stick_Points", t);
+        Transform pt = points.transform;
+        points.Idle = Kit.Point("Idle", pt, new Vector3(0.3f, 1.2f, 0.3f));
+        points.Left = Kit.Point("Left", pt, new Vector3(-0.4f, 1.4f, 0.2f));
+        points.Left_Forward = Kit.Point("Left_Forward", pt, new Vector3(-0.3f, 1.5f, 0.6f));
+        points.Right = Kit.Point("Right", pt, new Vector3(0.5f, 1.4f, 0.2f));
+        points.Right_Forward = Kit.Point("Right_Forward", pt, new Vector3(0.4f, 1.5f, 0.6f));
+        points.Back = Kit.Point("Back", pt, new Vector3(0.4f, 1.6f, -0.4f));
+        points.Shooting_1 = Kit.Point("Shooting_1", pt, new Vector3(0.5f, 1.8f, -0.3f));
+        points.Defense_Idle = Kit.Point("Defense_Idle", pt, new Vector3(0f, 1.3f, 0.6f));
+        mpc.stick_Point_References = points;
+
+        SkinnedMeshRenderer body = model.AddComponent<SkinnedMeshRenderer>();
+        Material[] mats = new Material[4];
+        string[] slots = { "Upper", "Lower", "Skin", "Head" };
+        for (int i = 0; i < 4; i++)
+        {
+            mats[i] = Kit.Mat("Uniform_" + slots[i]);
+            mats[i].SetColor("_BaseColor", Color.white);
+            mats[i].SetColor("_RED_Mask_Color", Color.red);
+            mats[i].SetColor("_GREEN_Mask_Color", Color.green);
+        }
+        body.sharedMaterials = mats;
+        mpc._Skinned_Mesh = body;
+        mpc._Front_Number = Number("Front_Number", model.transform);
+        mpc._Front_Number_Left = Number("Front_Number_Left", model.transform);
+        mpc._Front_Number_Right = Number("Front_Number_Right", model.transform);
+        mpc._Back_Number = Number("Back_Number", model.transform);
+        mpc._Back_Number_Left = Number("Back_Number_Left", model.transform);
+        mpc._Back_Number_Right = Number("Back_Number_Right", model.transform);
+
+        IKControl ik = go.AddComponent<IKControl>();
+        ik.ikActive = true;
+        ik._Control = mpc;
+
+        if (network)
+        {
+            PhotonView view = go.AddComponent<PhotonView>();
+            mNetworkCharacter nc = go.AddComponent<mNetworkCharacter>();
+            mpc._Photon_View = view;
+            mpc._Network_Character = nc;
+        }
+        return go;
+    }
+
+    static SkinnedMeshRenderer Number(string name, Transform parent)
+    {
+        SkinnedMeshRenderer r = Kit.Add<SkinnedMeshRenderer>(name, parent);
+        r.sharedMaterial = Kit.Mat(name);
+        return r;
+    }
+
+    /// <summary>The ball: tagged "Ball" for the score triggers, a body that physics and the ball states drive.</summary>
+    static GameObject Ball(string name, bool network)
+    {
+        GameObject go = new GameObject(name);
+        go.tag = "Ball";
+        Rigidbody rb = go.AddComponent<Rigidbody>();
+        rb.isKinematic = true;
+        rb.useGravity = false;
+        SphereCollider sphere = go.AddComponent<SphereCollider>();
+        sphere.radius = 0.1f;
+        go.AddComponent<MeshRenderer>().sharedMaterial = Kit.Mat("Ball");
+        mBall ball = go.AddComponent<mBall>();
+        ball.rBody = rb;
+        ball._Shadow = Kit.Add<Image>("Ball_Shadow", go.transform);
+        if (network)
+        {
+            PhotonView view = go.AddComponent<PhotonView>();
+            mNetworkBall nb = go.AddComponent<mNetworkBall>();
+            ball.network_View = view;
+            ball.networkBall = nb;
+        }
+        return go;
+    }
+
+    /// <summary>A stick: the ball point in its head, the two hand sockets and the mesh that takes the stick colours.</summary>
+    static GameObject Stick(string name, float length)
+    {
+        GameObject go = new GameObject(name);
+        mStick stick = go.AddComponent<mStick>();
+        GameObject model = Kit.Obj("Model", go.transform);
+        model.AddComponent<MeshRenderer>().sharedMaterial = Kit.Mat(name);
+        stick.Model_Obj = model;
+        stick.Ball_Point = Kit.Point("Ball_Point", model.transform, new Vector3(0f, length, 0f));
+        stick.r_Hand = Kit.Point("R_Hand", model.transform, new Vector3(0f, 0.2f, 0f));
+        stick._l_Hand = Kit.Point("L_Hand", model.transform, new Vector3(0f, 0.6f, 0f));
+        return go;
+    }
+
+    static GameObject Target()
+    {
+        GameObject go = new GameObject("Target");
+        go.AddComponent<MeshRenderer>().sharedMaterial = Kit.Mat("Target");
+        go.AddComponent<SphereCollider>().isTrigger = true;
+        return go;
+    }
+
+    static GameObject Shadow()
+    {
+        GameObject go = new GameObject("Shadow");
+        go.AddComponent<Image>();
+        return go;
+    }
+
+    /// <summary>The cube SimpleGPUInstancingExample scatters (its MeshRenderer takes a property block).</summary>
+    static GameObject DemoInstanced()
+    {
+        GameObject go = new GameObject("Demo_Instanced");
+        go.AddComponent<MeshRenderer>().sharedMaterial = Kit.Mat("Instanced");
+        return go;
+    }
+
+    /// <summary>The ball ForceShieldShootBall fires: a body that flies straight and removes itself after its lifetime.</summary>
+    static GameObject ShieldBullet()
+    {
+        GameObject go = new GameObject("Shield_Bullet");
+        Rigidbody rb = go.AddComponent<Rigidbody>();
+        rb.useGravity = false;
+        go.AddComponent<SphereCollider>().radius = 0.2f;
+        go.AddComponent<MeshRenderer>().sharedMaterial = Kit.Mat("Bullet");
+        go.AddComponent<ValraTix.ForceShieldDestroyBall>().lifetime = 5f;
+        return go;
+    }
+}
