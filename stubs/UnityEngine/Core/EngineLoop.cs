@@ -295,7 +295,8 @@ namespace UnityEngine
         static readonly Type[] s_SceneSingles = { typeof(Camera), typeof(Canvas), typeof(UnityEngine.EventSystems.EventSystem) };
 
         // Fills null serialized references: the scene's own component of that type if it has one, else a blank
-        // placeholder named after the field (a child of its owner). Prefabs only look inside themselves.
+        // placeholder named after the field (a child of its owner); a script type the scene doesn't hold stays null,
+        // as it would in Unity, since such fields are set at run time. Prefabs only look inside themselves.
         internal static void FillScene(List<GameObject> roots, List<GameObject> lookIn)
         {
             s_Building++;
@@ -320,11 +321,8 @@ namespace UnityEngine
                         else if (v == null && typeof(Transform).IsAssignableFrom(t)) v = Placeholder(mb, f.Name).AddComponent(t);
                         else if (v == null && typeof(Component).IsAssignableFrom(t))
                         {
-                            if (IsProjectType(t) && mb.gameObject.m_IsAsset) continue;
-                            GameObject p = Placeholder(mb, f.Name);
-                            v = p.AddComponent(t);
-                            lookIn.Add(p);
-                            if (v is MonoBehaviour added) queue.Enqueue(added);
+                            if (IsProjectType(t)) continue;
+                            v = Placeholder(mb, f.Name).AddComponent(t);
                         }
                         else if (v == null)
                         {
