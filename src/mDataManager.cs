@@ -1072,7 +1072,8 @@ public class mDataManager
         //Sort them
         _Elems.Sort((c1, c2) => c2.CompareTo(c1));
 
-        int _Index = 0;
+        // Below every team, the player ranks last.
+        int _Index = _Elems.Count + 1;
         //Find Player RT in the list
         for (int i = 0; i < _Elems.Count; i ++)
         {

@@ -192,9 +192,9 @@ public class mMatchStandard : mMatchInterface
               GameController.instance._Last_Game_Winner = GameController.instance.enemy_Team_Data;
               //lose is set to true, meaning they can't continue in the tournement, the player must wait till next season
               mDataManager.instance.SetPlayerLose(true);
-              // Placement is taken from the game number before it is incremented. Losing in game 1
-              // gives 5 - 1 = 4, and losing in game 2 gives 3.
-              mDataManager.instance.SetTournementPlacement(mDataManager.instance.GetTournementNumber(), 5 - tournement_Games);
+              // Placement is taken from the game number before it is incremented. Losing the final
+              // (game 4) gives 6 - 4 = 2, the semi-final 3, and losing in game 1 gives 5.
+              mDataManager.instance.SetTournementPlacement(mDataManager.instance.GetTournementNumber(), 6 - tournement_Games);
               tournement_Games++;
               //For Round Two, Make The enemy Teams For the 2nd Round
               if (tournement_Games == 2)

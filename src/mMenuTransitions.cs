@@ -78,7 +78,7 @@ public class mMenuTransitions : MonoBehaviour {
     }
     public void MultiplayerToMainMenu()
     {
-        SidewaysTransitionBetweenMenus(mUIMultiplayer.instance._Container, MainMenuController.instance._Main_Menu_Obj, new PanelExecution(mUIMultiplayer.instance.Close), new PanelExecution(MainMenuController.instance.CloseUI), -1);
+        SidewaysTransitionBetweenMenus(mUIMultiplayer.instance._Container, MainMenuController.instance._Main_Menu_Obj, new PanelExecution(mUIMultiplayer.instance.Close), new PanelExecution(MainMenuController.instance.OpenUI), -1);
     }
     public void TeamToMainMenu()
     {

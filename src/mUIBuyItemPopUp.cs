@@ -59,10 +59,6 @@ public class mUIBuyItemPopUp : MonoBehaviour
         _Discription_Field.gameObject.SetActive(false);
     }
 
-    /// <summary>
-    /// The name and cost are read from the upper set list whatever the type, so lower, helmet and
-    /// stick sets at the same index are expected to share them.
-    /// </summary>
     public void OpenUIJersey(int _Texture_ID, _BUY_TYPE n_TYPE)
     {
         _Obj.SetActive(true);
@@ -91,11 +87,12 @@ public class mUIBuyItemPopUp : MonoBehaviour
             Text += "Helmet ";
         }
 
-        Text += mCustomizeDataManager.instance._Upper_Sets[_Jersey_Set_Index]._Name + "\n";
+        System.Collections.Generic.List<mCustomizeSetData> _Sets = n_TYPE == _BUY_TYPE.LOWER ? mCustomizeDataManager.instance._Lower_Sets : n_TYPE == _BUY_TYPE.HELM ? mCustomizeDataManager.instance._Helmet_Sets : n_TYPE == _BUY_TYPE.STICK ? mCustomizeDataManager.instance._Stick_Sets : mCustomizeDataManager.instance._Upper_Sets;
+        Text += _Sets[_Jersey_Set_Index]._Name + "\n";
 
         _Discription_Field.text = Text;
 
-        _Active_Object_Cost = mCustomizeDataManager.instance._Upper_Sets[_Texture_ID]._Cost;
+        _Active_Object_Cost = _Sets[_Texture_ID]._Cost;
 
         JERSEYS_BUY_BUTTON_ICON.text = _Active_Object_Cost.ToString();
         _type = n_TYPE;

@@ -810,8 +810,7 @@ public class mUILeagueManager : MonoBehaviour
         MainMenuController.instance._Control_Button.onClick.RemoveAllListeners();
         MainMenuController.instance._Control_Button.onClick.AddListener(mMenuTransitions.instance.LeagueContinueToMainMenu);
 
-        // The game number is 1-based, so teamNumber-1 picks the current opponent. The flag and
-        // name lines below use active_team_id instead, which is set only in OpenConfirmLeagueUI.
+        // The game number is 1-based, so teamNumber-1 picks the current opponent.
         int teamNumber = mDataManager.instance.GetCurrentSeasonGame();
         
         List<mTeamData> loaded_Teams =  mDataManager.instance.LoadSeasonData();
@@ -835,9 +834,9 @@ public class mUILeagueManager : MonoBehaviour
         continue_Enemy_Team_Rating.text = "Rank #: " + loaded_Teams[teamNumber-1]._Position.ToString();
         continue_Player_WINLOSE.text = mDataManager.instance.GetWinsCurrentSeason().ToString() + " - " + mDataManager.instance.GetLosesCurrentSeason().ToString();
         
-        continue_Enemy_Flag.sprite = mDataManager.instance.GetIconSprite(loaded_Teams[active_team_id]._Team_Flag_ID);
+        continue_Enemy_Flag.sprite = mDataManager.instance.GetIconSprite(loaded_Teams[teamNumber-1]._Team_Flag_ID);
         continue_Player_Flag.sprite = mDataManager.instance.GetIconSprite(GameController.instance._Team_Data._Team_Flag_ID);
-        continue_Current_Info.text = GameController.instance._Team_Data._Display_Name + " \nvs\n" + loaded_Teams[active_team_id]._Display_Name;
+        continue_Current_Info.text = GameController.instance._Team_Data._Display_Name + " \nvs\n" + loaded_Teams[teamNumber-1]._Display_Name;
 
         continue_Current_Game.text =  "Game " + mDataManager.instance.GetCurrentSeasonGame().ToString();
 
@@ -1031,8 +1030,7 @@ public class mUILeagueManager : MonoBehaviour
         
 
 
-        // The stored game number is 0-based here, so one is added for display.
-        confirm_Game_Info_TXT.text = "TOURNAMENT " + (mDataManager.instance.GetTournementGameNumber()+1);
+        confirm_Game_Info_TXT.text = "TOURNAMENT " + mDataManager.instance.GetTournementGameNumber();
 
         // Apply Game Data to Opponent
         // 1. Uniform

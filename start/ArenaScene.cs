@@ -17,7 +17,7 @@ public static class ArenaScene
     {
         // Opened directly (as in the editor) the arena brings its own GameController; coming from the menus the
         // DontDestroyOnLoad one is still there. It is built first so its Start (DM.InitData) runs before the match's.
-        if (Object.FindObjectOfType<GameController>() == null) GameControllerObject.Build();
+        if (Object.FindObjectOfType<GameController>() == null) { GameControllerObject.Build(); Kit.Add<EditorTeam>("EditorTeam"); }
         if (Object.FindObjectOfType<mTrainingManager>() == null && mTrainingManager.instance == null) Kit.Add<mTrainingManager>("TrainingManager");
         if (Object.FindObjectOfType<mRandomNameGenerator>() == null && mRandomNameGenerator.instance == null) Kit.Add<mRandomNameGenerator>("RandomNameGenerator");
         if (Object.FindObjectOfType<mConnectionManager>() == null) Kit.Add<mConnectionManager>("ConnectionManager");
@@ -259,9 +259,17 @@ public static class ArenaScene
         ui.coins_Perfect_Poke = Kit.Text("Coins_Perfect_Poke", coins);
         ui.coins_Total = Kit.Text("Coins_Total", coins);
         ui._Post_Game_Winner_Field = Kit.Text("Post_Game_Winner", coins);
-        Button("Main_Menu_Button", coins, "MAIN MENU", () => mMatchUI.instance.ClickMainMenu());
-        Button("Continue_Button", coins, "CONTINUE", () => mMatchUI.instance.ClickContinue());
-        Button("Upgrade_Button", coins, "UPGRADE", () => mMatchUI.instance.ClickUpgradePlayers());
+        // The match's end buttons; the scrimmage shows the locked or the unlocked group by the purchase check.
+        ui._BTN_GROUP_Standard = Kit.Obj("Standard_Buttons", coins);
+        ui._BTN_GROUND_Scrub_Locked = Kit.Obj("Scrub_Locked_Buttons", coins);
+        ui._BTN_GROUND_Scrub_Unlocked = Kit.Obj("Scrub_Unlocked_Buttons", coins);
+        foreach (GameObject g in new[] { ui._BTN_GROUP_Standard, ui._BTN_GROUND_Scrub_Locked, ui._BTN_GROUND_Scrub_Unlocked })
+            Button("Main_Menu_Button", g.transform, "MAIN MENU", () => mMatchUI.instance.ClickMainMenu());
+        Button("Upgrade_Button", ui._BTN_GROUP_Standard.transform, "UPGRADE", () => mMatchUI.instance.ClickUpgradePlayers());
+        Button("Buy_Game_Button", ui._BTN_GROUND_Scrub_Locked.transform, "BUY FULL GAME", () => mMatchUI.instance.ClickBuyGame());
+        Button("Continue_Button", ui._BTN_GROUND_Scrub_Unlocked.transform, "PLAY AGAIN", () => mMatchUI.instance.ClickContinue());
+        ui._BTN_GROUND_Scrub_Locked.SetActive(false);
+        ui._BTN_GROUND_Scrub_Unlocked.SetActive(false);
 
         // Pre-game player cards.
         ui._Player_Info_Obj = Kit.Obj("Player_Info", u);
@@ -341,5 +349,26 @@ public static class ArenaScene
         j.stick_ID = id;
         j.joystick_Ref = Kit.Add<Image>("Knob", rt);
         return j;
+    }
+}
+
+/// <summary>
+/// Scene content for the arena opened directly: the editor's saved data holds a created team, so on a data
+/// folder without one this saves one as team creation would (roster, names, the first flag unlocked), after
+/// GameController's Start (DM.InitData) and before the match builds its teams.
+/// </summary>
+public class EditorTeam : MonoBehaviour
+{
+    void Start()
+    {
+        if (mDataManager.instance.isTeamCreated()) return;
+        mTeamData team = GameController.instance._Team_Data;
+        team.GeneratePlayerData(500);
+        team._Name = team._Display_Name = "Editor Team";
+        team._Abbrevation = "EDT";
+        mDataManager.instance.SetIconUnLocked(team._Team_Flag_ID = mDataManager.instance.GetAllIcons()[0]._ID, true);
+        mDataManager.instance.SetTeamCreated();
+        mDataManager.instance.UpdateTeamPositions();
+        mDataManager.instance.SaveTeamData();
     }
 }

@@ -44,6 +44,7 @@ public static class DemosScene
         shield.AddComponent<MeshRenderer>().sharedMaterial = Kit.Mat("ForceShield");
         shield.AddComponent<SphereCollider>().radius = 2f;
         shield.AddComponent<ValraTix.ForceShieldImpactDetection>();
+        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);   // the pointer rests on the shield
         GameObject shooter = Kit.Obj("ShieldShooter", null, new Vector3(0f, 1f, -9f));
         ValraTix.ForceShieldShootBall shoot = shooter.AddComponent<ValraTix.ForceShieldShootBall>();
         shoot.bullet = ((GameObject)Resources.Load("Shield_Bullet")).GetComponent<Rigidbody>();

@@ -10,12 +10,16 @@ public static class GameControllerObject
     /// Builds the GameController object (call it inside a scene build). If a live GameController
     /// already exists (menus -> arena), that one's object is returned and nothing is built.
     /// </summary>
+    /// <summary>The mode set on the scene's GameController (its init_Game_Type field in the editor).</summary>
+    public static GameController.GAME_TYPE InitGameType = GameController.GAME_TYPE.STANDARD;
+
     public static GameObject Build()
     {
         if (GameController.instance != null) return GameController.instance.gameObject;
 
         GameObject root = new GameObject("GameController");
         GameController gc = root.AddComponent<GameController>();
+        gc.init_Game_Type = InitGameType;
         gc.csvTeamData = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "teams.csv")));
         gc.csvTeamData.name = "teams";
         gc._Formation_Manager = BuildFormations(root.transform);
@@ -62,7 +66,8 @@ public static class GameControllerObject
     }
 
     // ---------------------------------------------------------------- formations
-    // Team 0 defends the net at -x and attacks +x (team 1 is mirrored by mFormationTether);
+    // Written as if team 0 attacked +x; Formation() negates x and sets yaw 270, since team 0 defends
+    // the net at +x (Local_Net) and attacks -x (team 1 is mirrored by mFormation);
     // the field is x -51..51, z -27..27 (mConstants). Slot order: D1 D2 D3 M1 M2 M3 A1 A2 A3 G.
     static readonly float[] Full = { -30, -8, -32, 0, -30, 8, -2, -14, -2, 0, -2, 14, 28, -8, 32, 0, 28, 8, -40, 0 };
 
@@ -117,7 +122,7 @@ public static class GameControllerObject
         for (int i = 0; i < 10; i++)
         {
             if (slots != "ALL" && Array.IndexOf(slots.Split(' '), Slots[i]) < 0) continue;
-            t[i] = Point(f.transform, Slots[i], new Vector3(p[i * 2], 0, p[i * 2 + 1]), new Vector3(0, 90, 0));
+            t[i] = Point(f.transform, Slots[i], new Vector3(-p[i * 2], 0, p[i * 2 + 1]), new Vector3(0, 270, 0));
         }
         f.Defender_1 = t[0]; f.Defender_2 = t[1]; f.Defender_3 = t[2];
         f.Midfielder_1 = t[3]; f.Midfielder_2 = t[4]; f.Midfielder_3 = t[5];

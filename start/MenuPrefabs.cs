@@ -15,12 +15,16 @@ public static class MenuPrefabs
         EngineLoop.Build(() =>
         {
             ListElement = Prefab("List_Element_Prefab", typeof(mTeamsButton));
+            ListElement.AddComponent<Button>().onClick.AddPersistentListener(ListElement.GetComponent<mTeamsButton>().OnClickButton);
             TeamRanking = Prefab("_Team_Ranking_Prefab", typeof(mTeamRankingBulb));
-            Swap = Prefab("Swap_Prefab", typeof(mUIPlayerManagementBulb), typeof(mPlayerSwapBurb));
+            Swap = Prefab("Swap_Prefab", typeof(mUIPlayerManagementBulb), typeof(mPlayerSwapBurb), typeof(CanvasGroup), typeof(DragHandler));
+            Swap.AddComponent<Button>().onClick.AddPersistentListener(Swap.GetComponent<mUIPlayerManagementBulb>().OnClick);
             ColorButton = Prefab("_Color_Prefab", typeof(mUIColorButton));
             Lobby = Prefab("_Lobby_Prefab", typeof(mUILobbyObject));
             EditTeam = Prefab("_Team_Prefab", typeof(mUITeamsEditInfoButton));
+            EditTeam.AddComponent<Button>().onClick.AddPersistentListener(EditTeam.GetComponent<mUITeamsEditInfoButton>().OnClick);
             IconButton = Prefab("_Prefab", typeof(mTeamsButton));
+            IconButton.AddComponent<Button>().onClick.AddPersistentListener(IconButton.GetComponent<mTeamsButton>().OnClickButton);
             StatBlub = Prefab("_Blub_Prefab", typeof(mPlayerStatBlub));
             PlayerRow = Prefab("continue_Player_Prefab", typeof(mUIPlayerManagementBulb));
         });

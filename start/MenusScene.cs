@@ -17,12 +17,12 @@ public static class MenusScene
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.AddComponent<AudioListener>();
+        // Showcase players (the creation screen's player and the main menu pair), awake before the menus:
+        // mUILeagueManager.Awake hides the second one until the match preview.
+        GameObject p1 = Player("Showcase_Player_1"), p2 = Player("Showcase_Player_2");
         Transform canvas = Panel(null, "Canvas", true);
         canvas.gameObject.AddComponent<Canvas>();
 
-        // Showcase players (the creation screen's player and the main menu pair).
-        GameObject p1 = Player("Showcase_Player_1"), p2 = Player("Showcase_Player_2");
-        p2.SetActive(false);
         AddByName("TransformControl", "TransformControl");
 
         // Created first: its Awake must not wait for the draft panel to open.
@@ -47,6 +47,8 @@ public static class MenusScene
         mm._Sound_Image = Button(menu, "Button_Sound", "Sound", mm.ClickSound).GetComponent<Image>();
         Button(menu, "Button_Team", "Team", () => mMenuTransitions.instance.MainMenuToTeam());
         Button(menu, "Button_Discord", "Discord", mm.ClickDiscord);
+        Button(menu, "Button_Xbox", "Xbox", mm.ClickXbox);
+        Button(menu, "Button_PS4", "PS4", mm.ClickPS4);
         mm._Player_1 = p1; mm._Player_2 = p2;
         mm._DEBUG_OBJECT = Panel(mmGo.transform, "Debug", true).gameObject;
         mm._Test_Info = Label(mm._DEBUG_OBJECT.transform, "Test_Info", "");
@@ -71,6 +73,21 @@ public static class MenusScene
         Label(fl._Draft_Obj.transform, "Title", "Draft your players");
         Button(fl._Draft_Obj.transform, "Button_Done", "Done", () => mMenuTransitions.instance.FreshRosterToMainMenu());
         Fill(draft, fl._Draft_Obj.transform, 0);
+        // Draft taps: the cards, the slots (ids in OpenDataAtIndex's order), and a roster label and entry per slot.
+        foreach (mCardUI card in new[] { draft._Card_1, draft._Card_2, draft._Card_3 }) card.gameObject.AddComponent<Button>().onClick.AddPersistentListener(card.CLICK_CARD);
+        mUIDraftPositionPreview[] slots = { draft.SLOT_MID_1, draft.SLOT_MID_2, draft.SLOT_MID_3, draft.SLOT_ATK_1, draft.SLOT_ATK_2,
+            draft.SLOT_ATK_3, draft.SLOT_DEF_1, draft.SLOT_DEF_2, draft.SLOT_DEF_3, draft.SLOT_GOAL };
+        for (int i = 0; i < slots.Length; i++)
+        {
+            slots[i]._ID = i;
+            slots[i].gameObject.AddComponent<Button>().onClick.AddPersistentListener(slots[i].OnClickPreview);
+            mPlayerLabelUI label = Panel(fl._Draft_Obj.transform, "Label_" + (i + 1), true).gameObject.AddComponent<mPlayerLabelUI>();
+            label.placement_ID = i;
+            label.gameObject.AddComponent<Button>().onClick.AddPersistentListener(label.CLICK_LABEL);
+            mTeamDraftUIEntry entry = Panel(fl._Draft_Obj.transform, "Entry_" + (i + 1), true).gameObject.AddComponent<mTeamDraftUIEntry>();
+            entry._SLOT_ID = i + 1;
+            entry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(entry.OnClick);
+        }
 
         Controller<mMenuTransitions>(canvas, "MenuTransitions", null);
 
@@ -82,16 +99,75 @@ public static class MenusScene
         league._Player_Object_2 = p2.GetComponent<mPlayerControl>();
         Fill(league, league._Current_Season_Obj.transform, 0);
         league._Team_Ranking_Scroll.AddComponent<ScrollRect>();
+        foreach (GameObject g in new[] { league._Unselected_Rect_Scroll, league._Selected_Rect_Scroll, league.confirm_Player_Rect_1, league.confirm_Player_Rect_2 }) g.AddComponent<ScrollRect>();
+        // The twelve season slots and the continue rows carry their game number; a season slot tap moves the cursor.
+        mTeamsButton[] slots12 = { league.season_Team_1, league.season_Team_2, league.season_Team_3, league.season_Team_4, league.season_Team_5, league.season_Team_6,
+            league.season_Team_7, league.season_Team_8, league.season_Team_9, league.season_Team_10, league.season_Team_11, league.season_Team_12 };
+        mTeamsButton[] rows12 = { league.continue_Team_1, league.continue_Team_2, league.continue_Team_3, league.continue_Team_4, league.continue_Team_5, league.continue_Team_6,
+            league.continue_Team_7, league.continue_Team_8, league.continue_Team_9, league.continue_Team_10, league.continue_Team_11, league.continue_Team_12 };
+        for (int i = 0; i < 12; i++)
+        {
+            slots12[i]._ID = rows12[i]._ID = i + 1; slots12[i]._Is_Active = true;
+            foreach (mTeamsButton b in new[] { slots12[i], rows12[i] }) { UnityEngine.Object.DestroyImmediate(b._Ref_Button.gameObject); b._Ref_Button = null; }  // no team picked yet
+            slots12[i].gameObject.AddComponent<Button>().onClick.AddPersistentListener(slots12[i].OnClickButton);
+        }
+        // Each screen's parts sit in its own panel (picker, continue, confirm, bracket and their pop-ups).
+        (string, GameObject)[] panels = { ("season_Team_", league._Create_Season_Obj), ("new_", league._Create_Season_Obj), ("_Selected_", league._Create_Season_Obj),
+            ("_Unselected_", league._Create_Season_Obj), ("_Active_Button", league._Create_Season_Obj), ("_Count_Text", league._Create_Season_Obj),
+            ("_New_Season", league._Create_Season_Obj), ("confirm_", league._Confirm_Game_Obj), ("_Team_Ranking_", league._Team_Ranking_Obj),
+            ("_Team_Ranking_Obj", league._Current_Season_Obj), ("_Abandon_PopUp", league._Current_Season_Obj), ("_Tournement_PopUp", league._Tournement_Object),
+            ("tournement_Control", league._Tournement_Object), ("tournement_", league._Tournement_PopUp), ("Bracket_", league._Tournement_Object), ("_Winner_Text", league._Tournement_Object) };
+        foreach (Transform t in league.transform.Cast<Transform>().Concat(league._Current_Season_Obj.transform.Cast<Transform>()).ToArray())
+            foreach ((string prefix, GameObject panel) in panels)
+                if (t.name.StartsWith(prefix) && t.gameObject != panel) { t.SetParent(panel.transform, false); break; }
+        league._Team_Ranking_Obj.SetActive(false); league._Abandon_PopUp.SetActive(false); league._Tournement_PopUp.SetActive(false);
+        league.tournement_Control.onClick.AddPersistentListener(league.OnClickTournementNextGame);
+        Label(league._Abandon_PopUp.transform, "Abandon_Text", "Abandon this season?");
+        // The confirm screen's two rosters: ten player rows each.
+        for (int i = 0; i < 20; i++)
+        {
+            mPlayerLabelUI row = Panel((i < 10 ? league.confirm_Player_Roster_1 : league.confirm_Player_Roster_2).transform, "Row_" + (i % 10 + 1), true).gameObject.AddComponent<mPlayerLabelUI>();
+            Fill(row, row.transform, 1);
+            (i < 10 ? league.confirm_Players_Player : league.confirm_Enemys_Player).Add(row);
+        }
 
-        Controller<mUITeamMain>(canvas, "TeamMain", "_Main_Obj");
+        mUITeamMain hub = Controller<mUITeamMain>(canvas, "TeamMain", "_Main_Obj");
+        Button(hub._Main_Obj.transform, "Button_Objectives", "Objectives", hub.OpenObjectives);
+        Label(hub._Objectives_Obj.transform, "Title", "Objectives");
         mPlayerManagementUI pm = Controller<mPlayerManagementUI>(canvas, "PlayerManagement", "_UI_Obj", false);
         pm.Swap_Prefab = MenuPrefabs.Swap;
         Fill(pm, pm._UI_Obj.transform, 0);
-        Controller<mUIRecruitmentManager>(canvas, "RecruitmentManager", "_Obj");
+        for (int i = 0; i < 15; i++) pm._Line_Objects.Add(Panel(pm._UI_Obj.transform, "Line_" + i, false).gameObject.AddComponent<Image>());
+        // Drag and drop: each starter can be dragged and is a swap slot; a sub dropped on Sell_Slot is offered for sale.
+        foreach (mUIPlayerManagementBulb b in new[] { pm._Attacker_1, pm._Attacker_2, pm._Attacker_3, pm._Middie_1, pm._Middie_2, pm._Middie_3, pm._Defender_1, pm._Defender_2, pm._Defender_3, pm._Goalie })
+        {
+            b.gameObject.AddComponent<CanvasGroup>();
+            b.gameObject.AddComponent<DragHandler>().isFieldMember = true;
+            b.gameObject.AddComponent<DragSlot>()._Function_ID = 0;
+            b.gameObject.AddComponent<Button>().onClick.AddPersistentListener(b.OnClick);
+        }
+        Panel(pm._UI_Obj.transform, "Sell_Slot", true).gameObject.AddComponent<DragSlot>()._Function_ID = 1;
+        new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+        mTrainingButton[] trn = { pm._SPD_TRN_BTN, pm._STR_TRN_BTN, pm._RCT_TRN_BTN, pm._SHO_TRN_BTN, pm._PAS_TRN_BTN, pm._HND_TRN_BTN };
+        for (int i = 0; i < trn.Length; i++) { trn[i]._ID = i + 1; trn[i].gameObject.AddComponent<Button>().onClick.AddPersistentListener(trn[i].ClickButton); }
+        // Recruitment: the pack's three cards sit in its pop-up (shown while _Obj is hidden).
+        mUIRecruitmentManager rm = Controller<mUIRecruitmentManager>(canvas, "RecruitmentManager", "_Obj", false);
+        rm._PopUp = Panel(rm.transform, "_PopUp", true).gameObject;
+        rm._Card_Object_1 = Card(rm._PopUp.transform, "_Card_Object_1", out rm._Card_Anim_1);
+        rm._Card_Object_2 = Card(rm._PopUp.transform, "_Card_Object_2", out rm._Card_Anim_2);
+        rm._Card_Object_3 = Card(rm._PopUp.transform, "_Card_Object_3", out rm._Card_Anim_3);
+        Fill(rm, rm._Obj.transform, 0);
+        rm._Bronze_Button.onClick.AddPersistentListener(rm.ClickBackground);
         mUIUniformManager um = Controller<mUIUniformManager>(canvas, "UniformManager", "_Obj", false);
         um._Color_Prefab = MenuPrefabs.ColorButton;
         um._Player_Object_1 = p1.GetComponent<mPlayerControl>();
         Fill(um, um._Obj.transform, 0);
+        // Set sliders: whole indexes 0..3 (four sets a list, GameControllerObject); a move calls UpdateSlider.
+        foreach (mCustomizeSlider s in new[] { um._Upper_Slider, um._Lower_Slider, um._Head_Slider, um._Stick_Slider })
+        {
+            s._Slider.wholeNumbers = true; s._Slider.maxValue = 3;
+            s._Slider.onValueChanged.AddPersistentListener(v => s.UpdateSlider());
+        }
         mUILogoManager logo = Controller<mUILogoManager>(canvas, "LogoManager", "_Object", false);
         logo._Prefab = MenuPrefabs.IconButton;
         Fill(logo, logo._Object.transform, 0);
@@ -104,9 +180,14 @@ public static class MenusScene
         mUIStats stats = Controller<mUIStats>(canvas, "Stats", "_Obj", false);
         stats._Blub_Prefab = MenuPrefabs.StatBlub;
         Fill(stats, stats._Obj.transform, 0);
+        stats._Dropdown_Seasons.onValueChanged.AddPersistentListener(stats.OnClickDropDownSeasons);
+        stats._Dropdown_Games.onValueChanged.AddPersistentListener(stats.OnClickDropDownGames);
         Controller<mUIShop>(canvas, "Shop", "_Obj");
         mUIMultiplayer mp = Controller<mUIMultiplayer>(canvas, "Multiplayer", "_Container", false);
         mp._Lobby_Prefab = MenuPrefabs.Lobby;
+        // The status text sits in its popup, so it goes when the popup closes.
+        mp._Network_Status_Popup = Panel(mp._Container.transform, "_Network_Status_Popup", false).gameObject;
+        mp._Network_Status_Text = Label(mp._Network_Status_Popup.transform, "_Network_Status_Text", "");
         Fill(mp, mp._Container.transform, 0);
         mp._Container.SetActive(false);
         Controller<mUIBuyItemPopUp>(canvas, "BuyItemPopUp", "_Obj");
@@ -158,6 +239,19 @@ public static class MenusScene
         Button b = t.gameObject.AddComponent<Button>();
         b.onClick.AddPersistentListener(onClick);
         return b;
+    }
+
+    /// <summary>A pack card: its Image, dissolve effect and mCardUI on one object.</summary>
+    static mCardUI Card(Transform parent, string name, out doCardEffects fx)
+    {
+        Transform t = Panel(parent, name, true);
+        t.gameObject.AddComponent<Image>();
+        fx = t.gameObject.AddComponent<doCardEffects>();
+        fx._Base = new Material();
+        mCardUI card = t.gameObject.AddComponent<mCardUI>();
+        Fill(card, t, 1);
+        t.gameObject.AddComponent<Button>().onClick.AddPersistentListener(card.CLICK_CARD);
+        return card;
     }
 
     static GameObject Player(string name)

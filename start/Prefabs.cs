@@ -136,6 +136,7 @@ public static class Prefabs
         NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
         agent.speed = 6f;
         Animator anim = go.AddComponent<Animator>();
+        anim.runtimeAnimatorController = Clips();
         PlayerBehaviour behaviour = go.AddComponent<PlayerBehaviour>();
         go.AddComponent<PlayerConfig>();
 
@@ -204,6 +205,21 @@ public static class Prefabs
         }
         return go;
     }
+
+    /// <summary>
+    /// The athlete's animator controller: only the clips that carry events, each named after the trigger that
+    /// starts it. The shot and pass release (Event_Release_Ball) and the poke (PokeEvent) come 0.15 s in, the
+    /// lead that shots and passes are timed with (their _Time_Stamp).
+    /// </summary>
+    static RuntimeAnimatorController Clips()
+    {
+        if (s_Clips != null) return s_Clips;
+        var clips = new List<AnimationClip>();
+        foreach (string n in new[] { "Shoot45", "SideArm", "UnderArm", "Shoot90", "Shoot135", "PassA", "Poke" })
+            clips.Add(new AnimationClip { name = n, events = new[] { new AnimationEvent { functionName = n == "Poke" ? "PokeEvent" : "Event_Release_Ball", time = 0.15f } } });
+        return s_Clips = new RuntimeAnimatorController { name = "Athlete", animationClips = clips.ToArray() };
+    }
+    static RuntimeAnimatorController s_Clips;
 
     static SkinnedMeshRenderer Number(string name, Transform parent)
     {

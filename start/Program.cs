@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -13,7 +14,9 @@ public static class Program
     public static int Main(string[] args)
     {
         int index = Array.IndexOf(SceneNames, args.Length > 0 ? args[0] : "menus");
-        if (index < 0) { Console.WriteLine("usage: Game [menus|arena|testbed|demos]"); return 2; }
+        if (index < 0) { Console.WriteLine("usage: Game [menus|arena [GAME_TYPE]|testbed|demos]"); return 2; }
+        // The arena opened directly takes the mode that the editor's GameController field (init_Game_Type) would hold.
+        if (args.Length > 1) GameControllerObject.InitGameType = (GameController.GAME_TYPE)Enum.Parse(typeof(GameController.GAME_TYPE), args[1], true);
         Start(index);
         string line;
         while ((line = Console.ReadLine()) != null) Command(line);
@@ -46,10 +49,12 @@ public static class Program
                 case "frames": EngineLoop.RunFrames(int.Parse(w[1])); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
                 case "stick": UltimateJoystick.SetPosition(w[1], F(w[2]), F(w[3])); break;
+                case "mouse": Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0f); break;
                 case "click": Click(w[1]); break;
                 case "call": Call(w[1], w.Skip(2).ToArray()); break;
                 case "type": TypeText(w[1], line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(2) ?? ""); break;
                 case "show": Show(); break;
+                case "pointer": Pointer(w[1], w.Length > 2 ? (GameObject)Convert(w[2], typeof(GameObject)) : null); break;
                 default: Console.WriteLine("error: unknown command: " + line); break;
             }
         }
@@ -64,10 +69,8 @@ public static class Program
 
     static void Click(string name)
     {
-        GameObject go = GameObject.Find(name);
-        Button b = go != null ? go.GetComponent<Button>() : null;
-        if (b == null) throw new ArgumentException("no active Button named " + name);
-        b.onClick.Invoke();
+        // NAME#i: the i-th active Button of that name (clones share names).
+        ((Button)Convert(name, typeof(Button))).onClick.Invoke();
     }
 
     static System.Type FindType(string name)
@@ -118,11 +121,11 @@ public static class Program
         if (p == typeof(bool)) return bool.Parse(a);
         if (p.IsEnum) return Enum.Parse(p, a, true);
         int hash = a.LastIndexOf('#');
-        if (hash > 0 && typeof(Component).IsAssignableFrom(p))
+        if (hash > 0 && (typeof(Component).IsAssignableFrom(p) || p == typeof(GameObject)))
         {
-            // NAME#i: the i-th active component of that type on objects named NAME (clones share names).
-            Component[] all = UnityEngine.Object.FindObjectsOfType(p).Cast<Component>().Where(c => c.name == a.Substring(0, hash)).ToArray();
-            return all[int.Parse(a.Substring(hash + 1))];
+            // NAME#i: the i-th active component of that type (or object) named NAME (clones share names).
+            Component[] all = UnityEngine.Object.FindObjectsOfType(p == typeof(GameObject) ? typeof(Transform) : p).Cast<Component>().Where(c => c.name == a.Substring(0, hash)).ToArray();
+            return p == typeof(GameObject) ? all[int.Parse(a.Substring(hash + 1))].gameObject : all[int.Parse(a.Substring(hash + 1))];
         }
         GameObject go = GameObject.Find(a);
         if (go == null) throw new ArgumentException("no active GameObject named " + a);
@@ -130,6 +133,21 @@ public static class Program
         Component c = go.GetComponent(p);
         if (c == null) throw new ArgumentException(a + " has no " + p.Name);
         return c;
+    }
+
+    /// <summary>
+    /// What the EventSystem sends to the object under the pointer: `down` selects it and holds mouse button 0
+    /// (`up` lets go); the event (enter, exit, down, up, click) goes to that object's handlers of it.
+    /// </summary>
+    static void Pointer(string ev, GameObject go)
+    {
+        if (ev == "down") { EventSystem.current.SetSelectedGameObject(go); Input.HoldKey(KeyCode.Mouse0, true); }
+        if (ev == "up") Input.HoldKey(KeyCode.Mouse0, false);
+        if (go == null) return;
+        PointerEventData data = new PointerEventData(EventSystem.current) { pointerEnter = go, pointerPress = go };
+        string method = "OnPointer" + char.ToUpperInvariant(ev[0]) + ev.Substring(1);
+        foreach (Component c in go.GetComponents<Component>())
+            c.GetType().GetMethod(method, new[] { typeof(PointerEventData) })?.Invoke(c, new object[] { data });
     }
 
     static void TypeText(string spec, string text)
@@ -145,7 +163,8 @@ public static class Program
             input.onEndEdit.Invoke(input.text);
         }
         else if (v is Text label) label.text = text;
-        else throw new ArgumentException(spec + " is not a Text or InputField");
+        else if (v is Dropdown list) list.value = int.Parse(text); // the option picked, by index
+        else throw new ArgumentException(spec + " is not a Text, InputField or Dropdown");
     }
 
     static void Show()

@@ -12,7 +12,7 @@ public static class TestbedScene
 
         // Stick sockets (TransformControl) and the input/UI singletons the players read.
         Kit.StickSockets();
-        Kit.Add<GlobalControl>("GlobalControl");
+        Kit.Add<GlobalControl>("GlobalControl").playersCanHardTurn = true;   // the stick flip reaches PlayerControl.HardCut
         Kit.Add<sInputControl>("InputControls");
         sUIControl uiControl = Kit.Add<sUIControl>("UIControl");
         uiControl._Direction_Text = Kit.Text("Direction_Text", uiControl.transform);
@@ -40,7 +40,7 @@ public static class TestbedScene
     {
         GameObject go = Kit.Obj(name, null, position);
         go.transform.eulerAngles = new Vector3(0f, 270f, 0f);
-        go.AddComponent<Animator>();
+        go.AddComponent<Animator>().SetBool("CodeControlledRootMotion", true);   // the controller's default: sPlayerControl moves the player
         go.AddComponent<PlayerBehaviour>();
         go.AddComponent<PlayerConfig>();
         go.AddComponent<CapsuleCollider>();

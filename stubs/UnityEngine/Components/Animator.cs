@@ -1,12 +1,15 @@
 // Stand-in for Unity's UnityEngine.Animator & co (engine not rebuilt): parameters, triggers, layer weights, IK goals and the
-// state named by Play/CrossFade are kept; no animation is played.
+// state named by Play/CrossFade are kept; no animation is played, but a trigger starts the controller's clip of that name,
+// whose AnimationEvents are sent (SendMessage) to the object at their time (StepAll, run by the frame loop after Update).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 
-    public class RuntimeAnimatorController : Object { }
+    public class RuntimeAnimatorController : Object { public AnimationClip[] animationClips = new AnimationClip[0]; }
+    public class AnimationClip : Object { public AnimationEvent[] events = new AnimationEvent[0]; }
+    public class AnimationEvent { public string functionName; public float time; }
 
     public struct AnimatorStateInfo
     {
@@ -75,8 +78,28 @@ namespace UnityEngine
         public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
         public bool GetBool(int id) { return GetBool(Key(id)); }
         // A trigger stays set until ResetTrigger (there is no state machine here to consume it); GetBool reads it, as in Unity.
-        public void SetTrigger(string name) { SetBool(name, true); }
-        public void SetTrigger(int id) { SetBool(id, true); }
+        public void SetTrigger(string name) { SetBool(name, true); StartClip(name); }
+        public void SetTrigger(int id) { SetBool(id, true); StartClip(Key(id)); }
+
+        List<KeyValuePair<float, string>> m_Events = new List<KeyValuePair<float, string>>();
+        static readonly List<Animator> s_Playing = new List<Animator>();
+        void StartClip(string name)
+        {
+            if (runtimeAnimatorController == null) return;
+            foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+                if (c.name == name) foreach (AnimationEvent e in c.events) m_Events.Add(new KeyValuePair<float, string>(Time.time + e.time, e.functionName));
+            if (m_Events.Count > 0 && !s_Playing.Contains(this)) s_Playing.Add(this);
+        }
+        // Sends the events that are due; an animator that is destroyed or inactive drops its clip.
+        public static void StepAll()
+        {
+            foreach (Animator a in s_Playing.ToArray())
+            {
+                if (a == null || !a.isActiveAndEnabled) { if (a != null) a.m_Events.Clear(); s_Playing.Remove(a); continue; }
+                foreach (var e in a.m_Events.FindAll(e => e.Key <= Time.time)) { a.m_Events.Remove(e); a.gameObject.SendMessage(e.Value); }
+                if (a.m_Events.Count == 0) s_Playing.Remove(a);
+            }
+        }
         public void ResetTrigger(string name) { SetBool(name, false); }
         public void ResetTrigger(int id) { SetBool(id, false); }
 

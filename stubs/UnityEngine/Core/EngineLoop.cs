@@ -81,6 +81,7 @@ namespace UnityEngine
                 ForEachLive("FixedUpdate");
                 Physics.Step(Time.fixedDeltaTime);
             }
+            SendMouseEvents();
             ForEachLive("Update");
             foreach (var mb in AllBehaviours())
             {
@@ -93,6 +94,10 @@ namespace UnityEngine
                 mb.m_Coroutines.RemoveAll(c => c.m_Done);
             }
             UnityEngine.AI.NavMeshAgent.StepAll(Time.deltaTime);
+            Animator.StepAll();
+            // The Animator's IK pass: OnAnimatorIK(layer) on the live behaviours beside an enabled Animator.
+            foreach (var mb in AllBehaviours())
+                if (mb.m_Started && !mb.m_Destroyed && mb.isActiveAndEnabled && mb.GetComponent<Animator>() is Animator an && an.isActiveAndEnabled) Call(mb, "OnAnimatorIK", new object[] { 0 });
             ForEachLive("LateUpdate");
             foreach (var pending in s_PendingDestroy.Where(p => p.Value <= Time.time).ToList())
             {
@@ -100,6 +105,38 @@ namespace UnityEngine
                 DestroyNow(pending.Key);
             }
             if (s_PendingLevel >= 0) LoadScene(s_PendingLevel);
+        }
+
+        // As Unity's SendMouseEvents: OnMouseEnter/OnMouseExit to the nearest collider whose bounds the main camera's ray
+        // through Input.mousePosition meets.
+        static Collider s_MouseOver;
+        static void SendMouseEvents()
+        {
+            Camera cam = Camera.main;
+            Collider over = null;
+            float best = float.MaxValue;
+            if (cam != null)
+            {
+                Vector3 o = cam.transform.position, dir = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1f)) - o;
+                foreach (Collider c in Object.FindObjectsOfType<Collider>())
+                {
+                    if (!c.enabled) continue;
+                    Bounds b = c.bounds;
+                    float near = 0f, far = float.MaxValue;
+                    for (int i = 0; i < 3 && near <= far; i++)
+                    {
+                        if (Mathf.Abs(dir[i]) < 1e-6f) { if (o[i] < b.min[i] || o[i] > b.max[i]) far = -1f; continue; }
+                        float t1 = (b.min[i] - o[i]) / dir[i], t2 = (b.max[i] - o[i]) / dir[i];
+                        near = Mathf.Max(near, Mathf.Min(t1, t2));
+                        far = Mathf.Min(far, Mathf.Max(t1, t2));
+                    }
+                    if (near <= far && near < best) { best = near; over = c; }
+                }
+            }
+            if (over == s_MouseOver) return;
+            if (s_MouseOver != null) s_MouseOver.gameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+            if (over != null) over.gameObject.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+            s_MouseOver = over;
         }
 
         static void ForEachLive(string method)

@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> s_Pending = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Held = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        static readonly HashSet<KeyCode> s_Holding = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; set; }
         public static int touchCount { get { return 0; } }
@@ -16,6 +17,8 @@ namespace UnityEngine
         // The key is down during the next frame, and up the frame after.
         public static void PressKey(KeyCode key) { s_Pending.Add(key); }
         public static void SetAxis(string axis, float value) { s_Axes[axis] = value; }
+        // A held key is down during the next frame and stays held until it is let go.
+        public static void HoldKey(KeyCode key, bool hold) { if (hold) { s_Pending.Add(key); s_Holding.Add(key); } else s_Holding.Remove(key); }
 
         internal static void BeginFrame()
         {
@@ -25,6 +28,7 @@ namespace UnityEngine
             s_Down.Clear();
             s_Down.UnionWith(s_Pending);
             s_Held.UnionWith(s_Pending);
+            s_Held.UnionWith(s_Holding);
             s_Up.ExceptWith(s_Held);
             s_Pending.Clear();
         }

@@ -1,0 +1,116 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>Issue 13: online play through the Photon stand-in (job 9), cloud save and load (job 2).</summary>
+public class Job13OnlineSyncTests
+{
+    static readonly string[] OpenLobby = { "frames 10", "call mMenuTransitions.MainMenuToOnline", "frames 100" };
+    static readonly string[] SyncConfirm = { "call MainMenuController.ClickPlayerSyncMenu", "frames 2",
+        "call mUISyncManager.ClickSyncSaveLoadButton", "call mUISyncManager.ClickConfirmSync", "frames 30" };
+
+    static string[] With(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
+
+    /// <summary>Puts the cloud copy of one player's data folder into another's, as a second device on the same account.</summary>
+    static void CopyCloud(Player from, Player to)
+    {
+        foreach (string f in Directory.GetFiles(from.DataDir, "cloud_*")) File.Copy(f, Path.Combine(to.DataDir, Path.GetFileName(f)));
+    }
+
+    [Fact]
+    public void OnlineMatchIsHostedJoinedFromTheLobbyAndLeftToTheMainMenu()
+    {
+        using (var p = new Player())
+        {
+            p.Run("menus", Scripts.CreateTeam);
+            string host = p.Run("menus", With(OpenLobby, new[] { "show", "call mUIMultiplayer.CreateNewGame", "frames 60",
+                "call GameController.GetPlayerID", "call mMatchUI.ClickMultiplayerReady", "frames 30", "call MatchStateManager.GetState", "show",
+                "call mConnectionManager.Disconnect", "frames 60", "show" }));
+            Assert.Contains("Connected to Room", host);
+            // Only this side is ready: the match waits in Start for CLIENT_READY, which no second player sets.
+            Assert.Equal(new[] { "0", "Start" }, Player.Results(host));
+            Assert.Contains("_Multiplayer_Ready_Text: Unready", host);
+            Assert.Contains("Disconnecting.", host);
+            Assert.Equal("Harbor Hawks", Player.Shown(host, "Main_Menu/Team_Name"));
+
+            string join = p.Run("menus", With(OpenLobby, new[] { "call mUIMultiplayer.CreateNewGame", "frames 60", "call mConnectionManager.Disconnect",
+                "frames 60", "call mMenuTransitions.MainMenuToOnline", "frames 30", "show", "call mUILobbyObject.OnClick", "frames 60",
+                "call GameController.GetPlayerID", "call mConnectionManager.Disconnect", "frames 60", "call GameController.GetPlayerID", "show" }));
+            Assert.Equal("Harbor Hawks's Lobby PING: 0", Player.Shown(join, "_Game_Name"));
+            Assert.Contains("Trying to join Harbor Hawks's Lobby...", join);
+            Assert.Equal(new[] { "1", "0" }, Player.Results(join));
+            Assert.Equal("Harbor Hawks", Player.Shown(join, "Main_Menu/Team_Name"));
+        }
+    }
+
+    [Fact]
+    public void LobbyShowsTheConnectionThenBackOpensTheMainMenu()
+    {
+        using (var p = new Player())
+        {
+            p.Run("menus", Scripts.CreateTeam);
+            string o = p.Run("menus", "frames 10", "call mMenuTransitions.MainMenuToOnline", "frames 15", "show", "frames 80", "click Control_Button", "frames 30", "show");
+            Player.NoErrors(o);
+            Assert.Contains("_Network_Status_Popup/_Network_Status_Text: Connected!", o);
+            string back = o.Substring(o.LastIndexOf("Connected!"));
+            Assert.DoesNotContain("_Network_Status_Text", back);
+            Assert.Contains("Main_Menu/Team_Name: Harbor Hawks", back);
+            Assert.DoesNotContain("Control_Button: Back", back);
+        }
+    }
+
+    [Fact]
+    public void CloudSaveIsLoadedBackOnANewDevice()
+    {
+        using (var a = new Player())
+        using (var b = new Player())
+        {
+            a.Run("menus", Scripts.CreateTeam);
+            Player.NoErrors(a.Run("menus", With(new[] { "frames 10", "call mDataManager.SetCoins 1234" }, SyncConfirm)));
+            CopyCloud(a, b);
+            string load = b.Run("menus", With(new[] { "frames 10" }, SyncConfirm, new[] { "show" }));
+            Player.NoErrors(load);
+            Assert.Equal("Harbor Hawks", Player.Shown(load, "Main_Menu/Team_Name"));
+            Assert.Equal("1234", Player.Shown(load, "Main_Menu/Coins"));
+            string again = b.Run("menus", "frames 10", "show");
+            Assert.Equal("Harbor Hawks", Player.Shown(again, "Main_Menu/Team_Name"));
+            Assert.Equal("1234", Player.Shown(again, "Main_Menu/Coins"));
+        }
+    }
+
+    [Fact]
+    public void LoadedSaveKeepsSubsIconsSetsAndUniformThroughARestart()
+    {
+        using (var a = new Player())
+        using (var b = new Player())
+        {
+            a.Run("menus", Scripts.CreateTeam);
+            string[] parts = Player.Results(a.Run("menus", "frames 10", "call mDataManager.SerializeSaveData"))[0].Split('?');
+            string[] team = parts[1].Split('*').Take(24).ToArray();
+            team[0] = team[1] = "River Foxes"; team[2] = "FOX_1"; team[3] = "RIV";
+            team[4] = "3"; team[5] = "1"; team[6] = "0"; team[7] = "3"; team[8] = "112233"; team[9] = "445566"; team[10] = "778899"; team[11] = "7";
+            string save = string.Join("?", "5678", string.Join("*", team) + "*1*Sam Sub,Sam Sub,Sam Sub_1.5,44,1,30,31,32,33,34,35,1,2,5,3,1,0,1",
+                "HERON_1*FOX_1", "HELM_0,HELM_1,HELM_2,HELM_3*UPPER_0,UPPER_1,UPPER_2*LOWER_0,LOWER_1,LOWER_2*STICK_0,STICK_1,STICK_2,STICK_3");
+            File.WriteAllText(Path.Combine(b.DataDir, "cloud__PLAYER_SAVE_DATA.bin"), save);
+            b.Run("menus", With(new[] { "frames 10" }, SyncConfirm));
+            Assert.Equal(save, Player.Results(b.Run("menus", "frames 10", "call mDataManager.SerializeSaveData"))[0]);
+        }
+    }
+
+    [Fact]
+    public void FailedLoadLeavesTheTeamCreationOpen()
+    {
+        using (var none = new Player())
+        using (var bad = new Player())
+        {
+            File.WriteAllText(Path.Combine(bad.DataDir, "cloud__PLAYER_SAVE_DATA.bin"), "100?Broken*Team");
+            foreach (Player p in new[] { none, bad })
+            {
+                string o = p.Run("menus", With(new[] { "frames 10" }, SyncConfirm, new[] { "show" }));
+                Player.NoErrors(o);
+                Assert.Equal("Create your team", Player.Shown(o, "_Team_Info_Obj/Title"));
+                Assert.Null(Player.Shown(o, "Main_Menu/Team_Name"));
+            }
+        }
+    }
+}

@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>Jobs 12, 13, 14 and 18: training, recruiting, uniforms and the shop (issue 15).</summary>
+public class Job15ShopTests
+{
+    static readonly string[] ToTeam = { "call mMenuTransitions.MainMenuToTeam", "frames 30" };
+    const string ShopShown = "Canvas/Shop/_Obj/_Header: Purchase Game";
+
+    static string Play(Player p, params string[] commands) { return p.Run("menus", Scripts.CreateTeam.Concat(commands).ToArray()); }
+
+    /// <summary>A value the program saved (PlayerPrefs.txt: type, key, value a line).</summary>
+    static string Saved(Player p, string key)
+    {
+        return File.ReadAllLines(Path.Combine(p.DataDir, "PlayerPrefs.txt")).Select(l => l.Split('\t')).First(f => f[1] == key)[2];
+    }
+
+    [Fact]
+    public void Shop_UnpaidPurchaseShowsItsErrorAndASecondTapIsIgnored()
+    {
+        using (var p = new Player())
+        {
+            string o = Play(p, "call mUIShop.Open", "show", "call mUIShop.ClickBuyGame", "call mUIShop.Click_Coin_2", "show",
+                "call mUIShop.ClickProcessing", "frames 80", "call mUIShop.Open", "call mUIShop.Click_Coin_2",
+                "call MainMenuController.ClickRestorePurchases", "call mDataManager.IsGameBought", "call mDataManager.GetCoins");
+            Player.NoErrors(o);
+            Assert.Contains(ShopShown, o);
+            Assert.Equal("Error Code 004", Player.Shown(o, "_Processing_Text"));
+            Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("Purchasing product")));
+            Assert.Contains("RestorePurchases FAIL. Not supported on this platform", o);
+            Assert.Equal(new[] { "False", "0" }, Player.Results(o));
+        }
+    }
+
+    [Fact]
+    public void UnpaidGame_TrainingRecruitingAndBuyingASetOpenTheShop()
+    {
+        using (var p = new Player())
+        {
+            string o = Play(p, ToTeam.Concat(new[] { "call mMenuTransitions.TeamToPlayerManagement", "frames 30",
+                "click _STR_TRN_BTN", "show", "call mUIShop.Close", "call mPlayerManagementUI.ConfirmTrainingPopUp", "call mTrainingManager.isTraining",
+                "click Control_Button", "frames 30", "call mMenuTransitions.TeamToRecruitManagement", "frames 30",
+                "click _Bronze_Button", "show", "call mUIShop.Close", "call mMenuTransitions.RecruitManagerToTeam", "frames 30",
+                "call mMenuTransitions.TeamToUniformManagement", "frames 30", "call mUIUniformManager.UpdateHeadSlider 3",
+                "call mUIUniformManager.ClickHeadBuy", "show", "call mDataManager.GetCoins" }).ToArray());
+            Player.NoErrors(o);
+            Assert.Equal(3, o.Split('\n').Count(l => l.StartsWith(ShopShown)));
+            Assert.Equal("LOCKED", Player.Shown(o, "_STR_TRN_BTN/_Cost_Text"));
+            Assert.Equal("PUCHASE FULL GAME", Player.Shown(o, "_Roster_Count"));
+            Assert.Equal(new[] { "False", "0" }, Player.Results(o));
+        }
+    }
+
+    [Fact]
+    public void Uniform_SlidersAndColourAreSavedOnlyWithEverySetUnlocked()
+    {
+        using (var p = new Player())
+        {
+            string o = Play(p, ToTeam.Concat(new[] { "call mMenuTransitions.TeamToUniformManagement", "frames 30",
+                "call Slider.set_value 1", "call mUIUniformManager.ClickPrimary", "call mUIUniformManager.ClickColor _Color_Prefab(Clone)#2",
+                "call mUIUniformManager.UpdateHeadSlider 3", "click Control_Button", "frames 30", "show",
+                "call mUIUniformManager.CloseBackPopUp", "call mUIUniformManager.UpdateHeadSlider 0", "click Control_Button", "frames 30", "show" }).ToArray());
+            Player.NoErrors(o);
+            Assert.Contains("Menu_Label: Customize Uniform", o);
+            Assert.Equal("Team Management", Player.Shown(o, "TopBar/Menu_Label"));
+            Assert.Equal(new[] { "1", "0", "B91C1C" }, new[] { Saved(p, "Team_UPPER_ID"), Saved(p, "Team_HELM_ID"), Saved(p, "Team_HEX_PRIMARY") });
+        }
+    }
+
+    [Fact]
+    public void Uniform_LockSyncsAllPartsAndLeavingWithoutSavingKeepsTheSavedSets()
+    {
+        using (var p = new Player())
+        {
+            string o = Play(p, ToTeam.Concat(new[] { "call mMenuTransitions.TeamToUniformManagement", "frames 30",
+                "call mUIUniformManager.ClickRandom", "call mUIUniformManager.ClickLockToggle", "call mUIUniformManager.UpdateLowerSlider 3", "show",
+                "call mUIUniformManager.LeaveWithoutSaving", "frames 30", "show" }).ToArray());
+            Player.NoErrors(o);
+            string shown = string.Join(",", new[] { "_Upper_Slider", "_Lower_Slider", "_Head_Slider", "_Stick_Slider" }.Select(s => o.Split('\n').Last(l => l.Contains(s + "/_Selected_Text")).Split(' ')[1]));
+            Assert.Equal("Bold,Bold,Bold,Bold", shown);
+            Assert.Equal("Team Management", Player.Shown(o, "TopBar/Menu_Label"));
+            Assert.Equal(new[] { "2", "2" }, new[] { Saved(p, "Team_UPPER_ID"), Saved(p, "Team_LOWER_ID") });
+        }
+    }
+
+    /// <summary>
+    /// In-process (the only test of this file that loads scenes in the test process): the store is made to pay for the
+    /// full game and a coin pack through the shop, then a player is trained, one recruited and a helmet set bought.
+    /// </summary>
+    [Fact]
+    public void BoughtGame_TrainsRecruitsAndBuysASet()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-j15-" + Guid.NewGuid().ToString("N"));
+        string oldDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+        TextWriter oldOut = Console.Out;
+        StringWriter output = new StringWriter();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Console.SetOut(output);
+        try
+        {
+            Program.Start(0);
+            Run(Scripts.CreateTeam);
+            StoreStandIn.PayForTests = true;
+            Run("call mUIShop.Open", "call mUIShop.ClickBuyGame", "call mUIShop.ClickProcessing", "frames 90",
+                "call mUIShop.Open", "call mUIShop.Click_Coin_1", "call mUIShop.ClickProcessing");
+            StoreStandIn.PayForTests = false;
+            Assert.Equal(new[] { "True", "3000" }, Player.Results(Run("call mDataManager.IsGameBought", "call mDataManager.GetCoins")));
+
+            // Training: Strength of the selected player (Middie 1) costs 50; cancelling refunds it; rushing costs 10 and adds 1.
+            string before = Run(ToTeam.Concat(new[] { "call mMenuTransitions.TeamToPlayerManagement", "frames 30", "show" }).ToArray());
+            int str = int.Parse(Player.Shown(before, "_Side_Panel_Selected/_TEXT_STR").Substring(5));
+            string train = Run("click _STR_TRN_BTN", "show", "call mPlayerManagementUI.ConfirmTrainingPopUp", "call mDataManager.GetCoins",
+                "call mPlayerManagementUI.ClickCancle", "call mDataManager.GetCoins", "click _STR_TRN_BTN", "call mPlayerManagementUI.ConfirmTrainingPopUp",
+                "call mTrainingManager.isTraining", "call mPlayerManagementUI.ClickRush", "call mTrainingManager.isTraining", "call mDataManager.GetCoins", "show");
+            Console.Error.WriteLine(train);
+            Assert.StartsWith("Upgrading ", Player.Shown(train, "_Training_Text"));
+            Assert.Equal(new[] { "2950", "3000", "True", "False", "2940" }, Player.Results(train));
+            Assert.Equal("STR: " + (str + 1), Player.Shown(train, "_Side_Panel_Selected/_TEXT_STR"));
+
+            // Recruiting: the pack button opens three cards; choosing one adds a sub for 1000 coins.
+            string recruit = Run("click Control_Button", "frames 30", "call mMenuTransitions.TeamToRecruitManagement", "frames 30",
+                "click _Bronze_Button", "frames 30", "click _Card_Object_2", "call mDataManager.GetCoins", "show");
+            Console.Error.WriteLine(recruit);
+            Assert.Equal(new[] { "1940" }, Player.Results(recruit));
+            Assert.Equal("CURRENT ROSTER: 1/" + mConstants._MAX_SUBS_ON_ROSTER, Player.Shown(recruit, "_Roster_Count"));
+
+            // A locked helmet set is bought (200) and kept when leaving; the pop-up names the helmet set.
+            string uniform = Run("click Control_Button", "frames 30", "call mMenuTransitions.TeamToUniformManagement", "frames 30",
+                "call mUIUniformManager.UpdateHeadSlider 3", "call mUIUniformManager.ClickHeadBuy", "show", "call mUIBuyItemPopUp.ClickBuy",
+                "call mDataManager.GetCoins", "click Control_Button", "frames 30", "call mMenuTransitions.TeamToUniformManagement", "frames 30", "show");
+            Console.Error.WriteLine(uniform);
+            Assert.Equal("Helmet Bold Helmet", Player.Shown(uniform, "_Discription_Field"));
+            Assert.Equal(new[] { "1740" }, Player.Results(uniform));
+            Assert.Equal("Bold Helmet", Player.Shown(uniform, "_Head_Slider/_Selected_Text"));
+            Assert.DoesNotContain("Exception", output.ToString());
+        }
+        finally
+        {
+            StoreStandIn.PayForTests = false;
+            // The scene's objects (GameController is kept across loads) go, so a later in-process start builds its own.
+            foreach (UnityEngine.GameObject g in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>()) UnityEngine.Object.DestroyImmediate(g.transform.root.gameObject);
+            Console.SetOut(oldOut);
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDir);
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        string Run(params string[] commands)
+        {
+            int start = output.GetStringBuilder().Length;
+            foreach (string c in commands) Program.Command(c);
+            return output.ToString().Substring(start);
+        }
+    }
+}
