@@ -63,6 +63,7 @@ public class mMiniGameFastBreak : mMatchInterface {
 		mBall.instance.ForceBallChange (_Team_1.Midfielder_1.GetObject ());
 		MatchInputManager.instance.ChangeInputState (new mMatchInputGeneral ());
 		MatchCamera.instance.SetCameraInterface (new mMatchCamera ());
+		MatchStateManager.instance.SetState (MatchStateManager.Match_State.Playing);
 	}
 
 	public void ScoreGoal (int team_ID) {

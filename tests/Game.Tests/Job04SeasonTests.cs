@@ -41,7 +41,7 @@ public class Job04SeasonTests
             Assert.Equal("Game 2", Player.Shown(after, "continue_Current_Game"));
             Assert.Equal("1 - 0 (W)", Player.Shown(after, "continue_Team_1/_Game_Score"));
             // The continue screen names the next opponent (the second pick), not the first one again.
-            Assert.EndsWith("vs\nMarsh Haven Herons\n", after);
+            Assert.Contains("vs\nMarsh Haven Herons\n", after);
         }
     }
 

@@ -115,7 +115,6 @@ public class Job15ShopTests
             string train = Run("click _STR_TRN_BTN", "show", "call mPlayerManagementUI.ConfirmTrainingPopUp", "call mDataManager.GetCoins",
                 "call mPlayerManagementUI.ClickCancle", "call mDataManager.GetCoins", "click _STR_TRN_BTN", "call mPlayerManagementUI.ConfirmTrainingPopUp",
                 "call mTrainingManager.isTraining", "call mPlayerManagementUI.ClickRush", "call mTrainingManager.isTraining", "call mDataManager.GetCoins", "show");
-            Console.Error.WriteLine(train);
             Assert.StartsWith("Upgrading ", Player.Shown(train, "_Training_Text"));
             Assert.Equal(new[] { "2950", "3000", "True", "False", "2940" }, Player.Results(train));
             Assert.Equal("STR: " + (str + 1), Player.Shown(train, "_Side_Panel_Selected/_TEXT_STR"));
@@ -123,19 +122,18 @@ public class Job15ShopTests
             // Recruiting: the pack button opens three cards; choosing one adds a sub for 1000 coins.
             string recruit = Run("click Control_Button", "frames 30", "call mMenuTransitions.TeamToRecruitManagement", "frames 30",
                 "click _Bronze_Button", "frames 30", "click _Card_Object_2", "call mDataManager.GetCoins", "show");
-            Console.Error.WriteLine(recruit);
             Assert.Equal(new[] { "1940" }, Player.Results(recruit));
             Assert.Equal("CURRENT ROSTER: 1/" + mConstants._MAX_SUBS_ON_ROSTER, Player.Shown(recruit, "_Roster_Count"));
 
             // A locked helmet set is bought (200) and kept when leaving; the pop-up names the helmet set.
             string uniform = Run("click Control_Button", "frames 30", "call mMenuTransitions.TeamToUniformManagement", "frames 30",
                 "call mUIUniformManager.UpdateHeadSlider 3", "call mUIUniformManager.ClickHeadBuy", "show", "call mUIBuyItemPopUp.ClickBuy",
-                "call mDataManager.GetCoins", "click Control_Button", "frames 30", "call mMenuTransitions.TeamToUniformManagement", "frames 30", "show");
-            Console.Error.WriteLine(uniform);
+                "call mDataManager.GetCoins", "click Control_Button", "frames 30", "show", "call mMenuTransitions.TeamToUniformManagement", "frames 30", "show");
             Assert.Equal("Helmet Bold Helmet", Player.Shown(uniform, "_Discription_Field"));
             Assert.Equal(new[] { "1740" }, Player.Results(uniform));
+            Assert.Contains("Menu_Label: Team Management", uniform);
             Assert.Equal("Bold Helmet", Player.Shown(uniform, "_Head_Slider/_Selected_Text"));
-            Assert.DoesNotContain("Exception", output.ToString());
+            Player.NoErrors(output.ToString());
         }
         finally
         {
