@@ -996,10 +996,8 @@ public class mMatchUI : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Only the win or lose outcome is added to the coins earned this match here. Goals, face-off
-	/// wins and perfect actions were added (5 each) by AddCoins as they happened; the panel shows
-	/// them again from the stats, so its total matches the banked coins unless a goal skipped
-	/// ScoredGoal (the Backspace cheat).
+	/// Only the win or lose outcome is added to the coins earned this match. Goals, face-offs and
+	/// perfect actions are shown at 5 coins each and included in the displayed total only.
 	/// </summary>
 	public void OpenCoinsMenu()
 	{

@@ -564,6 +564,8 @@ public class mPlayerStateManager{
         mBallStateManager.instance._Last_Shooting_Data._Defense = GetShotDefence();
 
         mBallStateManager.instance.ShootBall();
+        // As Pass_Ball: once the ball is away the shooter is back in control (nothing else ends the shot).
+        SetShootEnd();
     }
 
     public mShootingData.SHOT_DEFENSE GetShotDefence()
