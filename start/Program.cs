@@ -109,6 +109,10 @@ public static class Program
                 ? string.Join(" ", args.Skip(i)) : i < args.Length ? args[i] : null;
             vals[i] = a == null ? (ps[i].HasDefaultValue ? ps[i].DefaultValue : throw new ArgumentException("missing argument " + ps[i].Name)) : Convert(a, ps[i].ParameterType);
         }
+        // A plain singleton or a static method is no scene component's: it can only be read (a value back), so a
+        // command never does what no button does, such as marking the game bought.
+        if ((m.IsStatic || !typeof(UnityEngine.Object).IsAssignableFrom(t)) && m.ReturnType == typeof(void))
+            throw new ArgumentException(t.Name + " is not in the scene: only its values can be read");
         object result = m.Invoke(m.IsStatic ? null : Target(t), vals);
         if (m.ReturnType != typeof(void)) Console.WriteLine("=> " + result);
     }

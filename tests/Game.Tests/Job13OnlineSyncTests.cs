@@ -66,15 +66,15 @@ public class Job13OnlineSyncTests
         using (var b = new Player())
         {
             a.Run("menus", Scripts.CreateTeam);
-            Player.NoErrors(a.Run("menus", With(new[] { "frames 10", "call mDataManager.SetCoins 1234" }, SyncConfirm)));
+            Player.NoErrors(a.Run("menus", With(new[] { "frames 10", "call MainMenuController.CheatIncreaseCoins", "call MainMenuController.CheatIncreaseCoins" }, SyncConfirm)));
             CopyCloud(a, b);
             string load = b.Run("menus", With(new[] { "frames 10" }, SyncConfirm, new[] { "show" }));
             Player.NoErrors(load);
             Assert.Equal("Harbor Hawks", Player.Shown(load, "Main_Menu/Team_Name"));
-            Assert.Equal("1234", Player.Shown(load, "Main_Menu/Coins"));
+            Assert.Equal("100", Player.Shown(load, "Main_Menu/Coins"));
             string again = b.Run("menus", "frames 10", "show");
             Assert.Equal("Harbor Hawks", Player.Shown(again, "Main_Menu/Team_Name"));
-            Assert.Equal("1234", Player.Shown(again, "Main_Menu/Coins"));
+            Assert.Equal("100", Player.Shown(again, "Main_Menu/Coins"));
         }
     }
 

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -80,12 +81,13 @@ public class Job14RosterTests
         using (var p = new Player())
         {
             p.Run("menus", Scripts.CreateTeam);
-            string run = p.Run("menus", ToTeam.Concat(new[] { "call mMenuTransitions.TeamToLogoManagement", "frames 30",
-                "click _Prefab(Clone)#1", "show", "call mUIShop.Close",
-                // What a paid mUIBuyItemPopUp.ClickBuy does for this icon:
-                "call mDataManager.SetIconUnLocked LEOPARD_1 true", "click _Prefab(Clone)#1", "click Control_Button", "frames 30" }).ToArray());
+            string[] logo = ToTeam.Concat(new[] { "call mMenuTransitions.TeamToLogoManagement", "frames 30", "click _Prefab(Clone)#1" }).ToArray();
+            string run = p.Run("menus", logo.Concat(new[] { "show" }).ToArray());
             Player.NoErrors(run);
             Assert.Equal("Purchase Game", Player.Shown(run, "Shop/_Obj/_Header"));
+            // What a paid mUIBuyItemPopUp.ClickBuy saves for this icon:
+            File.AppendAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"), "int\tLEOPARD_1\t1\n");
+            Player.NoErrors(p.Run("menus", logo.Concat(new[] { "click Control_Button", "frames 30" }).ToArray()));
             string saved = Player.Results(p.Run("menus", "frames 10", "call mDataManager.SerializeSaveData"))[0];
             Assert.Equal("LEOPARD_1", saved.Split('?')[1].Split('*')[2]);
         }
