@@ -209,17 +209,18 @@ public static class Prefabs
     /// <summary>
     /// The athlete's animator controller: only the clips that carry events, each named after the trigger that
     /// starts it. The shot and pass release (Event_Release_Ball) and the poke (PokeEvent) come 0.15 s in, the
-    /// lead that shots and passes are timed with (their _Time_Stamp).
+    /// lead that shots and passes are timed with (their _Time_Stamp). The hard cut state holds AnimatorStateBehaveHardCut.
     /// </summary>
     static RuntimeAnimatorController Clips()
     {
         if (s_Clips != null) return s_Clips;
-        var clips = new List<AnimationClip>();
+        var clips = new List<AnimationClip> { HardCutClip() };
         foreach (string n in new[] { "Shoot45", "SideArm", "UnderArm", "Shoot90", "Shoot135", "PassA", "Poke" })
             clips.Add(new AnimationClip { name = n, events = new[] { new AnimationEvent { functionName = n == "Poke" ? "PokeEvent" : "Event_Release_Ball", time = 0.15f } } });
         return s_Clips = new RuntimeAnimatorController { name = "Athlete", animationClips = clips.ToArray() };
     }
     static RuntimeAnimatorController s_Clips;
+    public static AnimationClip HardCutClip() { return new AnimationClip { name = "HardCut", length = 0.5f, behaviours = new StateMachineBehaviour[] { new AnimatorStateBehaveHardCut() } }; }
 
     static SkinnedMeshRenderer Number(string name, Transform parent)
     {

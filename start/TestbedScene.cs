@@ -40,7 +40,9 @@ public static class TestbedScene
     {
         GameObject go = Kit.Obj(name, null, position);
         go.transform.eulerAngles = new Vector3(0f, 270f, 0f);
-        go.AddComponent<Animator>().SetBool("CodeControlledRootMotion", true);   // the controller's default: sPlayerControl moves the player
+        Animator anim = go.AddComponent<Animator>();
+        anim.SetBool("CodeControlledRootMotion", true);   // the controller's default: sPlayerControl moves the player
+        anim.runtimeAnimatorController = new RuntimeAnimatorController { name = "Athlete", animationClips = new[] { Prefabs.HardCutClip() } };
         go.AddComponent<PlayerBehaviour>();
         go.AddComponent<PlayerConfig>();
         go.AddComponent<CapsuleCollider>();

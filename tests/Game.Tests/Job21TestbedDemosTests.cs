@@ -19,9 +19,11 @@ public class Job21TestbedDemosTests
                 "call Animator.GetBool Shoot45", "call Animator.GetInteger StickProtection",
                 "key Alpha1", "frames 1", "key F", "key Alpha7", "key K", "frames 1",
                 "call Animator.GetBool Shoot45", "call Animator.GetInteger StickProtection", "call Animator.GetFloat LeftRightHandedNormalised",
+                "key H", "frames 1", "call Animator.GetBool TurningStateActive", "frames 20", "call Animator.GetBool TurningStateActive",
                 "stick L_Joystick 0 1", "frames 30", "show", "key Alpha3", "frames 30", "show");
             Player.NoErrors(o);
-            Assert.Equal(new[] { "False", "0", "True", "7", "1" }, Player.Results(o));
+            // H: the hard cut state's behaviour (AnimatorStateBehaveHardCut) holds TurningStateActive while the state runs.
+            Assert.Equal(new[] { "False", "0", "True", "7", "1", "True", "False" }, Player.Results(o));
             Assert.Equal("Velocity: 1.00", Player.Shown(o, "Off_Velocity_Text"));
             Assert.Equal("Ball Direction: 158.3", Player.Shown(o, "Ball_Direction_Text"));   // Player_3 ran 14 units up the stick
         }

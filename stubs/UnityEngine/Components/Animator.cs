@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Animator & co (engine not rebuilt): parameters, triggers, layer weights, IK goals and the
 // state named by Play/CrossFade are kept; no animation is played, but a trigger starts the controller's clip of that name,
-// whose AnimationEvents are sent (SendMessage) to the object at their time (StepAll, run by the frame loop after Update).
+// whose AnimationEvents are sent (SendMessage) to the object at their time (StepAll, run by the frame loop after Update),
+// and whose state behaviours hear OnStateEnter and, after the clip's length, OnStateExit.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +9,8 @@ namespace UnityEngine
     public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 
     public class RuntimeAnimatorController : Object { public AnimationClip[] animationClips = new AnimationClip[0]; }
-    public class AnimationClip : Object { public AnimationEvent[] events = new AnimationEvent[0]; }
+    // A clip also stands for the state that plays it: its behaviours hear OnStateEnter when it starts and OnStateExit after length.
+    public class AnimationClip : Object { public AnimationEvent[] events = new AnimationEvent[0]; public float length; public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0]; }
     public class AnimationEvent { public string functionName; public float time; }
 
     public struct AnimatorStateInfo
@@ -81,13 +83,22 @@ namespace UnityEngine
         public void SetTrigger(string name) { SetBool(name, true); StartClip(name); }
         public void SetTrigger(int id) { SetBool(id, true); StartClip(Key(id)); }
 
-        List<KeyValuePair<float, string>> m_Events = new List<KeyValuePair<float, string>>();
+        List<KeyValuePair<float, System.Action>> m_Events = new List<KeyValuePair<float, System.Action>>();
         static readonly List<Animator> s_Playing = new List<Animator>();
         void StartClip(string name)
         {
             if (runtimeAnimatorController == null) return;
+            var info = new AnimatorStateInfo { m_Name = name, speed = speed };
             foreach (AnimationClip c in runtimeAnimatorController.animationClips)
-                if (c.name == name) foreach (AnimationEvent e in c.events) m_Events.Add(new KeyValuePair<float, string>(Time.time + e.time, e.functionName));
+            {
+                if (c.name != name) continue;
+                foreach (AnimationEvent e in c.events) { string f = e.functionName; m_Events.Add(new KeyValuePair<float, System.Action>(Time.time + e.time, () => gameObject.SendMessage(f))); }
+                foreach (StateMachineBehaviour b in c.behaviours)
+                {
+                    b.OnStateEnter(this, info, 0);
+                    m_Events.Add(new KeyValuePair<float, System.Action>(Time.time + c.length, () => b.OnStateExit(this, info, 0)));
+                }
+            }
             if (m_Events.Count > 0 && !s_Playing.Contains(this)) s_Playing.Add(this);
         }
         // Sends the events that are due; an animator that is destroyed or inactive drops its clip.
@@ -96,7 +107,7 @@ namespace UnityEngine
             foreach (Animator a in s_Playing.ToArray())
             {
                 if (a == null || !a.isActiveAndEnabled) { if (a != null) a.m_Events.Clear(); s_Playing.Remove(a); continue; }
-                foreach (var e in a.m_Events.FindAll(e => e.Key <= Time.time)) { a.m_Events.Remove(e); a.gameObject.SendMessage(e.Value); }
+                foreach (var e in a.m_Events.FindAll(e => e.Key <= Time.time)) { a.m_Events.Remove(e); e.Value(); }
                 if (a.m_Events.Count == 0) s_Playing.Remove(a);
             }
         }
