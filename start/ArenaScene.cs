@@ -291,12 +291,12 @@ public static class ArenaScene
         ui.obj_Filler = Kit.Obj("Filler", u);
         ui.prefab_STATS = Kit.Obj("Stats_Prefab", u);
         ui.prefab_STATS.AddComponent<mPlayerStatBlub>();
-        Kit.Fill(ui.prefab_STATS.GetComponent<mPlayerStatBlub>());
         ui.prefab_STATS.SetActive(false);
 
-        Kit.Fill(ui);   // the remaining Texts, Images, containers and coin markers
-        foreach (RectTransform r in new[] { ui._Coin_Text, ui._Coin_Start, ui._Coin_End })
-            if (r.GetComponent<Text>() == null) r.gameObject.AddComponent<Text>();
+        // The coin markers carry Texts; the remaining Texts, Images and containers are the load's blank placeholders.
+        ui._Coin_Text = Kit.Text("_Coin_Text", ui.transform).rectTransform;
+        ui._Coin_Start = Kit.Text("_Coin_Start", ui.transform).rectTransform;
+        ui._Coin_End = Kit.Text("_Coin_End", ui.transform).rectTransform;
 
         // Face-off countdown.
         mFaceOffUI faceOff = Kit.Add<mFaceOffUI>("FaceOffUI", canvas);
@@ -337,9 +337,7 @@ public static class ArenaScene
 
     static mUIPlayerManagementBulb Bulb(string name, Transform parent)
     {
-        mUIPlayerManagementBulb b = Kit.Add<mUIPlayerManagementBulb>(name, parent);
-        Kit.Fill(b);
-        return b;
+        return Kit.Add<mUIPlayerManagementBulb>(name, parent);
     }
 
     static mJoystick Joystick(string name, Transform parent, string id)

@@ -1,8 +1,6 @@
 // Host part: the prefabs that Unity's Resources folder and Photon would hold ("Player", "Ball", sticks, "Target",
 // "NetworkPlayer", "NetworkBall", the arena's shadow), built once with no lifecycle, plus small scene-building helpers.
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -46,31 +44,6 @@ public static class Kit
     }
 
     public static Material Mat(string name) { return new Material() { name = name }; }
-
-    /// <summary>
-    /// Gives every still-null engine-typed serialized field (GameObject, Transform, UI and other UnityEngine
-    /// components, Sprite, Material, textures) of c its own blank child or asset, named after the field, as the
-    /// scene file would; fields of project types are left to the scene builder.
-    /// </summary>
-    public static void Fill(Component c)
-    {
-        for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                if (f.GetValue(c) as UnityEngine.Object != null) continue;
-                Type ft = f.FieldType;
-                if (ft.Namespace == null || !ft.Namespace.StartsWith("UnityEngine")) continue;
-                object v = null;
-                if (ft == typeof(GameObject)) v = Obj(f.Name, c.transform);
-                else if (typeof(Transform).IsAssignableFrom(ft)) { GameObject g = Obj(f.Name, c.transform); v = ft == typeof(Transform) ? g.transform : g.AddComponent(ft); }
-                else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract) v = Obj(f.Name, c.transform).AddComponent(ft);
-                else if (ft == typeof(UnityEngine.Sprite)) v = Sprite(f.Name);
-                else if (ft == typeof(Material)) v = Mat(f.Name);
-                else if (ft == typeof(Texture2D) || ft == typeof(Texture)) v = new Texture2D(64, 64) { name = f.Name };
-                if (v != null) f.SetValue(c, v);
-            }
-    }
 
     /// <summary>TransformControl: the hand sockets a stick copies its offset from when linked to a player.</summary>
     public static TransformControl StickSockets()
