@@ -45,6 +45,17 @@ public static class Kit
 
     public static Material Mat(string name) { return new Material() { name = name }; }
 
+    /// <summary>An athlete's model with the hands the stick is parented to (by handedness), its StickControl and PlayerControl.</summary>
+    public static StickControl Athlete(GameObject go)
+    {
+        GameObject model = Obj("Model", go.transform);
+        StickControl stickControl = go.AddComponent<StickControl>();
+        stickControl.LeftHand = Obj("LeftHand", model.transform, new Vector3(-0.3f, 1.1f, 0.2f));
+        stickControl.RightHand = Obj("RightHand", model.transform, new Vector3(0.3f, 1.1f, 0.2f));
+        go.AddComponent<PlayerControl>().playerBehaviour = go.GetComponent<PlayerBehaviour>();
+        return stickControl;
+    }
+
     /// <summary>TransformControl: the hand sockets a stick copies its offset from when linked to a player.</summary>
     public static TransformControl StickSockets()
     {
@@ -113,15 +124,8 @@ public static class Prefabs
         PlayerBehaviour behaviour = go.AddComponent<PlayerBehaviour>();
         go.AddComponent<PlayerConfig>();
 
-        // Hands the stick is parented to (by handedness) and the model.
-        GameObject model = Kit.Obj("Model", t);
-        GameObject leftHand = Kit.Obj("LeftHand", model.transform, new Vector3(-0.3f, 1.1f, 0.2f));
-        GameObject rightHand = Kit.Obj("RightHand", model.transform, new Vector3(0.3f, 1.1f, 0.2f));
-        StickControl stickControl = go.AddComponent<StickControl>();
-        stickControl.LeftHand = leftHand;
-        stickControl.RightHand = rightHand;
-        PlayerControl control = go.AddComponent<PlayerControl>();
-        control.playerBehaviour = go.GetComponent<PlayerBehaviour>();
+        StickControl stickControl = Kit.Athlete(go);
+        GameObject model = stickControl.LeftHand.transform.parent.gameObject, leftHand = stickControl.LeftHand;
 
         mPlayerControl mpc = go.AddComponent<mPlayerControl>();
         mpc.rBody = rb;

@@ -47,14 +47,7 @@ public static class TestbedScene
         go.AddComponent<PlayerConfig>();
         go.AddComponent<CapsuleCollider>();
 
-        GameObject model = Kit.Obj("Model", go.transform);
-        GameObject leftHand = Kit.Obj("LeftHand", model.transform, new Vector3(-0.3f, 1.1f, 0.2f));
-        GameObject rightHand = Kit.Obj("RightHand", model.transform, new Vector3(0.3f, 1.1f, 0.2f));
-        StickControl stickControl = go.AddComponent<StickControl>();
-        stickControl.LeftHand = leftHand;
-        stickControl.RightHand = rightHand;
-        PlayerControl control = go.AddComponent<PlayerControl>();
-        control.playerBehaviour = go.GetComponent<PlayerBehaviour>();
+        GameObject rightHand = Kit.Athlete(go).RightHand;
 
         sPlayerControl s = go.AddComponent<sPlayerControl>();
         Transform refs = Kit.Obj("Stick_Refs", go.transform).transform;
