@@ -173,12 +173,7 @@ public static class Program
 
     static void Show()
     {
-        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
-        {
-            if (!t.gameObject.activeInHierarchy || !t.enabled) continue;
-            string path = t.name;
-            for (Transform p = t.transform.parent; p != null; p = p.parent) path = p.name + "/" + path;
-            Console.WriteLine(path + ": " + t.text);
-        }
+        // FindObjectsOfType gives the enabled Texts on active objects only.
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) Console.WriteLine(GameObject.PathOf(t.gameObject) + ": " + t.text);
     }
 }
