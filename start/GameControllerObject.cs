@@ -81,7 +81,6 @@ public static class GameControllerObject
     static mFormationManager BuildFormations(Transform parent)
     {
         mFormationManager fm = Child<mFormationManager>(parent, "FormationManager");
-        fm.gameObject.AddComponent<FormationBlanks>();
         fm._Offense_Root = new GameObject("Offense"); fm._Offense_Root.transform.SetParent(fm.transform, false);
         fm._Defense_Root = new GameObject("Defense"); fm._Defense_Root.transform.SetParent(fm.transform, false);
         fm._Midfield_Root = new GameObject("Midfield"); fm._Midfield_Root.transform.SetParent(fm.transform, false);
@@ -128,6 +127,8 @@ public static class GameControllerObject
         f.Midfielder_1 = t[3]; f.Midfielder_2 = t[4]; f.Midfielder_3 = t[5];
         f.Attacker_1 = t[6]; f.Attacker_2 = t[7]; f.Attacker_3 = t[8];
         f.Goalie = t[9];
+        // Empty slots stay None, as the scene file holds them (mFormation tethers, and mTeam places a player at, every set slot).
+        EngineLoop.AsSerialized(f);
     }
 
     // ---------------------------------------------------------------- colours
@@ -242,24 +243,5 @@ public static class GameControllerObject
             sm._Face_Off_Chants.Add(Blank<AudioClip>("faceoff_chant_" + i));
             sm._Net_Hits.Add(Blank<AudioClip>("net_hit_" + i));
         }
-    }
-}
-
-/// <summary>
-/// Scene content helper: a formation's empty slots must stay null (mFormation builds a tether, and
-/// mTeam a player, for every slot that is set), so the blank placeholders that the load puts into
-/// null serialized fields are taken out again here.
-/// </summary>
-public class FormationBlanks : MonoBehaviour
-{
-    void Awake()
-    {
-        foreach (Formation_Data f in GetComponentsInChildren<Formation_Data>(true))
-            foreach (System.Reflection.FieldInfo field in typeof(Formation_Data).GetFields())
-                if (field.FieldType == typeof(Transform) && field.GetValue(f) is Transform t && t != null && t.name == field.Name)
-                {
-                    field.SetValue(f, null);
-                    Destroy(t.gameObject);
-                }
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
         static int s_PendingLevel = -1;
         public const float FrameTime = 1f / 30f;
 
-        public static int FrameCount { get; private set; }
         public static int LoadedLevel { get; private set; } = -1;
         public static string LoadedLevelName { get { return s_SceneNames.TryGetValue(LoadedLevel, out string n) ? n : ""; } }
 
@@ -69,7 +68,6 @@ namespace UnityEngine
         {
             Input.BeginFrame();
             Time.Advance(FrameTime);
-            FrameCount++;
             foreach (var mb in AllBehaviours())
                 if (mb.m_Awoken && !mb.m_Started && mb.isActiveAndEnabled)
                 {
@@ -371,6 +369,9 @@ namespace UnityEngine
             }
             finally { s_Building--; }
         }
+
+        // For the start: a component whose every serialized field the scene sets, None included, is loaded as it is.
+        public static void AsSerialized(MonoBehaviour mb) { mb.m_Filled = true; }
 
         static GameObject Placeholder(MonoBehaviour owner, string name)
         {
