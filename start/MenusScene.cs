@@ -259,13 +259,6 @@ public static class MenusScene
         GameObject prefab = Resources.Load<GameObject>("Player");
         GameObject go = prefab != null ? UnityEngine.Object.Instantiate(prefab) : new GameObject();
         go.name = name;
-        // A showcase player is not networked: its slot holds a disabled component, not a running placeholder.
-        mPlayerControl pc = go.GetComponent<mPlayerControl>();
-        if (pc != null && pc._Network_Character == null)
-        {
-            pc._Network_Character = go.AddComponent<mNetworkCharacter>();
-            pc._Network_Character.enabled = false;
-        }
         return go;
     }
 
