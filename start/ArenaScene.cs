@@ -18,9 +18,6 @@ public static class ArenaScene
         // Opened directly (as in the editor) the arena brings its own GameController; coming from the menus the
         // DontDestroyOnLoad one is still there. It is built first so its Start (DM.InitData) runs before the match's.
         if (Object.FindObjectOfType<GameController>() == null) { GameControllerObject.Build(); Kit.Add<EditorTeam>("EditorTeam"); }
-        if (Object.FindObjectOfType<mTrainingManager>() == null && mTrainingManager.instance == null) Kit.Add<mTrainingManager>("TrainingManager");
-        if (Object.FindObjectOfType<mRandomNameGenerator>() == null && mRandomNameGenerator.instance == null) Kit.Add<mRandomNameGenerator>("RandomNameGenerator");
-        if (Object.FindObjectOfType<mConnectionManager>() == null) Kit.Add<mConnectionManager>("ConnectionManager");
 
         // Stick sockets the sticks copy when linked to a hand.
         Kit.StickSockets();
