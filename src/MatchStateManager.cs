@@ -1175,8 +1175,8 @@ public class MatchStateManager : MonoBehaviour {
             return;
         }
 
-        //Online check
-        if (GameController.instance.active_Interface.isOnlineGame() && (int)PhotonNetwork.room.CustomProperties[mConnectionManager.MASTER_READY] == 1 && (int)PhotonNetwork.room.CustomProperties[mConnectionManager.CLIENT_READY] == 1)
+        //Online check (the room is gone once the player has left it)
+        if (GameController.instance.active_Interface.isOnlineGame() && PhotonNetwork.room != null && (int)PhotonNetwork.room.CustomProperties[mConnectionManager.MASTER_READY] == 1 && (int)PhotonNetwork.room.CustomProperties[mConnectionManager.CLIENT_READY] == 1)
         {
             mMatchUI.instance._Pre_Game_Ready_Panel.gameObject.SetActive(false);
             SetState(Match_State.Init);

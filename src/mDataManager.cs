@@ -906,11 +906,11 @@ public class mDataManager
             _T.Add(_Teams_Data[i]);
         }
 
-        //add player team as well
-        _T.Add(GameController.instance._Team_Data);
+        //add player team as well, first: on a tied rating it goes ahead, as GetPlayerRankRelativeToTeams ranks it
+        _T.Insert(0, GameController.instance._Team_Data);
 
-        //Sort high to low order based on rating
-        _T.Sort((c1, c2) => c2.CompareTo(c1));
+        //Sort high to low order based on rating (a stable sort, so ties keep that order)
+        _T = _T.OrderByDescending(t => t._Rating).ToList();
 
         // This takes the top 16 of the combined sorted list, so it needs at least 15 AI teams.
         // With fewer, the index goes out of range.

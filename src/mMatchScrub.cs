@@ -87,6 +87,7 @@ public class mMatchScrub : mMatchInterface
         if (mBall.instance == null)
         {
             MatchController.instance.GenerateBall(MatchController.instance.Ball_Visitor_Forward);
+            mBallStateManager.instance.MakeFree();
         }
 
         GameController.instance.isMatchClockActive = true;

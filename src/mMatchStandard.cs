@@ -311,7 +311,8 @@ public class mMatchStandard : mMatchInterface
               mDataManager.instance.EndCurrentSeason();
               mDataManager.instance.SetTournementActive(true);
             }
-            // Saved last, so every change above is written out together.
+            // Saved last, so every change above is written out together, the AI teams' ratings too.
+            foreach (mTeamData team in mDataManager.instance._Teams_Data) mDataManager.instance.SaveAITeamData(team);
             mDataManager.instance.SaveTeamData();
         }
       }

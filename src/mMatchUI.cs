@@ -484,7 +484,8 @@ public class mMatchUI : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (GameController.instance.active_Interface.isOnlineGame ()) {
+		// Once the player has left the room, the fade to the menus runs with no room to read.
+		if (GameController.instance.active_Interface.isOnlineGame () && PhotonNetwork.room != null) {
 			if (MatchStateManager.instance.GetState () == MatchStateManager.Match_State.At_Menus) {
 				// The room properties are cast straight to int, so both ready keys must already be
 				// set on the room before the menus are reached.

@@ -39,7 +39,7 @@ public class mPlayerStatBlub : MonoBehaviour {
         _Assist.text = _Data.GetAssists().ToString(); ;
         _Shots.text = _Data.GetShots().ToString();
         _GB.text = _Data.GetGroundBalls().ToString();
-        _TO.text = _Data.GetCausedTurnOvers().ToString();
+        _TO.text = _Data.GetTurnOvers().ToString();
         _CT.text = _Data.GetCausedTurnOvers().ToString();
         _FO.text = _Data.GetFaceOffWins().ToString();
         _PEN.text = _Data.GetPenalties().ToString();

@@ -72,6 +72,7 @@ public class mUIRecruitmentManager : MonoBehaviour
             _Card_Object_3.PopulateCard(_Last_Data_Generated_3);
 
             _PopUp.SetActive(true);
+            _Selected_Cost = BRONZE_COST;
             // The back button has no listener at this point, so the player must choose a card to
             // leave.
             int _Temp = GameController.instance._Team_Data._Subs.Count;

@@ -52,7 +52,7 @@ public class mUIStats : MonoBehaviour
         MainMenuController.instance._Control_Button.onClick.AddListener(mMenuTransitions.instance.StatsToTeam);
         _Game_Title.text = string.Empty;
         // The season dropdown is shown at its first entry, matching _active_season_index = 1
-        // below.
+        // below; a change fires OnClickDropDownSeasons, whose rows are cleared before the rebuild.
         _Dropdown_Seasons.value = 0;
 
         int _total_seasons = mDataManager.instance.GetTotalSeasonsPlayed();
@@ -84,6 +84,7 @@ public class mUIStats : MonoBehaviour
         else
         {
             _NO_GAMES_FOUND.gameObject.SetActive(false);
+            ClearListObjects();
             BuildGameDropdownData();
             BuildGameData(1);
         }        

@@ -220,15 +220,18 @@ public class mUIUniformManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Reverts all four parts to the saved IDs before leaving; if the lock is on, each call resyncs
-    /// all parts, and the last call, the stick ID, wins.
+    /// Reverts all four parts to the saved IDs before leaving; the lock is held off meanwhile, so
+    /// each part gets its own saved ID.
     /// </summary>
     public void LeaveWithoutSaving()
     {
+        bool locked = isLocked;
+        isLocked = false;
         UpdateHeadSlider(GameController.instance._Team_Data._Head_Uniform_ID);
         UpdateUpperSlider(GameController.instance._Team_Data._Upper_Uniform_ID);
         UpdateLowerSlider(GameController.instance._Team_Data._Lower_Uniform_ID);
         UpdateStickSlider(GameController.instance._Team_Data._Stick_Uniform_ID);
+        isLocked = locked;
         OnClickBackCustomize();
     }
     public void CloseBackPopUp()

@@ -68,7 +68,7 @@ public static class PhotonNetwork
     public static void Disconnect()
     {
         if (!connected) return;
-        if (room != null) { room.players.Remove(player); room = null; Callback("OnLeftRoom"); }
+        if (room != null) Leave();
         connected = insideLobby = false;
         Callback("OnDisconnectedFromPhoton");
     }
@@ -120,15 +120,26 @@ public static class PhotonNetwork
 
     static void Enter(Room r) { insideLobby = false; room = r; r.players.Add(player); }
 
-    /// <summary>Leaves the room (the room stays in this process's list), then the client is back on the master server.</summary>
+    /// <summary>Leaves the room, then the client is back on the master server.</summary>
     public static bool LeaveRoom(bool becomeInactive = true)
     {
         if (room == null) { Debug.LogWarning("PhotonNetwork.room is null. You don't have to call LeaveRoom() when you're not in one."); return false; }
-        room.players.Remove(player);
-        room = null;
-        Callback("OnLeftRoom");
+        Leave();
         Callback("OnConnectedToMaster");
         return true;
+    }
+
+    /// <summary>As the server answers a leave: PhotonNetwork.room stays until OnLeftRoom arrives; a room its last player leaves is gone.</summary>
+    static void Leave()
+    {
+        Room left = room;
+        Receive(() =>
+        {
+            left.players.Remove(player);
+            if (left.PlayerCount == 0) rooms.Remove(left);
+            if (room == left) room = null;
+            EngineLoop.SendToAll("OnLeftRoom");
+        });
     }
 
     /// <summary>Instantiates the prefab registered as Resources prefabName; its PhotonViews get new view IDs, owned by the local player.</summary>

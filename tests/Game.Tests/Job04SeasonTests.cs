@@ -15,12 +15,17 @@ public class Job04SeasonTests
     /// <summary>The visitors score twice (the ball going into the player's net) before Backspace adds the player's one goal.</summary>
     static readonly string[] Lose = new[] { "call mUILeagueManager.OnClickBegin", "frames 130", "call mBallStateManager.MakeScored 1", "frames 60",
         "call mBallStateManager.MakeScored 1", "frames 60" }.Concat(Win.Skip(2)).ToArray();
-    /// <summary>Rates the team into the top 16, starts a tournament, opens it and moves the player's bracket on to game `game`.</summary>
-    static string[] Tournament(int game) => Enumerable.Repeat("call MainMenuController.CheatIncreaseRating", 16)
+    /// <summary>
+    /// Rates the team into the top 16 (375, tied with the 16th team), starts a tournament, opens it and moves the player's
+    /// bracket on to game `game`.
+    /// </summary>
+    static string[] Tournament(int game) => Enumerable.Repeat("call MainMenuController.CheatIncreaseRating", 15)
         .Concat(new[] { "call MainMenuController.ClickCheatStartTournement" }).Concat(ToLeague)
         .Concat(Enumerable.Repeat("call MainMenuController.CheatIncreaseTournementIndex", game - 1)).ToArray();
 
     static string Run(Player p, params string[][] parts) => p.Run("menus", parts.SelectMany(x => x).ToArray());
+
+    static List<string> Ratings(string output) => output.Split('\n').Where(l => l.Contains("_Team_Ranking_Prefab(Clone)/_Rating: ")).OrderBy(l => l).ToList();
 
     [Fact]
     public void Season_AGameIsPlayedAndRecorded()
@@ -34,7 +39,7 @@ public class Job04SeasonTests
             Assert.Equal("Game 1", Player.Shown(start, "confirm_Game_Info_TXT"));
             Assert.Equal("Granite Falls Griffons", Player.Shown(start, "confirm_Team_2_TXT"));
 
-            string after = Run(p, Win, new[] { "call mDataManager.GetCoins" }, ToLeague, new[] { "show" });
+            string after = Run(p, Win, new[] { "call mDataManager.GetCoins" }, ToLeague, new[] { "show", "call mUILeagueManager.OnClickTeamRankings", "show" });
             Assert.Equal(new[] { "250" }, Player.Results(after));
             Assert.Equal("1 - 0", Player.Shown(after, "continue_Player_WINLOSE"));
             Assert.Equal("STREAK:\t1W", Player.Shown(after, "_Stats_Streak"));
@@ -42,6 +47,8 @@ public class Job04SeasonTests
             Assert.Equal("1 - 0 (W)", Player.Shown(after, "continue_Team_1/_Game_Score"));
             // The continue screen names the next opponent (the second pick), not the first one again.
             Assert.Contains("vs\nMarsh Haven Herons\n", after);
+            // The other games' new AI ratings are kept across a restart.
+            Assert.Equal(Ratings(after), Ratings(Run(p, ToLeague, new[] { "call mUILeagueManager.OnClickTeamRankings", "show" })));
         }
     }
 

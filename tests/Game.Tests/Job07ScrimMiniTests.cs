@@ -56,7 +56,8 @@ public class Job07ScrimMiniTests
 
             string again = p.Run("menus", "frames 10", "call mMenuTransitions.MainMenuToScrub", "frames 40", "call MatchController.ClickPlayScrim", "frames 250",
                 "key Backspace", "frames 5", "call mMatchUI.StatsContinue", "call mMatchUI.ClickContinue", "frames 5", "call MatchStateManager.GetState",
-                "call MatchController.ClickPlayScrim", "frames 250", "call MatchStateManager.GetState");
+                "call MatchController.ClickPlayScrim", "frames 320", "call MatchStateManager.GetState");
+            Player.NoErrors(again);
             Assert.Equal(new[] { "Start", "Playing" }, Player.Results(again));
         }
     }

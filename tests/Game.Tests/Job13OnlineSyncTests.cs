@@ -17,29 +17,27 @@ public class Job13OnlineSyncTests
         foreach (string f in Directory.GetFiles(from.DataDir, "cloud_*")) File.Copy(f, Path.Combine(to.DataDir, Path.GetFileName(f)));
     }
 
+    /// <summary>
+    /// A hosted room waits for a second player (none in one process); leaving the pre-game (pause, quit) returns to the main
+    /// menu, and the room its only player left is gone from the lobby.
+    /// </summary>
     [Fact]
-    public void OnlineMatchIsHostedJoinedFromTheLobbyAndLeftToTheMainMenu()
+    public void OnlineMatchIsHostedThenLeftToTheMainMenuAndLeavesNoRoom()
     {
         using (var p = new Player())
         {
             p.Run("menus", Scripts.CreateTeam);
             string host = p.Run("menus", With(OpenLobby, new[] { "show", "call mUIMultiplayer.CreateNewGame", "frames 60",
                 "call GameController.GetPlayerID", "call mMatchUI.ClickMultiplayerReady", "frames 30", "call MatchStateManager.GetState", "show",
-                "call mConnectionManager.Disconnect", "frames 60", "show" }));
+                "click Pause_Button", "click Quit_Button", "frames 60", "show", "call mMenuTransitions.MainMenuToOnline", "frames 100", "show" }));
+            Player.NoErrors(host);
             Assert.Contains("Connected to Room", host);
             // Only this side is ready: the match waits in Start for CLIENT_READY, which no second player sets.
             Assert.Equal(new[] { "0", "Start" }, Player.Results(host));
             Assert.Contains("_Multiplayer_Ready_Text: Unready", host);
             Assert.Contains("Disconnecting.", host);
             Assert.Equal("Harbor Hawks", Player.Shown(host, "Main_Menu/Team_Name"));
-
-            string join = p.Run("menus", With(OpenLobby, new[] { "call mUIMultiplayer.CreateNewGame", "frames 60", "call mConnectionManager.Disconnect",
-                "frames 60", "call mMenuTransitions.MainMenuToOnline", "frames 30", "show", "call mUILobbyObject.OnClick", "frames 60",
-                "call GameController.GetPlayerID", "call mConnectionManager.Disconnect", "frames 60", "call GameController.GetPlayerID", "show" }));
-            Assert.Equal("Harbor Hawks's Lobby PING: 0", Player.Shown(join, "_Game_Name"));
-            Assert.Contains("Trying to join Harbor Hawks's Lobby...", join);
-            Assert.Equal(new[] { "1", "0" }, Player.Results(join));
-            Assert.Equal("Harbor Hawks", Player.Shown(join, "Main_Menu/Team_Name"));
+            Assert.Null(Player.Shown(host, "_Game_Name"));
         }
     }
 

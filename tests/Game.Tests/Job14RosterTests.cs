@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -112,7 +113,15 @@ public class Job14RosterTests
         }
     }
 
-    /// <summary>No game yet: "no games" shows. After a won standard game its rows are listed, and picking it again lists them once.</summary>
+    static List<string> Column(string output, string name)
+    {
+        return output.Split('\n').Where(l => l.Contains("_Blub_Prefab(Clone)/" + name + ": ")).Select(l => l.Substring(l.LastIndexOf(": ") + 2).TrimEnd('\r')).ToList();
+    }
+
+    /// <summary>
+    /// No game yet: "no games" shows. After a won standard game, in which the shooter's blocked shot was taken away, its rows
+    /// are listed with the goal and the turnover; picking it again, or reopening after a look at the next season, lists them once.
+    /// </summary>
     [Fact]
     public void Stats_ShowAPlayedGame()
     {
@@ -122,15 +131,24 @@ public class Job14RosterTests
             string[] toStats = ToTeam.Concat(new[] { "call mMenuTransitions.TeamToStats", "frames 30" }).ToArray();
             Assert.Equal("", Player.Shown(p.Run("menus", toStats.Concat(new[] { "show" }).ToArray()), "_NO_GAMES_FOUND"));
 
-            string run = p.Run("menus", new[] { "frames 10", "call GameController.StartStandardGame", "frames 150", "key Backspace", "frames 150",
+            string run = p.Run("menus", new[] { "frames 10", "call GameController.StartStandardGame", "frames 200", "key Space", "frames 40",
+                "call MatchController.StealBallCheat", "pointer down Button_B", "frames 20", "pointer up Button_B", "frames 300", "key Backspace", "frames 150",
                 "call mMatchUI.ClickMainMenu", "frames 150" }.Concat(toStats).Concat(new[] { "type mUIStats._Dropdown_Seasons 0", "frames 1",
                 "type mUIStats._Dropdown_Games 0", "frames 1", "show" }).ToArray());
             Player.NoErrors(run);
             Assert.Null(Player.Shown(run, "_NO_GAMES_FOUND"));
             Assert.StartsWith("vs", Player.Shown(run, "_Game_Title"));
-            var goals = run.Split('\n').Where(l => l.Contains("_Blub_Prefab(Clone)/_Goal: ")).Select(l => l.Substring(l.LastIndexOf(": ") + 2).TrimEnd('\r')).ToList();
-            Assert.Equal(10, goals.Count);
-            Assert.Equal(1, goals.Count(g => g == "1"));
+            Assert.Equal(10, Column(run, "_Goal").Count);
+            Assert.Equal(1, Column(run, "_Goal").Count(g => g == "1"));
+            Assert.Equal(1, Column(run, "_TO").Count(g => g == "1"));
+
+            // The match was the season's game 1; eleven games on (the cheat) a second season starts. Its empty list is looked at,
+            // then the statistics reopen.
+            string reopened = p.Run("menus", new[] { "frames 10" }.Concat(Enumerable.Repeat("call MainMenuController.CheatIncreaseTournementIndex", 11))
+                .Concat(toStats).Concat(new[] { "type mUIStats._Dropdown_Seasons 1", "click Control_Button", "frames 30",
+                    "call mMenuTransitions.TeamToStats", "frames 30", "show" }).ToArray());
+            Player.NoErrors(reopened);
+            Assert.Equal(10, Column(reopened, "_Goal").Count);
         }
     }
 }

@@ -70,19 +70,36 @@ public class Job15ShopTests
         }
     }
 
+    /// <summary>The sets saved are head 0 and upper 1; with the lock on, a locked set chosen and left without saving, they stay.</summary>
     [Fact]
     public void Uniform_LockSyncsAllPartsAndLeavingWithoutSavingKeepsTheSavedSets()
     {
         using (var p = new Player())
         {
             string o = Play(p, ToTeam.Concat(new[] { "call mMenuTransitions.TeamToUniformManagement", "frames 30",
+                "call mUIUniformManager.UpdateHeadSlider 0", "call mUIUniformManager.UpdateUpperSlider 1", "click Control_Button", "frames 30",
+                "call mMenuTransitions.TeamToUniformManagement", "frames 30",
                 "call mUIUniformManager.ClickRandom", "call mUIUniformManager.ClickLockToggle", "call mUIUniformManager.UpdateLowerSlider 3", "show",
                 "call mUIUniformManager.LeaveWithoutSaving", "frames 30", "show" }).ToArray());
             Player.NoErrors(o);
             string shown = string.Join(",", new[] { "_Upper_Slider", "_Lower_Slider", "_Head_Slider", "_Stick_Slider" }.Select(s => o.Split('\n').Last(l => l.Contains(s + "/_Selected_Text")).Split(' ')[1]));
             Assert.Equal("Bold,Bold,Bold,Bold", shown);
             Assert.Equal("Team Management", Player.Shown(o, "TopBar/Menu_Label"));
-            Assert.Equal(new[] { "2", "2" }, new[] { Saved(p, "Team_UPPER_ID"), Saved(p, "Team_LOWER_ID") });
+            Assert.Equal(new[] { "0", "1", "2" }, new[] { Saved(p, "Team_HELM_ID"), Saved(p, "Team_UPPER_ID"), Saved(p, "Team_LOWER_ID") });
+        }
+    }
+
+    /// <summary>A pack opened (just behind the purchase check) and left unchosen is shown again after a restart and costs the same.</summary>
+    [Fact]
+    public void Recruit_PackLeftOpenIsChargedAfterARestart()
+    {
+        using (var p = new Player())
+        {
+            Play(p, ToTeam.Concat(new[] { "call mMenuTransitions.TeamToRecruitManagement", "frames 30", "call mUIRecruitmentManager.OpenPack", "frames 200" }).ToArray());
+            string o = p.Run("menus", new[] { "frames 10" }.Concat(ToTeam).Concat(new[] { "call mMenuTransitions.TeamToRecruitManagement", "frames 200",
+                "click _Card_Object_1", "call mDataManager.GetCoins" }).ToArray());
+            Player.NoErrors(o);
+            Assert.Equal(new[] { "-1000" }, Player.Results(o));
         }
     }
 
