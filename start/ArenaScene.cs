@@ -268,6 +268,29 @@ public static class ArenaScene
         ui._BTN_GROUND_Scrub_Locked.SetActive(false);
         ui._BTN_GROUND_Scrub_Unlocked.SetActive(false);
 
+        // Online pre-game: the ready button.
+        ui._Pre_Game_Ready_Panel = Kit.Obj("Pre_Game_Ready_Panel", u);
+        Button("Ready_Button", ui._Pre_Game_Ready_Panel.transform, "READY", () => mMatchUI.instance.ClickMultiplayerReady());
+
+        // The scrimmage's warm-up panel and the shooting drill's panel, shown by their modes; the debug panel.
+        MatchController controller = Object.FindObjectOfType<MatchController>();
+        controller._Scrim_UI = Kit.Obj("Scrim_UI", u);
+        Button("Play_Scrim_Button", controller._Scrim_UI.transform, "PLAY", () => MatchController.instance.ClickPlayScrim());
+        controller._Shooting_Mini_UI = Kit.Obj("Shooting_Mini_UI", u);
+        Transform drill = controller._Shooting_Mini_UI.transform;
+        Button("Even_Button", drill, "EVEN", () => MatchController.instance.SetStatsEven());
+        Button("Shooter_Button", drill, "SHOOTER", () => MatchController.instance.SetStatsShooter());
+        Button("Goalie_Button", drill, "GOALIE", () => MatchController.instance.SetStatsGoalie());
+        Button("Back_Button", drill, "MAIN MENU", () => MatchController.instance.BackToMainMenu());
+        Transform debug = Kit.Obj("Debug", u).transform;
+        Button("Steal_Ball_Button", debug, "STEAL", () => MatchController.instance.StealBallCheat());
+        Button("Camera_5_Button", debug, "5", () => MatchCamera.instance.SetToFive());
+        Button("Camera_10_Button", debug, "10", () => MatchCamera.instance.SetToTen());
+        Button("Camera_15_Button", debug, "15", () => MatchCamera.instance.SetToFifteen());
+        Button("Camera_20_Button", debug, "20", () => MatchCamera.instance.SetToTwenty());
+        Button("Camera_25_Button", debug, "25", () => MatchCamera.instance.SetToTwentyFive());
+        Kit.Add<SCREENSHOT>("Screenshot");
+
         // Pre-game player cards.
         ui._Player_Info_Obj = Kit.Obj("Player_Info", u);
         Transform info = ui._Player_Info_Obj.transform;

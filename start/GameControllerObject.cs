@@ -95,7 +95,7 @@ public static class GameControllerObject
         Formation(d, "Fast_Break_Defense", "ALL", Shift(-14, -3, Full));
 
         float[] faceOff = (float[])Full.Clone();
-        faceOff[8] = -1; faceOff[9] = 0; faceOff[6] = 0; faceOff[7] = -18; faceOff[10] = 0; faceOff[11] = 18;
+        faceOff[6] = -1; faceOff[7] = 0; faceOff[8] = 0; faceOff[9] = -18; faceOff[10] = 0; faceOff[11] = 18;
         Formation(s, "Face_Off_1", "ALL", faceOff);
         Formation(s, "Fast_Break_Mini_Player", "ALL", Shift(14, 0, Full));
         Formation(s, "Fast_Break_Mini_AI", "ALL", Shift(-14, 0, Full));

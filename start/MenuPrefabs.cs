@@ -20,7 +20,9 @@ public static class MenuPrefabs
             Swap = Prefab("Swap_Prefab", typeof(mUIPlayerManagementBulb), typeof(mPlayerSwapBurb), typeof(CanvasGroup), typeof(DragHandler));
             Swap.AddComponent<Button>().onClick.AddPersistentListener(Swap.GetComponent<mUIPlayerManagementBulb>().OnClick);
             ColorButton = Prefab("_Color_Prefab", typeof(mUIColorButton));
+            ColorButton.AddComponent<Button>().onClick.AddPersistentListener(ColorButton.GetComponent<mUIColorButton>().OnClickColor);
             Lobby = Prefab("_Lobby_Prefab", typeof(mUILobbyObject));
+            Lobby.AddComponent<Button>().onClick.AddPersistentListener(Lobby.GetComponent<mUILobbyObject>().OnClick);
             EditTeam = Prefab("_Team_Prefab", typeof(mUITeamsEditInfoButton));
             EditTeam.AddComponent<Button>().onClick.AddPersistentListener(EditTeam.GetComponent<mUITeamsEditInfoButton>().OnClick);
             IconButton = Prefab("_Prefab", typeof(mTeamsButton));

@@ -38,7 +38,7 @@ public static class MenusScene
         mm._Menu_Label = Label(mm._Top_Bar_Obj.transform, "Menu_Label", "");
         mm._Coin_Field = Label(mm._Top_Bar_Obj.transform, "Coin_Field", "");
         mm._Control_Button = Label(mm._Top_Bar_Obj.transform, "Control_Button", "Back").gameObject.AddComponent<Button>();
-        mm._Shop_Button = Panel(mm._Top_Bar_Obj.transform, "Shop_Button", true).gameObject;
+        mm._Shop_Button = Button(mm._Top_Bar_Obj.transform, "Shop_Button", "Shop", () => mUIShop.instance.Open()).gameObject;
         mm._Main_Menu_Obj = Panel(mmGo.transform, "Main_Menu", true).gameObject;
         Transform menu = mm._Main_Menu_Obj.transform;
         mm._Team_Name = Label(menu, "Team_Name", "");
@@ -49,13 +49,39 @@ public static class MenusScene
         Button(menu, "Button_Discord", "Discord", mm.ClickDiscord);
         Button(menu, "Button_Xbox", "Xbox", mm.ClickXbox);
         Button(menu, "Button_PS4", "PS4", mm.ClickPS4);
+        // The season and online buttons, each with the block that RefreshBlock lays over it while the full game is not bought.
+        mm._Season_Button = Button(menu, "_Season_Button", "Season", () => mMenuTransitions.instance.MainMenuToLeagueContinue());
+        mm._Season_Block = Cover(menu, "_Season_Block", mm._Season_Button);
+        mm._Online_Button = Button(menu, "_Online_Button", "Online", () => mMenuTransitions.instance.MainMenuToOnline());
+        mm._Online_Block = Cover(menu, "_Online_Block", mm._Online_Button);
+        Button(menu, "Button_Scrimmage", "Scrimmage", () => mMenuTransitions.instance.MainMenuToScrub());
+        Button(menu, "Button_Practice", "Shooting Practice", mm.ClickPractice);
+        Button(menu, "Button_Practice_Defense", "Defense Practice", mm.ClickPracticeDefense);
+        Button(menu, "Button_Passing", "Passing Practice", () => GameController.instance.StartPassingMini());
         mm._Player_1 = p1; mm._Player_2 = p2;
         mm._DEBUG_OBJECT = Panel(mmGo.transform, "Debug", true).gameObject;
-        mm._Test_Info = Label(mm._DEBUG_OBJECT.transform, "Test_Info", "");
-        mm.DEBUG_TEXT_1 = Label(mm._DEBUG_OBJECT.transform, "DEBUG_TEXT_1", "");
-        mm.DEBUG_TEXT_2 = Label(mm._DEBUG_OBJECT.transform, "DEBUG_TEXT_2", "");
-        mm.DEBUG_TEXT_3 = Label(mm._DEBUG_OBJECT.transform, "DEBUG_TEXT_3", "");
-        mm._Sync_Info = Controller<mUISyncManager>(canvas, "SyncManager", "_PlayerSyncMenuObject");
+        Transform debug = mm._DEBUG_OBJECT.transform;
+        mm._Test_Info = Label(debug, "Test_Info", "");
+        mm.DEBUG_TEXT_1 = Label(debug, "DEBUG_TEXT_1", "");
+        mm.DEBUG_TEXT_2 = Label(debug, "DEBUG_TEXT_2", "");
+        mm.DEBUG_TEXT_3 = Label(debug, "DEBUG_TEXT_3", "");
+        Button(debug, "Button_Coins_Up", "+50 Coins", mm.CheatIncreaseCoins);
+        Button(debug, "Button_Coins_Down", "-50 Coins", mm.CheatDecreaseCoins);
+        Button(debug, "Button_Rating_Up", "+25 Rating", mm.CheatIncreaseRating);
+        Button(debug, "Button_Rating_Down", "-25 Rating", mm.CheatDecreaseRating);
+        Button(debug, "Button_Start_Tournament", "Start Tournament", mm.ClickCheatStartTournement);
+        Button(debug, "Button_Game_Up", "Next Game", mm.CheatIncreaseTournementIndex);
+        Button(debug, "Button_Debug_Close", "Close", mm.ClickDebugPrompt);
+        // Sync: the icon (main menu and creation screen) opens the save or load menu, whose button asks for confirmation.
+        mUISyncManager sync = mm._Sync_Info = Controller<mUISyncManager>(canvas, "SyncManager", "_PlayerSyncMenuObject", false);
+        sync.Button_Icon = Button(mmGo.transform, "Button_Icon", "Sync", mm.ClickPlayerSyncMenu);
+        sync._Button_Text = Button(sync._PlayerSyncMenuObject.transform, "Button_Sync", "", sync.ClickSyncSaveLoadButton).GetComponent<Text>();
+        Button(sync._PlayerSyncMenuObject.transform, "Button_Sync_Close", "Close", sync.ClickCanclePlayerSyncMenu);
+        sync._PlayerSynchConfirm = Panel(sync.transform, "_PlayerSynchConfirm", true).gameObject;
+        sync._PlayerSyncConfirmHeader = Label(sync._PlayerSynchConfirm.transform, "_PlayerSyncConfirmHeader", "");
+        Button(sync._PlayerSynchConfirm.transform, "Button_Sync_Confirm", "Confirm", sync.ClickConfirmSync);
+        Button(sync._PlayerSynchConfirm.transform, "Button_Sync_Cancel", "Cancel", sync.ClickCancleSync);
+        Fill(sync, sync._PlayerSyncMenuObject.transform, 0);
         Fill(mm, menu, 0);
 
         FreshLaunchController fl = Controller<FreshLaunchController>(canvas, "FreshLaunch", "_Team_Info_Obj");
@@ -89,7 +115,7 @@ public static class MenusScene
             entry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(entry.OnClick);
         }
 
-        Controller<mMenuTransitions>(canvas, "MenuTransitions", null);
+        mMenuTransitions mt = Controller<mMenuTransitions>(canvas, "MenuTransitions", null);
 
         mUILeagueManager league = Controller<mUILeagueManager>(canvas, "LeagueManager", "_Current_Season_Obj", false);
         league.List_Element_Prefab = MenuPrefabs.ListElement;
@@ -123,6 +149,17 @@ public static class MenusScene
         league._Team_Ranking_Obj.SetActive(false); league._Abandon_PopUp.SetActive(false); league._Tournement_PopUp.SetActive(false);
         league.tournement_Control.onClick.AddPersistentListener(league.OnClickTournementNextGame);
         Label(league._Abandon_PopUp.transform, "Abandon_Text", "Abandon this season?");
+        Button(league._Create_Season_Obj.transform, "Button_Start_Season", "Start Season", league.OnClickStartNewSeason);
+        Button(league._Pop_Up.transform, "Button_Close_PopUp", "OK", league.ClosePopUp);
+        Button(league._Current_Season_Obj.transform, "Button_Rankings", "Standings", league.OnClickTeamRankings);
+        Button(league._Current_Season_Obj.transform, "Button_Abandon", "Abandon", league.ClickAbandon);
+        Button(league._Current_Season_Obj.transform, "Button_Next_Game", "Next Game", mt.LeagueContinueToConfirm);
+        Button(league._Abandon_PopUp.transform, "Button_Abandon_Confirm", "Yes", league.ConfirmAbandon);
+        Button(league._Abandon_PopUp.transform, "Button_Abandon_Cancel", "No", league.CancleAbandon);
+        Button(league._Confirm_Game_Obj.transform, "Button_Begin", "Begin", league.OnClickBegin);
+        Button(league._Confirm_Game_Obj.transform, "Button_Invert_Player", "Invert Colours", league.ClickColorInvertPlayer);
+        Button(league._Confirm_Game_Obj.transform, "Button_Invert_Away", "Invert Colours", league.ClickColorInvertAway);
+        Button(league._Tournement_PopUp.transform, "Button_Tournament_Close", "OK", league.CloseTournementPopUp);
         // The confirm screen's two rosters: ten player rows each.
         for (int i = 0; i < 20; i++)
         {
@@ -133,9 +170,16 @@ public static class MenusScene
 
         mUITeamMain hub = Controller<mUITeamMain>(canvas, "TeamMain", "_Main_Obj");
         Button(hub._Main_Obj.transform, "Button_Objectives", "Objectives", hub.OpenObjectives);
+        Button(hub._Main_Obj.transform, "Button_Roster", "Roster", mt.TeamToPlayerManagement);
+        Button(hub._Main_Obj.transform, "Button_Uniform", "Uniform", mt.TeamToUniformManagement);
+        Button(hub._Main_Obj.transform, "Button_Logo", "Logo", mt.TeamToLogoManagement);
+        Button(hub._Main_Obj.transform, "Button_Recruit", "Recruit", mt.TeamToRecruitManagement);
+        Button(hub._Main_Obj.transform, "Button_Stats", "Statistics", mt.TeamToStats);
+        Button(hub._Main_Obj.transform, "Button_Teams", "Rename Teams", mt.TeamToEnemyEdit);
         Label(hub._Objectives_Obj.transform, "Title", "Objectives");
         mPlayerManagementUI pm = Controller<mPlayerManagementUI>(canvas, "PlayerManagement", "_UI_Obj", false);
         pm.Swap_Prefab = MenuPrefabs.Swap;
+        pm._Training_Obj = Panel(pm._UI_Obj.transform, "_Training_Obj", true).gameObject;   // the training under way, on the roster screen
         Fill(pm, pm._UI_Obj.transform, 0);
         for (int i = 0; i < 15; i++) pm._Line_Objects.Add(Panel(pm._UI_Obj.transform, "Line_" + i, false).gameObject.AddComponent<Image>());
         // Drag and drop: each starter can be dragged and is a swap slot; a sub dropped on Sell_Slot is offered for sale.
@@ -150,6 +194,12 @@ public static class MenusScene
         new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
         mTrainingButton[] trn = { pm._SPD_TRN_BTN, pm._STR_TRN_BTN, pm._RCT_TRN_BTN, pm._SHO_TRN_BTN, pm._PAS_TRN_BTN, pm._HND_TRN_BTN };
         for (int i = 0; i < trn.Length; i++) { trn[i]._ID = i + 1; trn[i].gameObject.AddComponent<Button>().onClick.AddPersistentListener(trn[i].ClickButton); }
+        Button(pm._UI_Obj.transform, "Button_Rename", "Rename", () => mPlayerNameChangePopUp.instance.OpenUIFromTraining());
+        Button(pm._Training_PopUp.transform, "Button_Train", "Train", pm.ConfirmTrainingPopUp);
+        Button(pm._Training_Obj.transform, "Button_Rush", "Rush", pm.ClickRush);
+        Button(pm._Training_Obj.transform, "Button_Cancel_Training", "Cancel", pm.ClickCancle);
+        Button(pm._Sell_Player_Popup.transform, "Button_Sell", "Sell", pm.ClickSellPlayerAccept);
+        Button(pm._Sell_Player_Popup.transform, "Button_Sell_Close", "Keep", pm.ClickSellPlayerClose);
         // Recruitment: the pack's three cards sit in its pop-up (shown while _Obj is hidden).
         mUIRecruitmentManager rm = Controller<mUIRecruitmentManager>(canvas, "RecruitmentManager", "_Obj", false);
         rm._PopUp = Panel(rm.transform, "_PopUp", true).gameObject;
@@ -161,13 +211,29 @@ public static class MenusScene
         mUIUniformManager um = Controller<mUIUniformManager>(canvas, "UniformManager", "_Obj", false);
         um._Color_Prefab = MenuPrefabs.ColorButton;
         um._Player_Object_1 = p1.GetComponent<mPlayerControl>();
+        // Each part's lock, with its cost and buy button, on the uniform screen.
+        um._Unlock_1 = Panel(um._Obj.transform, "_Unlock_1", true).gameObject; um._Unlock_2 = Panel(um._Obj.transform, "_Unlock_2", true).gameObject;
+        um._Unlock_3 = Panel(um._Obj.transform, "_Unlock_3", true).gameObject; um._Unlock_4 = Panel(um._Obj.transform, "_Unlock_4", true).gameObject;
         Fill(um, um._Obj.transform, 0);
         // Set sliders: whole indexes 0..3 (four sets a list, GameControllerObject); a move calls UpdateSlider.
         foreach (mCustomizeSlider s in new[] { um._Upper_Slider, um._Lower_Slider, um._Head_Slider, um._Stick_Slider })
         {
             s._Slider.wholeNumbers = true; s._Slider.maxValue = 3;
             s._Slider.onValueChanged.AddPersistentListener(v => s.UpdateSlider());
+            s._Left_Control.onClick.AddPersistentListener(() => s._Slider.value -= 1);
+            s._Right_Control.onClick.AddPersistentListener(() => s._Slider.value += 1);
         }
+        Button(um._Obj.transform, "Button_Base", "Base", um.ClickBase);
+        Button(um._Obj.transform, "Button_Primary", "Primary", um.ClickPrimary);
+        Button(um._Obj.transform, "Button_Secondary", "Secondary", um.ClickSecondary);
+        Button(um._Obj.transform, "Button_Random", "Random", um.ClickRandom);
+        Button(um._Obj.transform, "Button_Lock", "Lock", um.ClickLockToggle);
+        Button(um._Unlock_1.transform, "Button_Upper_Buy", "Buy", um.ClickUpperBuy);
+        Button(um._Unlock_2.transform, "Button_Lower_Buy", "Buy", um.ClickLowerBuy);
+        Button(um._Unlock_3.transform, "Button_Head_Buy", "Buy", um.ClickHeadBuy);
+        Button(um._Unlock_4.transform, "Button_Stick_Buy", "Buy", um.ClickStickBuy);
+        Button(um._Leave_Popup.transform, "Button_Stay", "Stay", um.CloseBackPopUp);
+        Button(um._Leave_Popup.transform, "Button_Leave", "Leave Without Saving", um.LeaveWithoutSaving);
         mUILogoManager logo = Controller<mUILogoManager>(canvas, "LogoManager", "_Object", false);
         logo._Prefab = MenuPrefabs.IconButton;
         Fill(logo, logo._Object.transform, 0);
@@ -176,23 +242,42 @@ public static class MenusScene
         enemy._Team_Prefab = MenuPrefabs.EditTeam;
         Fill(enemy, enemy._Obj.transform, 0);
         enemy._Team_Ranking_Scroll.AddComponent<ScrollRect>();
-        Controller<mUIChangeTeamNamePopup>(canvas, "ChangeTeamNamePopup", "_Obj");
+        mUIChangeTeamNamePopup teamName = Controller<mUIChangeTeamNamePopup>(canvas, "ChangeTeamNamePopup", "_Obj");
+        Button(teamName._Obj.transform, "Button_Team_Name_Done", "Done", teamName.CloseUI);
         mUIStats stats = Controller<mUIStats>(canvas, "Stats", "_Obj", false);
         stats._Blub_Prefab = MenuPrefabs.StatBlub;
         Fill(stats, stats._Obj.transform, 0);
         stats._Dropdown_Seasons.onValueChanged.AddPersistentListener(stats.OnClickDropDownSeasons);
         stats._Dropdown_Games.onValueChanged.AddPersistentListener(stats.OnClickDropDownGames);
-        Controller<mUIShop>(canvas, "Shop", "_Obj");
+        // Shop: the full game or the coin packs, the store's answer, restore and close, all in its window.
+        mUIShop shop = Controller<mUIShop>(canvas, "Shop", "_Obj", false);
+        shop._FG_Obj = Panel(shop._Obj.transform, "_FG_Obj", true).gameObject;
+        Button(shop._FG_Obj.transform, "Button_Buy_Game", "Buy Full Game", shop.ClickBuyGame);
+        shop._Consumables_Obj = Panel(shop._Obj.transform, "_Consumables_Obj", true).gameObject;
+        UnityEngine.Events.UnityAction[] packs = { shop.Click_Coin_1, shop.Click_Coin_2, shop.Click_Coin_3, shop.Click_Coin_4 };
+        for (int i = 0; i < packs.Length; i++) Button(shop._Consumables_Obj.transform, "Button_Coin_" + (i + 1), "Coin Pack " + (i + 1), packs[i]);
+        shop._Processing_Popup = Panel(shop._Obj.transform, "_Processing_Popup", true).gameObject;
+        shop._Processing_Text = Label(shop._Processing_Popup.transform, "_Processing_Text", "");
+        Button(shop._Processing_Popup.transform, "Button_Processing", "OK", shop.ClickProcessing);
+        shop._RestoreButton = Button(shop._Obj.transform, "_RestoreButton", "", mm.ClickRestorePurchases);
+        shop._Restore_Text = shop._RestoreButton.GetComponent<Text>();
+        Button(shop._Obj.transform, "Button_Shop_Close", "Close", shop.Close);
+        Fill(shop, shop._Obj.transform, 0);
         mUIMultiplayer mp = Controller<mUIMultiplayer>(canvas, "Multiplayer", "_Container", false);
         mp._Lobby_Prefab = MenuPrefabs.Lobby;
         // The status text sits in its popup, so it goes when the popup closes.
         mp._Network_Status_Popup = Panel(mp._Container.transform, "_Network_Status_Popup", false).gameObject;
         mp._Network_Status_Text = Label(mp._Network_Status_Popup.transform, "_Network_Status_Text", "");
         Fill(mp, mp._Container.transform, 0);
+        Button(mp._Container.transform, "Button_Create_Game", "Create Game", mp.CreateNewGame);
         mp._Container.SetActive(false);
-        Controller<mUIBuyItemPopUp>(canvas, "BuyItemPopUp", "_Obj");
-        Controller<mPlayerNameChangePopUp>(canvas, "PlayerNameChangePopUp", "_Obj");
+        mUIBuyItemPopUp buy = Controller<mUIBuyItemPopUp>(canvas, "BuyItemPopUp", "_Obj");
+        Button(buy._Obj.transform, "Button_Buy", "Buy", buy.ClickBuy);
+        Button(buy._Obj.transform, "Button_Buy_Close", "Close", buy.ClickClose);
+        mPlayerNameChangePopUp rename = Controller<mPlayerNameChangePopUp>(canvas, "PlayerNameChangePopUp", "_Obj");
+        Button(rename._Obj.transform, "Button_Rename_Done", "Done", rename.CloseUI);
         new GameObject("IAPManager").AddComponent<IAPManager>();
+        new GameObject("Screenshot").AddComponent<SCREENSHOT>();
     }
 
     // ------------------------------------------------------------------ helpers
@@ -239,6 +324,15 @@ public static class MenusScene
         Button b = t.gameObject.AddComponent<Button>();
         b.onClick.AddPersistentListener(onClick);
         return b;
+    }
+
+    /// <summary>A block laid over `button`: an image that takes the button's taps while it is shown.</summary>
+    static GameObject Cover(Transform parent, string name, Button button)
+    {
+        GameObject go = Panel(parent, name, true).gameObject;
+        go.AddComponent<Image>();
+        go.AddComponent<TapCover>().covered = button;
+        return go;
     }
 
     /// <summary>A pack card: its Image, dissolve effect and mCardUI on one object.</summary>
@@ -297,4 +391,13 @@ public static class MenusScene
             }
         }
     }
+}
+
+/// <summary>
+/// Scene content: an image laid over a button in the scene's layout (the main menu's season and online blocks). While it is
+/// shown, a tap meant for that button lands on it and does nothing.
+/// </summary>
+public class TapCover : MonoBehaviour
+{
+    public Button covered;
 }

@@ -4,9 +4,9 @@ using Xunit;
 /// <summary>Job 5: a standard match against the AI, from the main menu to the arena and back.</summary>
 public class Job05MatchTests
 {
-    // From the main menu: the match, the face-off (Space), the ball to the local midfielder, a run at the
-    // visitor's net (stick up = -x) and a shot with the B button.
-    static readonly string[] KickOff = { "frames 10", "call GameController.StartStandardGame", "frames 200", "key Space", "frames 40", "call MatchController.StealBallCheat" };
+    // From the main menu: the match (a season's game, begun just behind the purchase check), the face-off (Space), the
+    // ball to the local midfielder (the debug panel), a run at the visitor's net (stick up = -x) and a shot with the B button.
+    static readonly string[] KickOff = { "frames 10", "call GameController.StartStandardGame", "frames 200", "key Space", "frames 40", "click Steal_Ball_Button" };
     static readonly string[] Shoot = { "pointer down Button_B", "frames 20", "pointer up Button_B", "frames 60" };
     // Backspace: a local goal and the end of the fourth quarter; the stats screen, then the coins screen.
     static readonly string[] End = { "key Backspace", "frames 200", "show", "click Stats_Continue", "frames 10", "show" };
@@ -41,7 +41,8 @@ public class Job05MatchTests
     [Fact]
     public void ShotIntoACloseDefenderIsBlockedAndNotCounted()
     {
-        string run = Match(KickOff, Shoot, End);
+        // A run at the net, a stop: the defender closes in to screen the shot.
+        string run = Match(KickOff, new[] { "stick L_Joystick 0 1", "frames 90", "stick L_Joystick 0 0", "frames 15" }, Shoot, End);
         Assert.Contains("Event: DEFENSE_BLOCK", run);
         Assert.Equal("0", Player.Shown(run, "Q_Local_Shots_0"));
     }

@@ -28,22 +28,23 @@ public class Job07ScrimMiniTests
 
     static string[] Shot(string stick)
     {
-        return new[] { "stick L_Joystick " + stick, "call MatchController.BTriggerDown", "frames 12", "call MatchController.BTriggerUp", "stick L_Joystick 0 0" };
+        return new[] { "stick L_Joystick " + stick, "pointer down Button_B", "frames 12", "pointer up Button_B", "stick L_Joystick 0 0" };
     }
 
     /// <summary>
     /// Warm-up, then the two-quarter match (the face-off pressed), ended by Backspace; unpaid, the end shows the locked
-    /// buttons, and the coins shown are banked on return. Continue plays it again from the warm-up.
+    /// buttons, and the coins shown are banked on return. Continue (shown once bought; begun just behind that check) plays it
+    /// again from the warm-up.
     /// </summary>
     [Fact]
     public void Scrimmage_PlaysTwoQuarters_ShowsLockedEnd_BanksCoins()
     {
         using (var p = new Player())
         {
-            string match = Menu(p, new[] { "call mDataManager.GetCoins", "call mMenuTransitions.MainMenuToScrub", "frames 40",
-                "call MatchStateManager.GetState", "call MatchController.ClickPlayScrim", "frames 171", "call mFaceOffUI.ClickRJoystick", "frames 150",
+            string match = Menu(p, new[] { "call mDataManager.GetCoins", "click Button_Scrimmage", "frames 40",
+                "call MatchStateManager.GetState", "click Play_Scrim_Button", "frames 171", "key Space", "frames 150",
                 "call MatchStateManager.GetState", "key Backspace", "frames 5", "call MatchStateManager.GetState", "call MatchController.GetLocalScore",
-                "call MatchController.GetVisitorScore", "show", "call mMatchUI.StatsContinue", "show", "click Main_Menu_Button", "frames 40",
+                "call MatchController.GetVisitorScore", "show", "click Stats_Continue", "show", "click Main_Menu_Button", "frames 40",
                 "call mDataManager.GetCoins" });
             Player.NoErrors(match);
             List<string> r = Player.Results(match);
@@ -54,9 +55,9 @@ public class Job07ScrimMiniTests
             Assert.Null(Player.Shown(match, "Continue_Button/Label"));
             Assert.Equal(int.Parse(r[0]) + int.Parse(Player.Shown(match, "Coins_Total")), int.Parse(r[6]));
 
-            string again = p.Run("menus", "frames 10", "call mMenuTransitions.MainMenuToScrub", "frames 40", "call MatchController.ClickPlayScrim", "frames 250",
-                "key Backspace", "frames 5", "call mMatchUI.StatsContinue", "call mMatchUI.ClickContinue", "frames 5", "call MatchStateManager.GetState",
-                "call MatchController.ClickPlayScrim", "frames 320", "call MatchStateManager.GetState");
+            string again = p.Run("menus", "frames 10", "click Button_Scrimmage", "frames 40", "click Play_Scrim_Button", "frames 250",
+                "key Backspace", "frames 5", "click Stats_Continue", "call mMatchUI.ClickContinue", "frames 5", "call MatchStateManager.GetState",
+                "click Play_Scrim_Button", "frames 320", "call MatchStateManager.GetState");
             Player.NoErrors(again);
             Assert.Equal(new[] { "Start", "Playing" }, Player.Results(again));
         }
@@ -68,9 +69,9 @@ public class Job07ScrimMiniTests
     {
         using (var p = new Player())
         {
-            string output = Menu(p, new[] { "call MainMenuController.ClickPractice", "frames 40", "call MatchController.SetStatsShooter" }
+            string output = Menu(p, new[] { "click Button_Practice", "frames 40", "click Shooter_Button" }
                 .Concat(Shot("0 1")).Concat(Poll(60, 3)).Concat(Shot("0 0")).Concat(Poll(60, 3))
-                .Concat(new[] { "call MatchController.BackToMainMenu", "frames 40", "show" }).ToArray());
+                .Concat(new[] { "click Back_Button", "frames 40", "show" }).ToArray());
             Player.NoErrors(output);
             // Each shot is scored (then handed back) or caught (then passed back) before the next one.
             List<string> steps = Steps(output).SkipWhile(v => v != "Shooting").ToList();
@@ -87,7 +88,7 @@ public class Job07ScrimMiniTests
     {
         using (var p = new Player())
         {
-            string output = Menu(p, new[] { "call MainMenuController.ClickPracticeDefense", "frames 40" }.Concat(Poll(60, 3)).ToArray());
+            string output = Menu(p, new[] { "click Button_Practice_Defense", "frames 40" }.Concat(Poll(60, 3)).ToArray());
             Player.NoErrors(output);
             Assert.Equal("Shooting", Steps(output)[0]);
             Assert.True(Steps(output).Count(v => v == "Shooting") >= 2);
@@ -100,8 +101,8 @@ public class Job07ScrimMiniTests
     {
         using (var p = new Player())
         {
-            string[] pass = { "call MatchController.ATriggerDown", "frames 2", "call MatchController.ATriggerUp" };
-            string output = Menu(p, new[] { "call GameController.StartPassingMini", "frames 40", "call mBallStateManager.GetState" }
+            string[] pass = { "pointer down Button_A", "frames 2", "pointer up Button_A" };
+            string output = Menu(p, new[] { "click Button_Passing", "frames 40", "call mBallStateManager.GetState" }
                 .Concat(pass).Concat(Poll(40, 2)).Concat(pass).Concat(Poll(40, 2)).ToArray());
             Player.NoErrors(output);
             List<string> steps = Steps(output);

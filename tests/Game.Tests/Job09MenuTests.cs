@@ -18,8 +18,8 @@ public class Job09MenuTests
     {
         using (var p = new Player())
         {
-            string[] colours = { "frames 10", "call FreshLaunchController.ClickPrimaryColor", "call mUIColorButton.OnClickColor",
-                "call FreshLaunchController.ClickSecondaryColor", "call FreshLaunchController.ClickColor _Color_Prefab(Clone)#6" };
+            string[] colours = { "frames 10", "click Button_Primary_Color", "click _Color_Prefab(Clone)#0",
+                "click Button_Secondary_Color", "click _Color_Prefab(Clone)#6" };
             string out1 = p.Run("menus", Then(colours.Concat(Scripts.CreateTeam.Skip(1)).ToArray(), "show",
                 "call PlayerPrefs.GetInt Team_Vald", "call PlayerPrefs.GetString Team_ABB", "call PlayerPrefs.GetString Team_FLAG",
                 "call PlayerPrefs.GetString Team_HEX_BASE", "call PlayerPrefs.GetString Team_HEX_PRIMARY", "call PlayerPrefs.GetString Team_HEX_SECONDARY"));
@@ -37,10 +37,10 @@ public class Job09MenuTests
     {
         using (var p = new Player())
         {
-            string output = p.Run("menus", new[] { "frames 10", "call mMenuTransitions.FreshInfoToRoster", "frames 60", "call FreshLaunchController.GetState",
-                "type FreshLaunchController._Team_Name Harbor Hawks", "call mMenuTransitions.FreshInfoToRoster", "frames 60", "call FreshLaunchController.GetState",
-                "type FreshLaunchController._Team_Abbrevation HAW", "call mMenuTransitions.FreshInfoToRoster", "frames 60", "call FreshLaunchController.GetState" }
-                .Concat(Enumerable.Repeat("call mCardUI.CLICK_CARD", 9)).Concat(new[] { "call mMenuTransitions.FreshRosterToMainMenu", "frames 60",
+            string output = p.Run("menus", new[] { "frames 10", "click Button_Next", "frames 60", "call FreshLaunchController.GetState",
+                "type FreshLaunchController._Team_Name Harbor Hawks", "click Button_Next", "frames 60", "call FreshLaunchController.GetState",
+                "type FreshLaunchController._Team_Abbrevation HAW", "click Button_Next", "frames 60", "call FreshLaunchController.GetState" }
+                .Concat(Enumerable.Repeat("click _Card_1", 9)).Concat(new[] { "click Button_Done", "frames 60",
                 "call FreshLaunchController.GetState", "call PlayerPrefs.GetInt Team_Vald" }).ToArray());
             Player.NoErrors(output);
             Assert.Equal(new[] { "Enter_Name", "Enter_Name", "Draft_Players", "Draft_Players", "0" }, Player.Results(output));
@@ -54,7 +54,7 @@ public class Job09MenuTests
         {
             string[] drafted = Scripts.CreateTeam.Take(Scripts.CreateTeam.Length - 2).ToArray();
             string output = p.Run("menus", Then(drafted, "click SLOT_ATK_2", "click _Card_3", "click Label_8", "click _Card_2", "click Entry_10", "click _Card_3",
-                "call mMenuTransitions.FreshRosterToMainMenu", "frames 60",
+                "click Button_Done", "frames 60",
                 "call PlayerPrefs.GetString Team_Attacker_2NAME", "call PlayerPrefs.GetString TEAM_DRAFT_Attacker_2_3NAME",
                 "call PlayerPrefs.GetString Team_Defender_2NAME", "call PlayerPrefs.GetString TEAM_DRAFT_Defender_2_2NAME",
                 "call PlayerPrefs.GetString Team_GoalieNAME", "call PlayerPrefs.GetString TEAM_DRAFT_Goalie_3NAME", "call PlayerPrefs.GetString TEAM_DRAFT_Goalie_1NAME"));
@@ -105,6 +105,7 @@ public class Job09MenuTests
         }
     }
 
+    /// <summary>The main menu's debug panel is hidden at Awake and nothing shows it, so its cheats are reached by `call`; W takes a screenshot.</summary>
     [Fact]
     public void Job20_MenuCheatsChangeCoinsAndRatingAndBackQuoteDeletesTheSave()
     {
@@ -113,11 +114,12 @@ public class Job09MenuTests
             string out1 = p.Run("menus", Then(Scripts.CreateTeam, "call MainMenuController.CheatIncreaseCoins", "call MainMenuController.CheatIncreaseCoins",
                 "call MainMenuController.CheatDecreaseCoins", "call MainMenuController.CheatIncreaseRating", "call MainMenuController.CheatIncreaseRating",
                 "call MainMenuController.CheatDecreaseRating", "call MainMenuController.ClickDebugPrompt", "show", "call mDataManager.GetCoins",
-                "key BackQuote", "frames 2", "call PlayerPrefs.GetInt Team_Vald"));
+                "key W", "frames 1", "key BackQuote", "frames 2", "call PlayerPrefs.GetInt Team_Vald"));
             Player.NoErrors(out1);
             Assert.Equal(new[] { "50", "0" }, Player.Results(out1));
             Assert.Equal("50", Player.Shown(out1, "Coin_Field"));
             Assert.Equal("25", Player.Shown(out1, "Main_Menu/Rank"));
+            Assert.Contains("SCREEN TAKEN", out1);
             string out2 = p.Run("menus", "frames 10", "show");
             Assert.Equal("Create your team", Player.Shown(out2, "_Team_Info_Obj/Title"));
         }

@@ -5,9 +5,9 @@ using Xunit;
 /// <summary>Issue 13: online play through the Photon stand-in (job 9), cloud save and load (job 2).</summary>
 public class Job13OnlineSyncTests
 {
+    /// <summary>The online button is blocked while the game is unbought: the lobby is opened just behind that check.</summary>
     static readonly string[] OpenLobby = { "frames 10", "call mMenuTransitions.MainMenuToOnline", "frames 100" };
-    static readonly string[] SyncConfirm = { "call MainMenuController.ClickPlayerSyncMenu", "frames 2",
-        "call mUISyncManager.ClickSyncSaveLoadButton", "call mUISyncManager.ClickConfirmSync", "frames 30" };
+    static readonly string[] SyncConfirm = { "click Button_Icon", "frames 2", "click Button_Sync", "click Button_Sync_Confirm", "frames 30" };
 
     static string[] With(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
 
@@ -27,8 +27,8 @@ public class Job13OnlineSyncTests
         using (var p = new Player())
         {
             p.Run("menus", Scripts.CreateTeam);
-            string host = p.Run("menus", With(OpenLobby, new[] { "show", "call mUIMultiplayer.CreateNewGame", "frames 60",
-                "call GameController.GetPlayerID", "call mMatchUI.ClickMultiplayerReady", "frames 30", "call MatchStateManager.GetState", "show",
+            string host = p.Run("menus", With(OpenLobby, new[] { "show", "click Button_Create_Game", "frames 60",
+                "call GameController.GetPlayerID", "click Ready_Button", "frames 30", "call MatchStateManager.GetState", "show",
                 "click Pause_Button", "click Quit_Button", "frames 60", "show", "call mMenuTransitions.MainMenuToOnline", "frames 100", "show" }));
             Player.NoErrors(host);
             Assert.Contains("Connected to Room", host);

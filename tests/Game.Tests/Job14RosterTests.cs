@@ -6,13 +6,13 @@ using Xunit;
 /// <summary>Jobs 11, 15, 16 and 17: roster, team logo, renaming teams and statistics (issue 14).</summary>
 public class Job14RosterTests
 {
-    static readonly string[] ToTeam = { "frames 10", "call mMenuTransitions.MainMenuToTeam", "frames 30" };
-    static readonly string[] ToRoster = ToTeam.Concat(new[] { "call mMenuTransitions.TeamToPlayerManagement", "frames 30" }).ToArray();
+    static readonly string[] ToTeam = { "frames 10", "click Button_Team", "frames 30" };
+    static readonly string[] ToRoster = ToTeam.Concat(new[] { "click Button_Roster", "frames 30" }).ToArray();
 
     /// <summary>Two subs recruited just behind the purchase check (the pack it guards is opened directly).</summary>
-    static readonly string[] RecruitTwo = ToTeam.Concat(new[] { "call mMenuTransitions.TeamToRecruitManagement", "frames 30",
-        "call mUIRecruitmentManager.OpenPack", "frames 200", "call mCardUI.CLICK_CARD", "frames 30",
-        "call mUIRecruitmentManager.OpenPack", "frames 200", "call mCardUI.CLICK_CARD", "frames 30" }).ToArray();
+    static readonly string[] RecruitTwo = ToTeam.Concat(new[] { "click Button_Recruit", "frames 30",
+        "call mUIRecruitmentManager.OpenPack", "frames 200", "click _Card_Object_1", "frames 30",
+        "call mUIRecruitmentManager.OpenPack", "frames 200", "click _Card_Object_1", "frames 30" }).ToArray();
 
     /// <summary>Drag and drop as a finger does it: press and hold on FROM, move onto TO, let go.</summary>
     static string[] Drag(string from, string to)
@@ -31,9 +31,9 @@ public class Job14RosterTests
             p.Run("menus", RecruitTwo);
             string run = p.Run("menus", ToRoster.Concat(new[] { "click Swap_Prefab(Clone)#0", "show", "call mDataManager.GetCoins" })
                 .Concat(Drag("Swap_Prefab(Clone)#0", "_Attacker_1")).Concat(Drag("Swap_Prefab(Clone)#1", "Sell_Slot"))
-                .Concat(new[] { "show", "call mPlayerManagementUI.ClickSellPlayerAccept", "call mDataManager.GetCoins",
-                    "click _Goalie", "call mPlayerNameChangePopUp.OpenUIFromTraining", "type mPlayerNameChangePopUp._Input Big Wall",
-                    "call mPlayerNameChangePopUp.CloseUI", "click Control_Button", "frames 30" }).ToArray());
+                .Concat(new[] { "show", "click Button_Sell", "call mDataManager.GetCoins",
+                    "click _Goalie", "click Button_Rename", "type mPlayerNameChangePopUp._Input Big Wall",
+                    "click Button_Rename_Done", "click Control_Button", "frames 30" }).ToArray());
             Player.NoErrors(run);
             string sub = Player.Shown(Before(run), "_Side_Panel_Selected/_Name_Label"), starter = Player.Shown(Before(run), "_Attacker_1/_Name_Label");
             var coins = Player.Results(run).Select(int.Parse).ToList();
@@ -58,10 +58,10 @@ public class Job14RosterTests
         {
             p.Run("menus", Scripts.CreateTeam);
             string run = p.Run("menus", ToRoster.Concat(new[] { "show", "call mDataManager.GetCoins" }).Concat(Drag("_Attacker_2", "Sell_Slot"))
-                .Concat(Drag("_Middie_2", "_Defender_3")).Concat(new[] { "click _Goalie", "call mPlayerNameChangePopUp.OpenUIFromTraining",
-                    "type mPlayerNameChangePopUp._Input Big Wall", "type mPlayerNameChangePopUp._Input_Number 7", "call mPlayerNameChangePopUp.CloseUI",
-                    "call mPlayerNameChangePopUp.OpenUIFromTraining", "type mPlayerNameChangePopUp._Input ", "type mPlayerNameChangePopUp._Input_Number ",
-                    "call mPlayerNameChangePopUp.CloseUI", "show", "click Control_Button", "frames 30" }).ToArray());
+                .Concat(Drag("_Middie_2", "_Defender_3")).Concat(new[] { "click _Goalie", "click Button_Rename",
+                    "type mPlayerNameChangePopUp._Input Big Wall", "type mPlayerNameChangePopUp._Input_Number 7", "click Button_Rename_Done",
+                    "click Button_Rename", "type mPlayerNameChangePopUp._Input ", "type mPlayerNameChangePopUp._Input_Number ",
+                    "click Button_Rename_Done", "show", "click Control_Button", "frames 30" }).ToArray());
             Player.NoErrors(run);
             string before = Before(run);
             Assert.Equal("", Player.Shown(run, "_Sell_Player_Description"));
@@ -82,7 +82,7 @@ public class Job14RosterTests
         using (var p = new Player())
         {
             p.Run("menus", Scripts.CreateTeam);
-            string[] logo = ToTeam.Concat(new[] { "call mMenuTransitions.TeamToLogoManagement", "frames 30", "click _Prefab(Clone)#1" }).ToArray();
+            string[] logo = ToTeam.Concat(new[] { "click Button_Logo", "frames 30", "click _Prefab(Clone)#1" }).ToArray();
             string run = p.Run("menus", logo.Concat(new[] { "show" }).ToArray());
             Player.NoErrors(run);
             Assert.Equal("Purchase Game", Player.Shown(run, "Shop/_Obj/_Header"));
@@ -101,11 +101,11 @@ public class Job14RosterTests
         using (var p = new Player())
         {
             p.Run("menus", Scripts.CreateTeam);
-            string run = p.Run("menus", ToTeam.Concat(new[] { "call mMenuTransitions.TeamToEnemyEdit", "frames 30",
-                "click _Team_Prefab(Clone)#0", "type mUIChangeTeamNamePopup._Input Bay Ravens", "call mUIChangeTeamNamePopup.CloseUI",
-                "click _Team_Prefab(Clone)#1", "type mUIChangeTeamNamePopup._Input ", "call mUIChangeTeamNamePopup.CloseUI" }).ToArray());
+            string run = p.Run("menus", ToTeam.Concat(new[] { "click Button_Teams", "frames 30",
+                "click _Team_Prefab(Clone)#0", "type mUIChangeTeamNamePopup._Input Bay Ravens", "click Button_Team_Name_Done",
+                "click _Team_Prefab(Clone)#1", "type mUIChangeTeamNamePopup._Input ", "click Button_Team_Name_Done" }).ToArray());
             Player.NoErrors(run);
-            string after = p.Run("menus", new[] { "frames 10", "show" }.Concat(ToTeam).Concat(new[] { "call mMenuTransitions.TeamToEnemyEdit", "frames 30", "show" }).ToArray());
+            string after = p.Run("menus", new[] { "frames 10", "show" }.Concat(ToTeam).Concat(new[] { "click Button_Teams", "frames 30", "show" }).ToArray());
             Assert.Equal("BAY RAVENS", Player.Shown(after, "Main_Menu/Team_Name"));
             var names = after.Split('\n').Where(l => l.Contains("_Team_Prefab(Clone)/_Team_Name: ")).Select(l => l.Substring(l.LastIndexOf(": ") + 2).TrimEnd('\r')).ToList();
             Assert.Equal(new[] { "BAY RAVENS", "" }, names.Take(2));
@@ -119,8 +119,9 @@ public class Job14RosterTests
     }
 
     /// <summary>
-    /// No game yet: "no games" shows. After a won standard game, in which the shooter's blocked shot was taken away, its rows
-    /// are listed with the goal and the turnover; picking it again, or reopening after a look at the next season, lists them once.
+    /// No game yet: "no games" shows. After a won standard game (a season's game, begun just behind the purchase check), in
+    /// which the local team lost the ball once, its rows are listed with the goal and the turnover; picking it again, or reopening
+    /// after a look at the next season, lists them once.
     /// </summary>
     [Fact]
     public void Stats_ShowAPlayedGame()
@@ -128,12 +129,11 @@ public class Job14RosterTests
         using (var p = new Player())
         {
             p.Run("menus", Scripts.CreateTeam);
-            string[] toStats = ToTeam.Concat(new[] { "call mMenuTransitions.TeamToStats", "frames 30" }).ToArray();
+            string[] toStats = ToTeam.Concat(new[] { "click Button_Stats", "frames 30" }).ToArray();
             Assert.Equal("", Player.Shown(p.Run("menus", toStats.Concat(new[] { "show" }).ToArray()), "_NO_GAMES_FOUND"));
 
-            string run = p.Run("menus", new[] { "frames 10", "call GameController.StartStandardGame", "frames 200", "key Space", "frames 40",
-                "call MatchController.StealBallCheat", "pointer down Button_B", "frames 20", "pointer up Button_B", "frames 300", "key Backspace", "frames 150",
-                "call mMatchUI.ClickMainMenu", "frames 150" }.Concat(toStats).Concat(new[] { "type mUIStats._Dropdown_Seasons 0", "frames 1",
+            string run = p.Run("menus", new[] { "frames 10", "call GameController.StartStandardGame", "frames 1400", "key Backspace", "frames 150",
+                "click Stats_Continue", "frames 10", "click Main_Menu_Button", "frames 150" }.Concat(toStats).Concat(new[] { "type mUIStats._Dropdown_Seasons 0", "frames 1",
                 "type mUIStats._Dropdown_Games 0", "frames 1", "show" }).ToArray());
             Player.NoErrors(run);
             Assert.Null(Player.Shown(run, "_NO_GAMES_FOUND"));
@@ -146,7 +146,7 @@ public class Job14RosterTests
             // then the statistics reopen.
             string reopened = p.Run("menus", new[] { "frames 10" }.Concat(Enumerable.Repeat("call MainMenuController.CheatIncreaseTournementIndex", 11))
                 .Concat(toStats).Concat(new[] { "type mUIStats._Dropdown_Seasons 1", "click Control_Button", "frames 30",
-                    "call mMenuTransitions.TeamToStats", "frames 30", "show" }).ToArray());
+                    "click Button_Stats", "frames 30", "show" }).ToArray());
             Player.NoErrors(reopened);
             Assert.Equal(10, Column(reopened, "_Goal").Count);
         }

@@ -9,8 +9,8 @@ public static class Scripts
         "frames 10",
         "type FreshLaunchController._Team_Name Harbor Hawks",
         "type FreshLaunchController._Team_Abbrevation HAW",
-        "call mMenuTransitions.FreshInfoToRoster",
+        "click Button_Next",
         "frames 60",
-    }.Concat(Enumerable.Repeat("call mCardUI.CLICK_CARD", 10))
-     .Concat(new[] { "call mMenuTransitions.FreshRosterToMainMenu", "frames 60" }).ToArray();
+    }.Concat(Enumerable.Repeat("click _Card_1", 10))
+     .Concat(new[] { "click Button_Done", "frames 60" }).ToArray();
 }
