@@ -30,7 +30,7 @@ public class Job04SeasonTests
 
     static string Run(Player p, params string[][] parts) => p.Run("menus", parts.SelectMany(x => x).ToArray());
 
-    static List<string> Ratings(string output) => output.Split('\n').Where(l => l.Contains("_Team_Ranking_Prefab(Clone)/_Rating: ")).OrderBy(l => l).ToList();
+    static List<string> Ratings(string output) => Player.AllShown(output, "_Team_Ranking_Prefab(Clone)/_Rating").OrderBy(r => r).ToList();
 
     [Fact]
     public void Season_AGameIsPlayedAndRecorded()

@@ -7,12 +7,6 @@ public class Job09MenuTests
 {
     static string[] Then(string[] first, params string[] more) { return first.Concat(more).ToArray(); }
 
-    /// <summary>Every text shown for a path ending in this name, in order.</summary>
-    static List<string> AllShown(string output, string pathEnd)
-    {
-        return output.Split('\n').Where(l => l.Contains(pathEnd + ": ")).Select(l => l.Substring(l.IndexOf(pathEnd + ": ") + pathEnd.Length + 2).TrimEnd('\r')).ToList();
-    }
-
     [Fact]
     public void Job01_CreatesTheTeamWithItsColoursAndOpensItOnTheSecondStart()
     {
@@ -87,9 +81,9 @@ public class Job09MenuTests
             string output = p.Run("menus", Then(Scripts.CreateTeam, "click Button_Team", "frames 60", "show", "click Button_Objectives", "frames 30", "show",
                 "click Control_Button", "frames 30", "show", "click Control_Button", "frames 60", "show"));
             Player.NoErrors(output);
-            Assert.Equal(new[] { "Team Management", "Objectives", "Team Management", "Main Menu" }, AllShown(output, "TopBar/Menu_Label"));
-            Assert.Equal(new[] { "Harbor Hawks" }, AllShown(output, "Team_Name"));
-            Assert.Equal(new[] { "Objectives" }, AllShown(output, "_Objectives_Obj/Title"));
+            Assert.Equal(new[] { "Team Management", "Objectives", "Team Management", "Main Menu" }, Player.AllShown(output, "TopBar/Menu_Label"));
+            Assert.Equal(new[] { "Harbor Hawks" }, Player.AllShown(output, "Team_Name"));
+            Assert.Equal(new[] { "Objectives" }, Player.AllShown(output, "_Objectives_Obj/Title"));
         }
     }
 

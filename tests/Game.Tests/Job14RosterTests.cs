@@ -113,10 +113,7 @@ public class Job14RosterTests
         }
     }
 
-    static List<string> Column(string output, string name)
-    {
-        return output.Split('\n').Where(l => l.Contains("_Blub_Prefab(Clone)/" + name + ": ")).Select(l => l.Substring(l.LastIndexOf(": ") + 2).TrimEnd('\r')).ToList();
-    }
+    static List<string> Column(string output, string name) => Player.AllShown(output, "_Blub_Prefab(Clone)/" + name);
 
     /// <summary>
     /// No game yet: "no games" shows. After a won standard game (a season's game, begun just behind the purchase check), in

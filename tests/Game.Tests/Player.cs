@@ -47,6 +47,12 @@ public sealed class Player : IDisposable
         return line?.Substring(line.IndexOf(pathEnd + ": ") + pathEnd.Length + 2).TrimEnd('\r');
     }
 
+    /// <summary>Every text shown for a path ending in this name, in order.</summary>
+    public static List<string> AllShown(string output, string pathEnd)
+    {
+        return output.Split('\n').Where(l => l.Contains(pathEnd + ": ")).Select(l => l.Substring(l.IndexOf(pathEnd + ": ") + pathEnd.Length + 2).TrimEnd('\r')).ToList();
+    }
+
     /// <summary>No exception was logged by the engine or the player.</summary>
     public static void NoErrors(string output)
     {
