@@ -116,6 +116,7 @@ public static class MenusScene
         }
 
         mMenuTransitions mt = Controller<mMenuTransitions>(canvas, "MenuTransitions", null);
+        EngineLoop.AsSerialized(mt.img_Click_Block.gameObject.AddComponent<TapCover>());   // over the whole screen while a transition runs
 
         mUILeagueManager league = Controller<mUILeagueManager>(canvas, "LeagueManager", "_Current_Season_Obj", false);
         league.List_Element_Prefab = MenuPrefabs.ListElement;
@@ -152,6 +153,7 @@ public static class MenusScene
         Button(league._Create_Season_Obj.transform, "Button_Start_Season", "Start Season", league.OnClickStartNewSeason);
         Button(league._Pop_Up.transform, "Button_Close_PopUp", "OK", league.ClosePopUp);
         Button(league._Current_Season_Obj.transform, "Button_Rankings", "Standings", league.OnClickTeamRankings);
+        Button(league._Team_Ranking_Obj.transform, "Button_Rankings_Close", "Close", league.CloseTeamRankings);
         Button(league._Current_Season_Obj.transform, "Button_Abandon", "Abandon", league.ClickAbandon);
         Button(league._Current_Season_Obj.transform, "Button_Next_Game", "Next Game", mt.LeagueContinueToConfirm);
         Button(league._Abandon_PopUp.transform, "Button_Abandon_Confirm", "Yes", league.ConfirmAbandon);
@@ -179,7 +181,18 @@ public static class MenusScene
         Label(hub._Objectives_Obj.transform, "Title", "Objectives");
         mPlayerManagementUI pm = Controller<mPlayerManagementUI>(canvas, "PlayerManagement", "_UI_Obj", false);
         pm.Swap_Prefab = MenuPrefabs.Swap;
-        pm._Training_Obj = Panel(pm._UI_Obj.transform, "_Training_Obj", true).gameObject;   // the training under way, on the roster screen
+        // The training under way, on the roster screen, with its timer, player and rush cost; the training and sell
+        // pop-ups hold their own texts.
+        pm._Training_Obj = Panel(pm._UI_Obj.transform, "_Training_Obj", true).gameObject;
+        pm.text_Training_Timer = Label(pm._Training_Obj.transform, "text_Training_Timer", "");
+        pm.image_Training_Timer = Panel(pm._Training_Obj.transform, "image_Training_Timer", true).gameObject.AddComponent<Image>();
+        pm._Player_Name = Label(pm._Training_Obj.transform, "_Player_Name", "");
+        pm._Rush_Cost = Label(pm._Training_Obj.transform, "_Rush_Cost", "");
+        pm._Training_PopUp = Panel(pm.transform, "_Training_PopUp", true).gameObject;
+        pm._Training_Text = Label(pm._Training_PopUp.transform, "_Training_Text", "");
+        pm._Sell_Player_Popup = Panel(pm.transform, "_Sell_Player_Popup", true).gameObject;
+        pm._Sell_Player_Description = Label(pm._Sell_Player_Popup.transform, "_Sell_Player_Description", "");
+        pm._Sell_Player_Value = Label(pm._Sell_Player_Popup.transform, "_Sell_Player_Value", "");
         Fill(pm, pm._UI_Obj.transform, 0);
         for (int i = 0; i < 15; i++) pm._Line_Objects.Add(Panel(pm._UI_Obj.transform, "Line_" + i, false).gameObject.AddComponent<Image>());
         // Drag and drop: each starter can be dragged and is a swap slot; a sub dropped on Sell_Slot is offered for sale.
@@ -196,6 +209,7 @@ public static class MenusScene
         for (int i = 0; i < trn.Length; i++) { trn[i]._ID = i + 1; trn[i].gameObject.AddComponent<Button>().onClick.AddPersistentListener(trn[i].ClickButton); }
         Button(pm._UI_Obj.transform, "Button_Rename", "Rename", () => mPlayerNameChangePopUp.instance.OpenUIFromTraining());
         Button(pm._Training_PopUp.transform, "Button_Train", "Train", pm.ConfirmTrainingPopUp);
+        Button(pm._Training_PopUp.transform, "Button_Training_Close", "Close", pm.CloseTrainingPopUp);
         Button(pm._Training_Obj.transform, "Button_Rush", "Rush", pm.ClickRush);
         Button(pm._Training_Obj.transform, "Button_Cancel_Training", "Cancel", pm.ClickCancle);
         Button(pm._Sell_Player_Popup.transform, "Button_Sell", "Sell", pm.ClickSellPlayerAccept);
@@ -394,8 +408,9 @@ public static class MenusScene
 }
 
 /// <summary>
-/// Scene content: an image laid over a button in the scene's layout (the main menu's season and online blocks). While it is
-/// shown, a tap meant for that button lands on it and does nothing.
+/// Scene content: an image laid over a button in the scene's layout (the main menu's season and online blocks), or over the
+/// whole screen (the transitions' click block) when it covers none. While it is shown, a tap meant for a button under it
+/// lands on it and does nothing.
 /// </summary>
 public class TapCover : MonoBehaviour
 {

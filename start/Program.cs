@@ -70,9 +70,9 @@ public static class Program
     static void Click(string name)
     {
         // NAME#i: the i-th active Button of that name (clones share names). A tap acts as in Unity: a cover shown over
-        // the button takes it, and a button that is not interactable does nothing.
+        // the button (or over the whole screen) takes it, and a button that is not interactable does nothing.
         Button b = (Button)Convert(name, typeof(Button));
-        if (UnityEngine.Object.FindObjectsOfType<TapCover>().Any(c => c.covered == b)) return;
+        if (UnityEngine.Object.FindObjectsOfType<TapCover>().Any(c => c.covered == b || c.covered == null)) return;
         b.OnPointerClick(new PointerEventData(EventSystem.current));
     }
 

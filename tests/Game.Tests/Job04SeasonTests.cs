@@ -126,8 +126,9 @@ public class Job04SeasonTests
             p.Run("menus", Scripts.CreateTeam);
             string o = Run(p, NewSeason.Take(NewSeason.Length - 3).ToArray(), new[] { "click Button_Start_Season", "call mDataManager.isSeasonActive",
                 "pointer click List_Element_Prefab(Clone)#23", "click Button_Start_Season", "frames 30", "call mDataManager.isSeasonActive",
-                "click Button_Rankings", "show" });
+                "click Button_Rankings", "show", "click Button_Rankings_Close", "show" });
             Assert.Equal(new[] { "False", "True" }, Player.Results(o));
+            // Closed, the standings list none: the 25 rows below are those of the first show.
             List<int> ratings = o.Split('\n').Where(l => l.Contains("_Team_Ranking_Prefab(Clone)/_Rating: ")).Select(l => int.Parse(l.Split(": ")[1])).ToList();
             Assert.Equal(25, ratings.Count);
             Assert.Equal(ratings.OrderByDescending(r => r), ratings);

@@ -78,7 +78,8 @@ public class Job09MenuTests
     {
         using (var p = new Player())
         {
-            string output = p.Run("menus", Then(Scripts.CreateTeam, "click Button_Team", "frames 60", "show", "click Button_Objectives", "frames 30", "show",
+            // A tap while the screen slides lands on the transition's block: the scrimmage does not start.
+            string output = p.Run("menus", Then(Scripts.CreateTeam, "click Button_Team", "frames 2", "click Button_Scrimmage", "frames 58", "show", "click Button_Objectives", "frames 30", "show",
                 "click Control_Button", "frames 30", "show", "click Control_Button", "frames 60", "show"));
             Player.NoErrors(output);
             Assert.Equal(new[] { "Team Management", "Objectives", "Team Management", "Main Menu" }, Player.AllShown(output, "TopBar/Menu_Label"));

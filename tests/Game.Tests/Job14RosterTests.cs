@@ -31,13 +31,14 @@ public class Job14RosterTests
             p.Run("menus", RecruitTwo);
             string run = p.Run("menus", ToRoster.Concat(new[] { "click Swap_Prefab(Clone)#0", "show", "call mDataManager.GetCoins" })
                 .Concat(Drag("Swap_Prefab(Clone)#0", "_Attacker_1")).Concat(Drag("Swap_Prefab(Clone)#1", "Sell_Slot"))
-                .Concat(new[] { "show", "click Button_Sell", "call mDataManager.GetCoins",
+                .Concat(new[] { "show", "click Button_Sell", "call mDataManager.GetCoins", "show",
                     "click _Goalie", "click Button_Rename", "type mPlayerNameChangePopUp._Input Big Wall",
                     "click Button_Rename_Done", "click Control_Button", "frames 30" }).ToArray());
             Player.NoErrors(run);
             string sub = Player.Shown(Before(run), "_Side_Panel_Selected/_Name_Label"), starter = Player.Shown(Before(run), "_Attacker_1/_Name_Label");
             var coins = Player.Results(run).Select(int.Parse).ToList();
             Assert.Equal(int.Parse(Player.Shown(run, "_Sell_Player_Value")), coins[1] - coins[0]);
+            Assert.DoesNotContain("_Sell_Player_Description", run.Substring(run.LastIndexOf("\n=> ")));   // the pop-up closed with its texts
 
             string after = p.Run("menus", ToRoster.Concat(new[] { "show", "call mDataManager.GetCoins" }).ToArray());
             Assert.Equal(sub[0] + ". " + sub.Substring(sub.IndexOf(' ') + 1), Player.Shown(after, "_Attacker_1/_Name_Label"));
@@ -64,7 +65,7 @@ public class Job14RosterTests
                     "click Button_Rename_Done", "show", "click Control_Button", "frames 30" }).ToArray());
             Player.NoErrors(run);
             string before = Before(run);
-            Assert.Equal("", Player.Shown(run, "_Sell_Player_Description"));
+            Assert.Null(Player.Shown(run, "_Sell_Player_Description"));
             Assert.Equal(Player.Shown(before, "_Goalie/_Name_Label"), Player.Shown(run, "_Goalie/_Name_Label"));
             Assert.Equal("7", Player.Shown(run, "_Side_Panel_Selected/_Player_Number"));
 

@@ -130,14 +130,16 @@ public class Job15ShopTests
             // Bought, the restore button is no longer interactable: a tap on it does nothing.
             Assert.DoesNotContain("RestorePurchases", Run("click Shop_Button", "click _RestoreButton", "click Button_Shop_Close"));
 
-            // Training: Strength of the selected player (Middie 1) costs 50; cancelling refunds it; rushing costs 10 and adds 1.
+            // Training: Strength of the selected player (Middie 1) costs 50; closing the offer takes nothing; cancelling refunds it;
+            // rushing costs 10 and adds 1, and the training's timer goes with it.
             string before = Run(ToTeam.Concat(new[] { "click Button_Roster", "frames 30", "show" }).ToArray());
             int str = int.Parse(Player.Shown(before, "_Side_Panel_Selected/_TEXT_STR").Substring(5));
-            string train = Run("click _STR_TRN_BTN", "show", "click Button_Train", "call mDataManager.GetCoins",
+            string train = Run("click _STR_TRN_BTN", "click Button_Training_Close", "call mDataManager.GetCoins", "click _STR_TRN_BTN", "show", "click Button_Train", "call mDataManager.GetCoins",
                 "click Button_Cancel_Training", "call mDataManager.GetCoins", "click _STR_TRN_BTN", "click Button_Train",
                 "call mTrainingManager.isTraining", "click Button_Rush", "call mTrainingManager.isTraining", "call mDataManager.GetCoins", "show");
             Assert.StartsWith("Upgrading ", Player.Shown(train, "_Training_Text"));
-            Assert.Equal(new[] { "2950", "3000", "True", "False", "2940" }, Player.Results(train));
+            Assert.Equal(new[] { "3000", "2950", "3000", "True", "False", "2940" }, Player.Results(train));
+            Assert.Null(Player.Shown(train, "text_Training_Timer"));
             Assert.Equal("STR: " + (str + 1), Player.Shown(train, "_Side_Panel_Selected/_TEXT_STR"));
 
             // Recruiting: the pack button opens three cards; choosing one adds a sub for 1000 coins.
