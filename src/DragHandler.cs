@@ -95,7 +95,7 @@ public class DragHandler : MonoBehaviour, IPointerExitHandler
     {
         while (timer > 0)
         {
-            if(mPlayerManagementUI.instance.scrollRect.velocity.x >= maxScrollVelocityInDrag)
+            if(Mathf.Abs(mPlayerManagementUI.instance.scrollRect.velocity.x) >= maxScrollVelocityInDrag)
             {
                 isHolding = false;
             }
