@@ -26,10 +26,9 @@ public class DragSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     }
 
     /// <summary>
-    /// Mouse-up is polled in FixedUpdate, so a release that falls between physics steps can be
-    /// missed.
+    /// Mouse-up is polled in Update, once per rendered frame.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if(Input.GetMouseButtonUp(0) && isEntered && DragHandler.itemBeingDragged)
         {
