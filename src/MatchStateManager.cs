@@ -242,9 +242,9 @@ public class MatchStateManager : MonoBehaviour {
             reactors = local_Team.player_List;
         }
 
-        // This dereferences the shooter before the null check below, so a missing shooting record
-        // or shooter would throw here, before the guarded branch runs.
-        Vector3 target_Center = mBallStateManager.instance._Last_Shooting_Data._Shooter.transform.position;
+        // Starts at the ball position and is replaced by the shooter's position below when a
+        // shooting record with a shooter exists.
+        Vector3 target_Center = mBall.instance.transform.position;
 
         //Go to the front of the goal and reset
         if (mBallStateManager.instance._Last_Shooting_Data != null && mBallStateManager.instance._Last_Shooting_Data._Shooter != null)
