@@ -286,6 +286,7 @@ public class MovementStateManager
     public void SetToCelebrate()
     {
         this._Move_State = MOVE_STATE.GOAL_CELEBRATION;
+        this.hasReachedCelebrateGoal = false;
         this._Player._Animator.SetInteger("Movement_State", 0);
         this._Player.NM_Agent.radius = 0.66f;
 
@@ -630,9 +631,9 @@ public class MovementStateManager
 
     private void CelebrateMove()
     {
-        // && binds tighter than ||. The method exits once the goal spot has been reached, or when
-        // this player is the last shooter.
-        if(this.hasReachedCelebrateGoal || mBallStateManager.instance._Last_Shooting_Data != null && mBallStateManager.instance._Last_Shooting_Data._Shooter == _Player)
+        // The method exits once the goal spot has been reached, when there is no shooting data, or
+        // when this player is the last shooter.
+        if(this.hasReachedCelebrateGoal || mBallStateManager.instance._Last_Shooting_Data == null || mBallStateManager.instance._Last_Shooting_Data._Shooter == _Player)
         {
             return;
         }
@@ -640,7 +641,7 @@ public class MovementStateManager
         float distance_To_Goal = Vector3.Distance(this._Player.NM_Agent.destination, this._Player.transform.position);
 
         // Within 0.5 units of the destination, the agent is pinned in place by making its own
-        // position the destination. hasReachedCelebrateGoal is not cleared anywhere in this class.
+        // position the destination. hasReachedCelebrateGoal is cleared each time celebration starts.
         if (distance_To_Goal < 0.5f)
         {
             hasReachedCelebrateGoal = true;
@@ -1067,9 +1068,9 @@ public class MovementStateManager
             }
         }
 
-        if (MatchController.instance != null)
+        if (MatchController.instance != null && this._Player.GetPlayer().GetBrain().GetAITarget() != null)
         {
-            // Requires an AI target even when the checks above were skipped. The ball direction is
+            // Only runs when there is an AI target. The ball direction is
             // weighted 1.2 against 1.0 for the target, which biases facing toward the ball.
             Vector3 tempDir = this._Player.GetPlayer().GetBrain().GetAITarget().GetObject().transform.position - this._Player.transform.position;
             tempDir = tempDir.normalized;
@@ -1129,9 +1130,10 @@ public class MovementStateManager
                     n_Distance_To_Destination__Multiplier = 0.2f;
                 }
 
-                // A forward component under 0.66 uses the backstep multiplier of 0.45. For
-                // example, stats speed 7 with multiplier 1 gives 3.15.
-                if (n__Dir.z < 0.66f)
+                // A forward component under 0.66 uses the backstep multiplier of 0.45, except from
+                // 0 up to 0.33, which uses the sidestep multiplier. For example, stats speed 7 with
+                // multiplier 1 gives 3.15 on the backstep multiplier.
+                if (n__Dir.z < 0.66f && (n__Dir.z < 0.0f || n__Dir.z >= 0.33f))
                 {
                     this._Player.NM_Agent.speed = this._SPEED_WITH_STATS * _BACKSTEP_SPEED_MULTIPLER * n_Distance_To_Destination__Multiplier;
                 }
@@ -1254,7 +1256,7 @@ public class MovementStateManager
                 n_Distance_To_Destination__Multiplier = 0.2f;
             }
 
-            if (n__Dir.z < 0.66f)
+            if (n__Dir.z < 0.66f && (n__Dir.z < 0.0f || n__Dir.z >= 0.33f))
             {
                 this._Player.NM_Agent.speed = this._SPEED_WITH_STATS * _BACKSTEP_SPEED_MULTIPLER * n_Distance_To_Destination__Multiplier;
             }
