@@ -259,7 +259,7 @@ public class mAIBrain  {
             float _Target_Distance = Vector3.Distance(_Friendly_Net, new Vector3(_AI_Target.GetObject().transform.position.x, 0, _AI_Target.GetObject().transform.position.z ));
             // With no known carrier, the point lies on the net-to-target line, which is still
             // taken from the target, so 0.5 places it halfway between the target and the net.
-            _Target_Point = _Friendly_Net + _Target_Vector.normalized * _Hover_Percent * _Target_Distance;
+            _Target_Point = _Target_Position + _Target_Vector.normalized * _Hover_Percent * _Target_Distance;
         }
             
        

@@ -130,7 +130,7 @@ public class Job14RosterTests
             string[] toStats = ToTeam.Concat(new[] { "click Button_Stats", "frames 30" }).ToArray();
             Assert.Equal("", Player.Shown(p.Run("menus", toStats.Concat(new[] { "show" }).ToArray()), "_NO_GAMES_FOUND"));
 
-            string run = p.Run("menus", new[] { "frames 10", "call GameController.StartStandardGame", "frames 1400", "key Backspace", "frames 150",
+            string run = p.Run("menus", new[] { "frames 10", "call GameController.StartStandardGame", "frames 2000", "key Backspace", "frames 150",
                 "click Stats_Continue", "frames 10", "click Main_Menu_Button", "frames 150" }.Concat(toStats).Concat(new[] { "type mUIStats._Dropdown_Seasons 0", "frames 1",
                 "type mUIStats._Dropdown_Games 0", "frames 1", "show" }).ToArray());
             Player.NoErrors(run);
