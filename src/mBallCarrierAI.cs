@@ -198,7 +198,7 @@ public class mBallCarrierAI
         // Sidestep is 3 units forward in x (sign set by team) and 3 units in z on whichever side
         // the player already faces, so the carrier keeps drifting the same way.
         float x = 3.0f, z = 3.0f;
-        if (GetActivePlayer()._Team.GetID() == 1)
+        if (GetActivePlayer()._Team.GetID() == 0)
         {
             x = -3.0f;
         }
@@ -277,9 +277,9 @@ public class mBallCarrierAI
 
                 if (_Distance_Between_Target < _Max_Pass)
                 {
-                    // The negative angle marks "no target yet", so the first in-range teammate is
+                    // With no target yet, the first in-range teammate is
                     // always taken; later ones replace it only if closer to the net.
-                    if (_Distance_To_Net < _Smallest_Distance || _Smallest_Angle < 0.0f)
+                    if (_Distance_To_Net < _Smallest_Distance || _Target == null)
                     {
                         _Target = _Team_List[i];
                         _Smallest_Distance = _Distance_To_Net;
@@ -318,6 +318,8 @@ public class mBallCarrierAI
             if (_State != Carrier_State.Moving_Down_Field && (Vector3.Distance(mBall.instance.owner.transform.position, _Net) > _Exited_Endzone_Distance))
             {
                 _State = Carrier_State.Moving_Down_Field;
+                MoveDownField(_Default_Facing);
+                return;
             }
 
             if (_State != Carrier_State.Down_Field)
@@ -480,9 +482,9 @@ public class mBallCarrierAI
         Vector3 _Player_Pos = new Vector3(GetActivePlayer().GetObject().transform.position.x, 0.0f, GetActivePlayer().GetObject().transform.position.z);
 
         Vector3 _Hole_To_Player = _Player_Pos - _Hole;
-        // The angle of the carrier around the net is doubled and capped at 60 degrees, so a
-        // carrier 20 degrees off axis aims at a spot 40 degrees round.
-        float _Angle = mMathConstants.GetSignedAngle(_Hole_To_Player.normalized, _Hole.normalized) * 2.0f;
+        // The angle of the carrier around the net, off the axis toward the field's centre, is
+        // capped at 60 degrees, so a carrier 20 degrees off axis aims at a spot 20 degrees round.
+        float _Angle = Vector3.SignedAngle(_Hole_To_Player, -_Hole, Vector3.up);
 
         if (_Angle > 60.0f)
         {
