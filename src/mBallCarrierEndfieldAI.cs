@@ -152,7 +152,7 @@ public class mBallCarrierEndfieldAI
 
     /// <summary>
     /// Allows a shot only inside the angle limit. It always allows one within _MIN_SHOT_RANGE, and
-    /// within _MAX_SHOT_RANGE only when the 6 unit, 30 degree scan returns true.
+    /// within _MAX_SHOT_RANGE only when the 6 unit, 30 degree scan finds no defender.
     /// </summary>
     private bool TryShoot()
     {
@@ -163,16 +163,16 @@ public class mBallCarrierEndfieldAI
 
         Vector3 _Net_To_Player = _Player_Net - _Player_Loc;
 
-        // The signed angle is doubled, so the plus or minus 70 cutoff below matches a raw angle of
-        // plus or minus 35 degrees.
-        float _Angle = mMathConstants.GetSignedAngle(_Net_To_Player.normalized, _Player_Loc.normalized) * 2;
+        // The carrier's angle around the net, off the axis toward the field's centre; beyond plus
+        // or minus 70 degrees no shot is taken.
+        float _Angle = Vector3.SignedAngle(_Net_To_Player, -_Player_Loc, Vector3.up);
 
         if (_Angle >= 70 || _Angle <= -70)
         {
             return false;
         }
 
-        bool _Open = ScanForDriveForward(6, 30, Color.blue);
+        bool _Open = !ScanForDriveForward(6, 30, Color.blue);
 
         if (_Dist <= _MIN_SHOT_RANGE)
         {
