@@ -109,14 +109,15 @@ public class mCardUI : MonoBehaviour
             SetPassing(n_Data.PASSING);
             SetHandles(n_Data.HANDLES);
 
-            // Cards without a hair image stop here, so _Data is not updated and the rarity frame
-            // and total rating are not refreshed.
+            _Data = n_Data;
+
+            // Cards without a hair image stop here, so the rarity frame and total rating are not
+            // refreshed.
             if (_Headshot_Hair == null)
             {
                 return;
             }
 
-            _Data = n_Data;
             _Headshot_Img.sprite = mHeadshotManager.instance.GetHead(_Data._Headshot_ID);
 
             Color _Color = mHeadshotManager.instance.GetHairColor(_Data._Hair_Color_ID);
