@@ -180,7 +180,7 @@ public class mConnectionManager : MonoBehaviour {
         if (!isPausedForLag) return;
         else isPausedForLag = false;
 
-        mBall.instance.network_View.SendMessage("UnpauseForDisconnect", PhotonTargets.Others);
+        mBall.instance.network_View.RPC("UnpauseForDisconnect", PhotonTargets.Others);
         ActivateUnpauseForLag();
     }
 
