@@ -251,9 +251,8 @@ public class mDefensiveFastbreakAI
                    _Team.player_List[i].GetFormationPosition() == mFormationManager.Position_Names.Defender_2 ||
                    _Team.player_List[i].GetFormationPosition() == mFormationManager.Position_Names.Defender_3)
                 {
-                    // This reads mBall.instance.owner without a null check, so it relies on a
-                    // carrier existing whenever red threat and a deep ball coincide.
-                    if(_Team.player_List[i].GetBrain().GetAITarget() != mBall.instance.owner.GetPlayer())
+                    // This needs a carrier, so it is skipped while nobody holds the ball.
+                    if(mBall.instance.owner != null && _Team.player_List[i].GetBrain().GetAITarget() != mBall.instance.owner.GetPlayer())
                     {
                         Vector3 _Need_Direction = _AI.friendly_Net - mBall.instance.owner.GetPlayer().GetObject().transform.position; _Need_Direction = new Vector3(_Need_Direction.x, 0.0f, _Need_Direction.z).normalized;
                         Vector3 _Actual_Direction = _Team.player_List[i].GetObject().transform.position - mBall.instance.owner.GetPlayer().GetObject().transform.position; _Actual_Direction = new Vector3(_Actual_Direction.x, 0.0f, _Actual_Direction.z).normalized;
