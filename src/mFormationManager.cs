@@ -85,9 +85,8 @@ public class mFormationManager : MonoBehaviour
 
         for (int i = 0; i < _Datas3.Length; i++)
         {
-            // Midfield formations are filed as Defense here, so they are listed in d_Names and
-            // m_Names stays empty.
-            Add(_Datas3[i], FORMATIONT_TYPE.Defense);
+            // Midfield formations are filed as Midfield here, so they are listed in m_Names.
+            Add(_Datas3[i], FORMATIONT_TYPE.Midfield);
         }
 
         Formation_Data[] _Datas4 = _Special_Root.GetComponentsInChildren<Formation_Data>();
