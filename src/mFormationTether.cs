@@ -125,9 +125,9 @@ public class mFormationTether
 
 		if(_Dot >= 0)
 		{
-			// Swapping x and z turns the movement direction sideways; with _Percent 0.5 and
+			// Swapping x and z and negating one turns the movement direction sideways; with _Percent 0.5 and
 			// _Extention 6 the spot moves 3 units.
-			return _Center + new Vector3(_Direction.z,0,_Direction.x) * _Extention * _Percent;
+			return _Center + new Vector3(-_Direction.z,0,_Direction.x) * _Extention * _Percent;
 		}
 		else
 		{

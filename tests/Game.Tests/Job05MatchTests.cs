@@ -5,7 +5,8 @@ using Xunit;
 public class Job05MatchTests
 {
     // From the main menu: the match (a season's game, begun just behind the purchase check), the face-off (Space), the
-    // ball to the local midfielder (the debug panel), a run at the visitor's net (stick up = -x) and a shot with the B button.
+    // ball to the local midfielder (the debug panel), a run at the visitor's net (stick up = -x, a little right to pass the
+    // second midfielder) and a shot with the B button.
     static readonly string[] KickOff = { "frames 10", "call GameController.StartStandardGame", "frames 200", "key Space", "frames 40", "click Steal_Ball_Button" };
     static readonly string[] Shoot = { "pointer down Button_B", "frames 20", "pointer up Button_B", "frames 60" };
     // Backspace: a local goal and the end of the fourth quarter; the stats screen, then the coins screen.
@@ -23,7 +24,7 @@ public class Job05MatchTests
     [Fact]
     public void MatchFromTheMenusShowsScoreStatsAndBanksTheCoins()
     {
-        string run = Match(KickOff, new[] { "stick L_Joystick 0 1", "frames 90" }, Shoot, End,
+        string run = Match(KickOff, new[] { "stick L_Joystick 0.3 1", "frames 90" }, Shoot, End,
             new[] { "click Main_Menu_Button", "frames 100", "call mDataManager.GetCoins", "show" });
         Player.NoErrors(run);
         Assert.Contains("Event: GOALIE_CAUGHT", run);
@@ -42,7 +43,7 @@ public class Job05MatchTests
     public void ShotIntoACloseDefenderIsBlockedAndNotCounted()
     {
         // A run at the net, a stop: the defender closes in to screen the shot.
-        string run = Match(KickOff, new[] { "stick L_Joystick 0 1", "frames 90", "stick L_Joystick 0 0", "frames 15" }, Shoot, End);
+        string run = Match(KickOff, new[] { "stick L_Joystick 0.3 1", "frames 100", "stick L_Joystick 0 0", "frames 5" }, Shoot, End);
         Assert.Contains("Event: DEFENSE_BLOCK", run);
         Assert.Equal("0", Player.Shown(run, "Q_Local_Shots_0"));
     }
