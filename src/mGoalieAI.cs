@@ -61,9 +61,9 @@ public class mGoalieAI
 		// matches the position used.
 		checkIfIsInNet();
 
-        // The ball owner is dereferenced when the state is Free, so a free ball must still have an
-        // owner here; the goalie tracks unless its own team is holding the ball.
-        if (mBallStateManager.instance.GetState() != mBallStateManager.Ball_State.Free || (mBallStateManager.instance.GetState() == mBallStateManager.Ball_State.Free && mBall.instance.owner.GetPlayer()._Team.GetID() != _AI._Team.GetID()))
+        // A free ball with no owner is tracked; otherwise the goalie tracks unless its own team
+        // is holding the ball.
+        if (mBallStateManager.instance.GetState() != mBallStateManager.Ball_State.Free || (mBallStateManager.instance.GetState() == mBallStateManager.Ball_State.Free && (mBall.instance.owner == null || mBall.instance.owner.GetPlayer()._Team.GetID() != _AI._Team.GetID())))
         {
 		    MovementTracking();
         }
