@@ -459,8 +459,8 @@ public class mMatchInputTrainingPassing : mMatchInputInterface {
         //right on screen stick sets the pass direction
         Vector3 _On_Screen_Stick = UltimateJoystick.GetPosition("R_Joystick");
 
-        // The right stick keeps its raw axes (x to X, y to Z), unlike the left-stick remap.
-        _On_Screen_Stick = new Vector3(_On_Screen_Stick.x, 0, _On_Screen_Stick.y);
+        // The right stick uses the same pitch remap as the left stick (up to -X, right to +Z).
+        _On_Screen_Stick = new Vector3(-_On_Screen_Stick.y, 0, _On_Screen_Stick.x);
         move_Dir = _On_Screen_Stick;
         stick_Dir = _On_Screen_Stick;
 
