@@ -26,7 +26,7 @@ public class mOffensiveEndfieldAI {
             _AI.GetOffensiveFormation().GetTransformPosition(mFormationManager.Position_Names.Attacker_3, _AI._Team.GetID())
         );
 
-        if (_AI.GetOffsidesHeldPlayer() != null && _AI.GetOffsidesHeldPlayer() != null) {
+        if (_AI.GetOffsidesHeldPlayer() != null && _AI.GetOffsidesPlayer() != null) {
             mFormationTether _Holder = _AI.GetOffsidesHeldPlayer().GetTether();
             mFormationTether _Sniper = _AI.GetOffsidesPlayer().GetTether();
             _Holder.SetCurrentPlayer(_AI.GetOffsidesPlayer().GetPlayer());
@@ -191,6 +191,7 @@ public class mOffensiveEndfieldAI {
     /// 3 × (gap/15), with the factor kept at least 0.1; a gap of 30 moves 6 units.
     /// </summary>
     void HandleWiddening (mPlayer _Player, mFormationTether carrier_Tether, float _Distance, Vector3 _Net) {
+        if (_Player.GetObject().GetTether() == null) { return; }
         // Off-centre players keep the perpendicular spot from their tether.
         Vector3 _Position = _Player.GetObject().GetTether().GetPerpendicularOffense(carrier_Tether);
 
