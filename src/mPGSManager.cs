@@ -117,7 +117,8 @@ public class mPGSManager
 
     private void LoadGameAndroidFunction(SavedGameRequestStatus status, ISavedGameMetadata meta)
     {
-        ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(meta, LoadAndroidReadCallback);
+        if (status == SavedGameRequestStatus.Success)
+            ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(meta, LoadAndroidReadCallback);
     }
 
     void LoadAndroidReadCallback(SavedGameRequestStatus status, byte[] data)
