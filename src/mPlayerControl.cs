@@ -117,9 +117,9 @@ public class mPlayerControl : MonoBehaviour {
 			if (GetPlayer ()._Team.GetID () == 0) {
 				// Each team gets its own NavMesh area mask, so the two sides are limited to
 				// different sets of areas.
-				NM_Agent.areaMask = 111;
+				NM_Agent.areaMask = (1 << 0) | (1 << 1) | (1 << 2);
 			} else {
-				NM_Agent.areaMask = 1011;
+				NM_Agent.areaMask = (1 << 0) | (1 << 1) | (1 << 3);
 			}
 		}
 			if (mMatchUI.instance != null) {
