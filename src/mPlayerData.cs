@@ -272,6 +272,7 @@ public class mPlayerData  {
         SHOOTING = int.Parse(s_Data[8]);
         PASSING = int.Parse(s_Data[9]);
         HANDLES = int.Parse(s_Data[10]);
+        _AVG_Rating = (SPEED + STRENGTH + REACTION + SHOOTING + PASSING + HANDLES) / 6f;
 
          _Rarity = int.Parse(s_Data[11]);
          _Num_Trainings = int.Parse(s_Data[12]);
