@@ -195,17 +195,25 @@ public class mPlayerManagementUI : MonoBehaviour
     /// </summary>
     public void ClickCancle()
     {
+        if (mTrainingManager.instance.isTraining() == false)
+        {
+            return;
+        }
         mTrainingManager.instance.CancleTraining();
         mDataManager.instance.SetCoins(mDataManager.instance.GetCoins() + mTrainingManager.instance.current_Cost);
         MainMenuController.instance.RefreshCoins();
     }
 
     /// <summary>
-    /// Rushing needs both enough coins and a bought game. Otherwise the click does nothing and
-    /// gives no feedback.
+    /// Rushing needs a running session, enough coins and a bought game. Otherwise the click does
+    /// nothing and gives no feedback.
     /// </summary>
     public void ClickRush()
     {
+        if (mTrainingManager.instance.isTraining() == false)
+        {
+            return;
+        }
         // The check uses >=, so a balance exactly equal to the rush cost is allowed and leaves
         // zero coins.
         if (mDataManager.instance.GetCoins() >= mTrainingManager.instance.rush_Cost && mDataManager.instance.IsGameBought())
