@@ -255,7 +255,7 @@ public class mPlayerStateManager{
             Vector3 p_Result = (mBall.instance.transform.position - _Player.transform.position).normalized * 15;
             p_Result = new Vector3(p_Result.x, 0, p_Result.z);
 
-            mBall.instance.owner.stateManager.SetState(mPlayerState.STUMBLING);
+            mBall.instance.owner.stateManager.Stumble();
             mBallStateManager.instance.DropBall(p_Result);
             mSoundManager.instance.TriggerPokeSFX();
             // Rewards are granted only on the machine whose player owns this team.
@@ -634,7 +634,7 @@ public class mPlayerStateManager{
         }
         else if (closestAngle <= mConstants.DEFENDER_DEFLECT_ANGLE)
         {
-            Vector3 goal = MatchController.instance.Visitor_Net.transform.position;
+            Vector3 goal = _Player.GetPlayer()._Team.GetID() == 0 ? MatchController.instance.Visitor_Net.transform.position : MatchController.instance.Local_Net.transform.position;
             Vector3 goalV = (goal - _Player.transform.position).normalized;
             Vector3 playerV = (closestPlayer.transform.position - _Player.transform.position).normalized;
 
