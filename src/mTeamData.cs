@@ -398,8 +398,8 @@ public class mTeamData
 
         Goalie.LoadPlayerFromData(id + "_" + mDataManager._GOALIE_KEY);
 
-        // Subs are appended to the existing _Subs without clearing it, so loading into a team that
-        // already has subs keeps them too.
+        // Existing subs are cleared, then replaced by the stored ones.
+        _Subs.Clear();
         int _Data_Sub_Count_KEY = PlayerPrefs.GetInt(id + "_" + mDataManager._SUB_COUNT_KEY, 0);
         for(int i =0; i < _Data_Sub_Count_KEY; ++i)
         {
@@ -547,6 +547,10 @@ public class mTeamData
         _Primary_Hex = s[9];
         _Secondary_Hex = s[10];
 
+        _Base_Uniform_Color = mConstants.hexToColor(_Base_Hex);
+        _Primary_Uniform_Color = mConstants.hexToColor(_Primary_Hex);
+        _Secondary_Uniform_Color = mConstants.hexToColor(_Secondary_Hex);
+
         _Rating = int.Parse(s[11]);
         _Position = int.Parse(s[12]);
         _Index_In_Teams_List = int.Parse(s[13]);
@@ -577,9 +581,8 @@ public class mTeamData
         Goalie = new mPlayerData();
         Goalie.SerializeForLoad(s[23]);
         int _SUB_COUNT = int.Parse(s[24]);
-        // Unlike LoadTeamFromData, this clears _Subs first. _Team_List is not rebuilt here, so
-        // GetTeamData and GetPlayerFromUID return the old players until RefreshPlayerList is
-        // called.
+        // Like LoadTeamFromData, this clears _Subs first, then rebuilds _Team_List from the
+        // loaded players.
         _Subs.Clear();
         for (int i = 0; i < _SUB_COUNT;++i)
         {
@@ -587,6 +590,7 @@ public class mTeamData
             _New.SerializeForLoad(s[25+i]);
             _Subs.Add(_New);
         }
+        RefreshPlayerList();
 
 
     }
