@@ -230,7 +230,10 @@ public class mTrainingManager : MonoBehaviour
         // Sets current_Cost and current_Time for this player before they are formatted into the
         // text below.
         SetTrainingValues(_TEMP_DATA);
-        instance.stat_id = _Stat_ID;
+        if (!is_Training)
+        {
+            instance.stat_id = _Stat_ID;
+        }
 
         string _Name = string.Empty;
         switch (_Stat_ID)
