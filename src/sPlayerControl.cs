@@ -115,13 +115,15 @@ public class sPlayerControl : MonoBehaviour {
 		} else if (KeyboardControl.instance.isShuffling && keyboardControl || GameplaySimulation.instance.isShuffling && gameSimulation) {
 			// shuffle
 			OrientPlayerTowardsTarget ();
-			// Both shuffle flags are read from keyboard input even for an NPC player; if both are
-			// set the moves cancel and the blend ends at 1.
-			if (KeyboardControl.instance.inputShuffleLeft) {
+			// A human's shuffle flags come from keyboard input and an NPC's from its simulated
+			// direction; if both are set the moves cancel and the blend ends at 1.
+			bool shuffleLeft = keyboardControl ? KeyboardControl.instance.inputShuffleLeft : Vector3.Dot (_Dir, this.transform.right) < 0f;
+			bool shuffleRight = keyboardControl ? KeyboardControl.instance.inputShuffleRight : Vector3.Dot (_Dir, this.transform.right) > 0f;
+			if (shuffleLeft) {
 				_Anim.SetFloat("ShuffleDirectionBlend",0f);
 				this.transform.position += this.transform.right * Time.deltaTime * _Shuffle_Speed * -1f;
 			}
-			if (KeyboardControl.instance.inputShuffleRight) {
+			if (shuffleRight) {
 				_Anim.SetFloat("ShuffleDirectionBlend",1f);
 				this.transform.position += this.transform.right * Time.deltaTime * _Shuffle_Speed;
 			}
