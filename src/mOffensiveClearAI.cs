@@ -35,7 +35,7 @@ public class mOffensiveClearAI {
 
         // Swaps the tethers of the held and offside players so each one takes the other's
         // formation slot.
-        if (_AI.GetOffsidesHeldPlayer() != null && _AI.GetOffsidesHeldPlayer() != null) {
+        if (_AI.GetOffsidesHeldPlayer() != null && _AI.GetOffsidesPlayer() != null) {
             mFormationTether _Holder = _AI.GetOffsidesHeldPlayer().GetTether();
             mFormationTether _Sniper = _AI.GetOffsidesPlayer().GetTether();
             _Holder.SetCurrentPlayer(_AI.GetOffsidesPlayer().GetPlayer());
