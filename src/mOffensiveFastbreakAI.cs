@@ -194,6 +194,7 @@ public class mOffensiveFastbreakAI {
 	/// centered, pushes it away from the net by the widening distance and back toward the carrier.
 	/// </summary>
 	private void HandleWiddening(mPlayer _Player, mFormationTether carrier_Tether, float _Distance, Vector3 _Net) {
+		if (_Player.GetObject ().GetTether () == null) { return; }
 		Vector3 target = _Player.GetObject ().GetTether ().GetPerpendicularOffense (carrier_Tether);
 		if (_Player.GetObject ().GetTether ().IsCentered ()) {
 			target = _Player.GetObject ().GetTether()._Center + ((_Player.GetObject ().GetTether ()._Center - _Net).normalized * _Distance);
