@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 4 and 6: the season and the tournament (issue 11), begun just behind the purchase check.</summary>
-public class Job04SeasonTests
+/// <summary>The season and the tournament, begun just behind the purchase check.</summary>
+public class SeasonTests
 {
     /// <summary>
     /// The season button is blocked while the game is unbought: the league is opened just behind that check. The first time,

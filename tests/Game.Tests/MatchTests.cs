@@ -1,8 +1,8 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Job 5: a standard match against the AI, from the main menu to the arena and back.</summary>
-public class Job05MatchTests
+/// <summary>A standard match against the AI, from the main menu to the arena and back.</summary>
+public class MatchTests
 {
     // From the main menu: the match (a season's game, begun just behind the purchase check), the face-off (Space), the
     // ball to the local midfielder (the debug panel), a run at the visitor's net (stick up = -x, a little right to pass the

@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Jobs 12, 13, 14 and 18: training, recruiting, uniforms and the shop (issue 15).</summary>
-public class Job15ShopTests
+/// <summary>Training, recruiting, uniforms and the shop.</summary>
+public class ShopTests
 {
     static readonly string[] ToTeam = { "click Button_Team", "frames 30" };
     const string ShopShown = "Canvas/Shop/_Obj/_Header: Purchase Game";

@@ -2,8 +2,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>Issue 13: online play through the Photon stand-in (job 9), cloud save and load (job 2).</summary>
-public class Job13OnlineSyncTests
+/// <summary>Online play through the Photon stand-in, cloud save and load.</summary>
+public class OnlineSyncTests
 {
     /// <summary>The online button is blocked while the game is unbought: the lobby is opened just behind that check.</summary>
     static readonly string[] OpenLobby = { "frames 10", "call mMenuTransitions.MainMenuToOnline", "frames 100" };

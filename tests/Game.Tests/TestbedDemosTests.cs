@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 21 and 22: the locomotion test bed and the vendor example scripts (issue 16).</summary>
-public class Job21TestbedDemosTests
+/// <summary>The locomotion test bed and the vendor example scripts.</summary>
+public class TestbedDemosTests
 {
     /// <summary>
     /// Keys 1/2/3 pick the human player: F, 7 and K act on the chosen player's Animator only (`call Animator` reads

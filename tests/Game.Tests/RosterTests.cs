@@ -3,8 +3,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 11, 15, 16 and 17: roster, team logo, renaming teams and statistics (issue 14).</summary>
-public class Job14RosterTests
+/// <summary>Roster, team logo, renaming teams and statistics.</summary>
+public class RosterTests
 {
     static readonly string[] ToTeam = { "frames 10", "click Button_Team", "frames 30" };
     static readonly string[] ToRoster = ToTeam.Concat(new[] { "click Button_Roster", "frames 30" }).ToArray();

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 7 and 8: the scrimmage and the mini games (issue 12).</summary>
-public class Job07ScrimMiniTests
+/// <summary>The scrimmage and the mini games.</summary>
+public class ScrimMiniTests
 {
     /// <summary>`n` polls of the ball's state, `every` frames apart.</summary>
     static IEnumerable<string> Poll(int n, int every)

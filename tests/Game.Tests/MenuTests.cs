@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 1, 3, 10, 19, 20: team creation, the main menu, sound, the team hub, external links, menu cheats.</summary>
-public class Job09MenuTests
+/// <summary>Team creation, the main menu, sound, the team hub, external links, menu cheats.</summary>
+public class MenuTests
 {
     static string[] Then(string[] first, params string[] more) { return first.Concat(more).ToArray(); }
 
