@@ -10,7 +10,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 1f / 30f;
+        public static float fixedDeltaTime { get; set; } = EngineLoop.FrameTime;
         public static float fixedTime { get { return time; } }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
