@@ -250,7 +250,7 @@ public class mBallCarrierAI
             }
 
             mPlayer _Target = null;
-            float _Smallest_Distance = 999.0f, _Smallest_Angle = -1.0f;
+            float _Smallest_Distance = 999.0f;
             for (int i = 0; i < _Team_List.Count; i++)
             {
                 if (_Team_List[i] == _Player)
@@ -283,7 +283,6 @@ public class mBallCarrierAI
                     {
                         _Target = _Team_List[i];
                         _Smallest_Distance = _Distance_To_Net;
-                        _Smallest_Angle = _Angle;
                     }
                 }
             }
