@@ -136,8 +136,7 @@ public class MatchController : MonoBehaviour {
 			return;
 		}
 
-		// The old player is reset and remembered before the switch, so BTriggerUp can still end
-		// that player's screen.
+		// The old player is reset (his screen cancelled) and remembered before the switch.
 		if (active_player != null) {
 			active_player.movement_Manager.ResetToDefaultState ();
 			_Last_Active_Player = active_player;
@@ -234,7 +233,7 @@ public class MatchController : MonoBehaviour {
 		// When the local team holds the ball, B is a shot press, and only the holder can charge it
 		// from IDLE. It returns even when no shot starts, so it never becomes a check.
 		if (!isShotDown && mBall.instance.owner != null && mBall.instance.owner.GetPlayer ()._Team.GetID () == GameController.instance.GetPlayerID ()) {
-			if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.Owned && instance.GetInputPlayer ().gameObject == mBall.instance.owner.gameObject) {
+			if (mBallStateManager.instance.GetState () == mBallStateManager.Ball_State.Owned && instance.GetInputPlayer () == mBall.instance.owner) {
 				if (mBall.instance.owner.stateManager.getState () == mPlayerStateManager.mPlayerState.CONTROLLING) {
 					mBall.instance.owner.stateManager.isAwaitingShotReponse = true;
 					mVisualMeter.instance.SetShotBarStart ();
@@ -374,11 +373,11 @@ public class MatchController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The screen is cancelled only when B is not held, so an active check is left for BTriggerUp
-	/// to finish.
+	/// The controlled player's screen is cancelled even while B is held, as the flags below clear
+	/// and BTriggerUp then has no check to finish.
 	/// </summary>
 	public void ResetButtonStates () {
-		if (!isBlockDown && instance.GetInputPlayer () != null) {
+		if (instance.GetInputPlayer () != null) {
 			instance.GetInputPlayer ().event_Manager.CancleScreen ();
 		}
 

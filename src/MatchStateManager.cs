@@ -1035,7 +1035,7 @@ public class MatchStateManager : MonoBehaviour {
 
         if (GameController.instance.active_Interface.isOnlineGame() && p_ID == GameController.instance.GetPlayerID()) 
         {
-            mBall.instance.network_View.RPC("SetFaceoffData", PhotonTargets.Others, p_ID, _Dir);//Click down, just like a normal pass
+            mBall.instance.network_View.RPC("SetFaceoffData", PhotonTargets.Others, p_ID, _Dir, _Dist);//Click down, just like a normal pass
         }
     }
 

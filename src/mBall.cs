@@ -112,6 +112,10 @@ public class mBall : MonoBehaviour
         }
 
         owner = nOwner; //This player is the new player, does not flag if null, used for a lot of logic
+        if(nOwner == null){ //Nobody takes it: the ball stays loose, so its shadow shows
+            _Shadow.gameObject.SetActive(true);
+            return;
+        }
         nOwner.AddBallToPlayer(); //This purely adjusts local stuff
         mBallStateManager.instance.MakeOwned();
 
@@ -237,9 +241,8 @@ public class mBall : MonoBehaviour
                                 if(_Player.GetPlayer()._Team.GetID() != GameController.instance.GetPlayerID()){ //We just pick it up automatically if its our own player!
                                     return;
                                 }
-                                network_View.RPC("ConfirmBallPickUp", PhotonTargets.Others, (int)_Player.GetPlayer().GetFormationPosition(), 1); //Always send it from the host perspective since host is team 0 always
-
                                 if(_Player.stateManager.getState() == mPlayerStateManager.mPlayerState.CONTROLLING){ //Prevents being pulled back into players
+                                    network_View.RPC("ConfirmBallPickUp", PhotonTargets.Others, (int)_Player.GetPlayer().GetFormationPosition(), 1); //Always send it from the host perspective since host is team 0 always
                                     TryPickUpBall(_Player);
                                 }
                             }
@@ -295,7 +298,12 @@ public class mBall : MonoBehaviour
             List<mPlayer> _Relevant_Team = GameController.instance.active_Interface.GetVisitorTeam().player_List;
             for(int i = 0; i < _Relevant_Team.Count; i++){
                 if(_Relevant_Team[i].GetFormationPosition() == (mFormationManager.Position_Names)formation_position){
-                    TryPickUpBall(_Relevant_Team[i].GetObject());
+                    if(owner == null){
+                        TryPickUpBall(_Relevant_Team[i].GetObject());
+                    }
+                    else if(owner != _Relevant_Team[i].GetObject()){ //The earlier request takes the ball from its owner, on every machine
+                        ForceBallChange(_Relevant_Team[i].GetObject());
+                    }
                     break;
                 }
             }
@@ -326,7 +334,7 @@ public class mBall : MonoBehaviour
         mPlayerControl _Relevant_Person = null;
         if(_Player_ID != -1){
             List<mPlayer> _Relevant_Team;
-            if(_Team_ID == 0){ //We don't need team we already own the object so we just know we have posession so would've already assumed it
+            if(_Team_ID == 1){ //Team 0, the master's, is the local team on every machine
                 _Relevant_Team = GameController.instance.active_Interface.GetVisitorTeam().player_List;
             }
             else{
@@ -401,9 +409,6 @@ public class mBall : MonoBehaviour
     private void NetworkShot(int _Origin, int n_Expected_Shot_Position, Vector3 n_Expected_Shot_Target, float n_Shot_Meter_Fill, float b_Shot_Duration, 
     Vector3 _Shot_Origin, Vector3 b_Shot_Calculated_Goal, Vector3 b_Velocity, float _Floor_Time, float _Ground_Time, float _Completion_Time, PhotonMessageInfo info){
         float lag = Mathf.Abs((float)(PhotonNetwork.time - info.timestamp));
-        instance.owner.event_Manager._Expected_Shot_Position = (mShootingData.SHOT_POSITION)n_Expected_Shot_Position;
-        instance.owner.event_Manager._Expected_Shot_Target = n_Expected_Shot_Target;
-        mBallStateManager.instance._Shot_Meter_Fill = n_Shot_Meter_Fill;
 
         mPlayerControl _Shot_Player = null;
         List<mPlayer> _Relevant_Team;
@@ -432,6 +437,10 @@ public class mBall : MonoBehaviour
             Debug.Log("SHOOTING STATE NEEDS SYNCH TO MASTER");
             return;
         }
+
+        _Shot_Player.event_Manager._Expected_Shot_Position = (mShootingData.SHOT_POSITION)n_Expected_Shot_Position;
+        _Shot_Player.event_Manager._Expected_Shot_Target = n_Expected_Shot_Target;
+        mBallStateManager.instance._Shot_Meter_Fill = n_Shot_Meter_Fill;
 
         mBallStateManager.instance._Last_Shooting_Data._Network_Lag = lag;
         mBallStateManager.instance._Last_Shooting_Data._Origin_Vector = _Shot_Origin;
@@ -531,9 +540,9 @@ public class mBall : MonoBehaviour
 
     //These would be actions that require the client's action to effect the game anyway, since the foot faulting occurs with the client's action with movement
     [PunRPC]
-    private void SetFaceoffData(int id, Vector2 _Dir, PhotonMessageInfo info){
+    private void SetFaceoffData(int id, Vector2 _Dir, float _Dist, PhotonMessageInfo info){
         float lag = Mathf.Abs((float)(PhotonNetwork.time - info.timestamp));
-        MatchStateManager.instance.SetFaceOffResolveData(id, _Dir, MatchStateManager.instance.GetMatchTime() - lag); //Assume the action hasn't occured yet so factor in lag
+        MatchStateManager.instance.SetFaceOffResolveData(id, _Dir, _Dist); //The sender's meter distance, as both sides judge the face off by it
     }
 
     [PunRPC]

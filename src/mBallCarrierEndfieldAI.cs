@@ -675,7 +675,8 @@ public class mBallCarrierEndfieldAI
 
     /// <summary>
     /// Returns true if a non-goalie opponent within _Range lies within _Cone_Angle of the
-    /// carrier-to-net direction. Which team is scanned depends on the carrier's team id.
+    /// carrier-to-net direction, or, on the valid shot side, of the net-to-front direction seen
+    /// from the net. Which team is scanned depends on the carrier's team id.
     /// </summary>
     private bool ScanForDriveForward(float _Range, float _Cone_Angle, Color _Color)
     {
@@ -694,9 +695,8 @@ public class mBallCarrierEndfieldAI
         Vector3 _Player_To_Net = _Net_Front - _AI.GetActivePlayer().GetObject().transform.position;
         _Player_To_Net = new Vector3(_Player_To_Net.x, 0, _Player_To_Net.z).normalized;
 
-        // Both terms call GetNetFront, so this difference is zero and its normalized value is the
-        // zero vector.
-        Vector3 _Net_To_Net_Movement = _Net_Front - _AI.GetNetFront();
+        // From the net to its front, on the carrier's side.
+        Vector3 _Net_To_Net_Movement = _Net_Front - _AI.GetNet();
         _Net_To_Net_Movement = new Vector3(_Net_To_Net_Movement.x, 0, _Net_To_Net_Movement.z).normalized;
 
         bool _Is_Valid_Shot_Direction = false;
@@ -730,7 +730,7 @@ public class mBallCarrierEndfieldAI
                 {
 
 
-                    Vector3 _Net_To_Dude = _Team[i].GetObject().transform.position - _Net_To_Net_Movement;
+                    Vector3 _Net_To_Dude = _Team[i].GetObject().transform.position - _AI.GetNet();
                     _Net_To_Dude = new Vector3(_Net_To_Dude.x, 0, _Net_To_Dude.z).normalized;
 
                     float _Angle_Check = Vector3.Angle(_Net_To_Net_Movement, _Net_To_Dude);

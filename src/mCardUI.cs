@@ -156,10 +156,14 @@ public class mCardUI : MonoBehaviour
             _Stat_Shooting.text = string.Empty;
             _Stat_Passing.text = string.Empty;
             _Stat_Handles.text = string.Empty;
+            if (_Total_Rating != null)
+            {
+                _Total_Rating.text = string.Empty;
+            }
+            return;
         }
 
-        // A null n_Data keeps the previous _Data, which throws here if none was ever set; rarity 0
-        // to 3 maps to bronze, silver, gold and platinum, and any other value to diamond.
+        // Rarity 0 to 3 maps to bronze, silver, gold and platinum, and any other value to diamond.
         if (_Data._Rarity == 0)
         {
             _Object.sprite = mHeadshotManager.instance._Bronze;

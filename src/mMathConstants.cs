@@ -9,13 +9,13 @@ public class mMathConstants
     {
         // The y component is dropped, so the result is a planar vector rotated 90 degrees from _V.
         // A _V with no x or z gives a zero vector.
-        return new Vector3(_V.z, 0, -_V.x).normalized;
+        return new Vector3(-_V.z, 0, _V.x).normalized;
     }
 
     // Return the perderpendicular right vector from a given vector v1
     public static Vector3 GetPerpendicularDirectionRight(Vector3 _V)
     {
-        return new Vector3(-_V.z, 0, _V.x).normalized;
+        return new Vector3(_V.z, 0, -_V.x).normalized;
     }
 
     // Quick method to get the angle between two transform positions 
@@ -34,7 +34,7 @@ public class mMathConstants
     // Quick method to calulcate angle between (excluding Y dim - planar calc);
     public static float GetAngleBetweenTwoVectors(Vector3 A, Vector3 B)
     {
-        Vector2 _V2 = (new Vector2(A.x, A.z) - new Vector2(B.x, B.z)).normalized;
+        Vector2 _V2 = new Vector2(A.x, A.z).normalized;
 
         // Angle between B and V2 normlaized
         float _Angle = Vector2.Angle(_V2, new Vector2(B.x, B.z));

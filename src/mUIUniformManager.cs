@@ -439,8 +439,8 @@ public class mUIUniformManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Unlike the single-part updates, this does not change the model materials or the cost texts,
-    /// so the shown cost may belong to an earlier part.
+    /// Each SetSlider that moves a slider fires its change event, which runs that part's own
+    /// update, so the model materials and cost texts follow.
     /// </summary>
     public void SynchAllFields(int _VAL)
     {
