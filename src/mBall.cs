@@ -541,7 +541,6 @@ public class mBall : MonoBehaviour
     //These would be actions that require the client's action to effect the game anyway, since the foot faulting occurs with the client's action with movement
     [PunRPC]
     private void SetFaceoffData(int id, Vector2 _Dir, float _Dist, PhotonMessageInfo info){
-        float lag = Mathf.Abs((float)(PhotonNetwork.time - info.timestamp));
         MatchStateManager.instance.SetFaceOffResolveData(id, _Dir, _Dist); //The sender's meter distance, as both sides judge the face off by it
     }
 
